@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+
+internal class Module1 {
+
+    /// <summary>
+    /// Empty body, so calling it has no effect.
+    /// </summary>
+    static void ex() { }
+
+}

@@ -1,0 +1,872 @@
+using System.Runtime.Remoting.Messaging;
+using System.Linq;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+using System.Collections.Generic;
+using System.Globalization;
+
+using log4net;
+using System.Management;
+
+using Connections;
+using ZALVOTRA.Properties;
+using System.Security.Cryptography;
+
+using CommunicationMember = Connections.CommunicationMember;
+using Timer = System.Windows.Forms.Timer;
+
+namespace ZALVOTRA
+{
+    public partial class Form1 : Form, CommunicationMember
+    {
+        public static class DataFormat
+        {
+            private static NumberFormatInfo cultureNumberFormat = new NumberFormatInfo();
+
+            /// <summary>
+            /// Runs once, before the first read of UniTestNumbersFormat. new NumberFormatInfo()
+            /// starts from culture-independent defaults, so every setting not overwritten here
+            /// stays at those defaults. That includes CurrencyDecimalSeparator and the group size
+            /// of three. Number and currency grouping share the same table string.
+            /// </summary>
+            static DataFormat()
+            {
+                DataFormat.cultureNumberFormat.NumberGroupSeparator = StringTable.cva(79560);
+                DataFormat.cultureNumberFormat.CurrencyGroupSeparator = StringTable.cva(79560);
+                DataFormat.cultureNumberFormat.NumberDecimalSeparator = StringTable.cva(79562);
+            }
+
+            /// <summary>
+            /// Every call returns the same writable instance, so a separator changed through it
+            /// changes the output for every later caller. Example: formatting 1234.5 with "N1"
+            /// splits 1234 into groups of three digits using NumberGroupSeparator and puts
+            /// NumberDecimalSeparator before the 5.
+            /// </summary>
+            public static NumberFormatInfo UniTestNumbersFormat
+            {
+                get
+                {
+                    return DataFormat.cultureNumberFormat;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A value type. Copying allarme into a local and setting a flag there leaves the shared
+        /// field unchanged, so flags must be written through Form1.allarme directly.
+        /// default(ALLARMI) starts every flag as false.
+        /// </summary>
+        public struct ALLARMI
+        {
+            public bool EMERGENZA;
+
+            public bool LOCK;
+
+            public bool PRESSOSTATO;
+
+            public bool TERMOSTATO;
+
+            public bool INVERTER1;
+
+            public bool INVERTER2;
+
+            public bool COVER;
+
+            public bool OILMIN;
+
+            public bool OILMAX;
+
+            public bool PRESS_AIR;
+
+            public bool MAGNETO;
+
+            public bool F2;
+            
+            public bool F3;
+
+            public bool LAN_MBB2008;
+
+            public bool U20;
+
+            public bool U26;
+
+            public bool U65;
+            
+            public bool U17;
+
+            public bool U52;
+
+            public bool U69;
+
+            public bool DRIVER_HV;
+
+            public bool ENCODER_READY;
+
+            public bool USCITE_POTENZA_ESTERNE;
+
+            public bool CHILLER;
+        }
+
+        /// <summary>
+        /// Form1's static initializers run once, in the order written, on first use of the type. An
+        /// exception in any of them, such as an unknown culture name or a form, connection or
+        /// coding constructor that throws, surfaces as TypeInitializationException on that first
+        /// use. Every later access to Form1's statics throws it again.
+        /// </summary>
+        public static string VERSIONE_SOFTWARE = StringTable.cva(79812);
+
+        /// <summary>
+        /// Narrowing cast: in an unchecked context, a table value outside the short range wraps
+        /// instead of throwing. The same applies to INTERNET_VER, PiezoBoardChannel and info_cr.
+        /// </summary>
+        public static short CURRENT_VER = (short)ConstantTable.cvd(1072);
+
+        public static string VERSIONE_FIRMWARE = StringTable.cva(79369);
+
+        public static string MATRICOLA_SCHEDA = StringTable.cva(79369);
+
+        public static string SERIAL = StringTable.cva(79372);
+
+        public static string PAYOFF = StringTable.cva(79378);
+
+        /// <summary>
+        /// The table returns an int, and comparing it with zero makes any non-zero entry true.
+        /// Flags built from the same entry start with equal values, and so do those built from
+        /// cvd(4).
+        /// </summary>
+        public static bool INVALID_PAR = ConstantTable.cvd(2) != 0;
+
+        public static string OLD_OPERAZIONE_CORRENTE = "";
+
+        public static string OPERAZIONE_CORRENTE = StringTable.cva(79507);
+
+        public static string log_operazione = "";
+
+        public static int MAX_SPEED = ConstantTable.cvd(609);
+
+        public static int MAX_BAR = ConstantTable.cvd(780);
+
+        public static bool rimuove_ACK = ConstantTable.cvd(2) != 0;
+
+        public static bool azzera_tempo_risposta = ConstantTable.cvd(4) != 0;
+
+        public static bool verifica_chiusura = ConstantTable.cvd(2) != 0;
+
+        public static string CODICE_PROGRAMMA_TEST = "";
+
+        public static string CPU_INFO = "";
+
+        public static string HDD_INFO = "";
+
+        public static string ID_INFO = "";
+
+        /// <summary>
+        /// String arrays start with every slot null, not "", until each one is assigned. The same
+        /// holds for OLD_CODICE, NEW_CODICE, buffer_oneshot, statoled and STRINGA_DI_PILOTAGGIO.
+        /// </summary>
+        public static string[] MAC_COMPUTER = new string[ConstantTable.cvd(23)];
+
+        public static bool COMUNICA_VIA_LAN = ConstantTable.cvd(4) != 0;
+
+        public static string INTESTAZIONE = "";
+
+        public static bool partenza_pid = ConstantTable.cvd(2) != 0;
+
+        public static string MACHINE = StringTable.cva(79536);
+
+        public static string LINGUA = StringTable.cva(79545);
+
+        public static string RELEASE_PARAMETRI = "";
+
+        public static int VER_C = ConstantTable.cvd(2);
+
+        public static string RELEASE_BOSCH = "";
+
+        public static string RELEASE_DELPHI = "";
+
+        public static string RELEASE_DENSO = "";
+
+        public static string RELEASE_CATERPILLAR = "";
+
+        public static string RELEASE_SIEMENS = "";
+
+        public static string INDIRIZZO_IP = "";
+
+        public static string LOGIN = StringTable.cva(79362);
+
+        public static bool cambiauser = ConstantTable.cvd(2) != 0;
+
+        public static bool SIMULATORE = ConstantTable.cvd(2) != 0;
+
+        public static bool SIMULATORE_INJ = ConstantTable.cvd(2) != 0;
+
+        public static bool BLOCCA_CODIFICA = ConstantTable.cvd(2) != 0;
+
+        public static bool velocizza_test = ConstantTable.cvd(2) != 0;
+
+        public static int ReadCycleBase = ConstantTable.cvd(2);
+
+        public static bool LOGGA_PORTATE = ConstantTable.cvd(2) != 0;
+
+        public static bool forza_stato_vacuum_on = ConstantTable.cvd(2) != 0;
+
+        public static bool forza_stato_vacuum_off = ConstantTable.cvd(2) != 0;
+
+        public static bool disattiva_vacuum = ConstantTable.cvd(2) != 0;
+
+        public static bool RICHIEDI_VELOCITA = ConstantTable.cvd(2) != 0;
+
+        public static bool RICHIEDI_PRESSIONE = ConstantTable.cvd(2) != 0;
+
+        public static bool F1_DISABLED = ConstantTable.cvd(2) != 0;
+
+        public static bool F2_DISABLED = ConstantTable.cvd(2) != 0;
+
+        public static bool F3_DISABLED = ConstantTable.cvd(2) != 0;
+
+        public static bool F4_DISABLED = ConstantTable.cvd(2) != 0;
+
+        public static bool F5_DISABLED = ConstantTable.cvd(2) != 0;
+
+        public static bool F6_DISABLED = ConstantTable.cvd(2) != 0;
+
+        public static bool F7_DISABLED = ConstantTable.cvd(2) != 0;
+
+        public static bool F8_DISABLED = ConstantTable.cvd(2) != 0;
+
+        public static int ticktick = ConstantTable.cvd(2);
+
+        public static bool SENSORE_PRESSIONE_POMPA_INTERNA = ConstantTable.cvd(2) != 0;
+
+        public static bool SENSORE_PRESSIONE_POMPA_INPUT = ConstantTable.cvd(2) != 0;
+
+        public static bool visualizza_sensore_pompa_interna = ConstantTable.cvd(2) != 0;
+
+        public static bool visualizza_sensore_pompa_input = ConstantTable.cvd(2) != 0;
+
+        public static double KP_TP = ConstantTable.dfi(118);
+
+        public static int ZP_TP = ConstantTable.cvd(2);
+
+        public static double KP_IP = ConstantTable.dfi(119);
+
+        public static double IP_IP = ConstantTable.dfi(31);
+
+        public static FormSplashScreen fss = new FormSplashScreen();
+
+        public static bool PUMP_BACKFLOW = ConstantTable.cvd(2) != 0;
+
+        public static bool DELTAT_CLASSICO = ConstantTable.cvd(4) != 0;
+
+        public static bool TESTCOOLING_INCORSO = ConstantTable.cvd(2) != 0;
+
+        public static int TEMPO_RISPOSTA_RILEVATO = ConstantTable.cvd(2);
+
+        public static int OFFSET_TEMPO_RISPOSTA = ConstantTable.cvd(17);
+
+        public static bool ANSWER_CONNESSO = ConstantTable.cvd(2) != 0;
+
+        public static bool QRCODER_CONNESSO = ConstantTable.cvd(2) != 0;
+
+        public static bool IICCODER_CONNESSO = ConstantTable.cvd(2) != 0;
+
+        public static bool LICENZA_IIC_OK = ConstantTable.cvd(2) != 0;
+
+        public static bool porta_coder_exist = ConstantTable.cvd(2) != 0;
+
+        public static double KDivisor = ConstantTable.dfi(120);
+
+        public static int COMANDO_CICLICO_CODER = ConstantTable.cvd(4);
+
+        public static int iID_TelemetriaInizio = ConstantTable.cvd(2);
+
+        /// <summary>
+        /// The arrays sized from cvd(9) all have the same length: this one, the alarm id arrays,
+        /// OLD_CODICE, NEW_CODICE, datiiniettore, pilotaggio_inj, STRINGA_DI_PILOTAGGIO,
+        /// riga_report, and the first dimension of datatest, datitest and customdatitest. An index
+        /// valid in one of them is valid in all of them.
+        /// </summary>
+        public static int[] iID_TestTestata = new int[ConstantTable.cvd(9)];
+
+        public static int iID_TestTestataPompa = ConstantTable.cvd(2);
+
+        public static int iID_TelemCom2 = ConstantTable.cvd(2);
+
+        public static bool ATTIVA_TELEMETRIA = ConstantTable.cvd(2) != 0;
+
+        public static string operazione_telemetria = "";
+
+        public static bool ABILITA_HP0 = ConstantTable.cvd(2) != 0;
+
+        public static bool ABILITA_HP2 = ConstantTable.cvd(2) != 0;
+
+        public static int[] iID_TestTestata_Allarmi_TERMOSTATO = new int[ConstantTable.cvd(9)];
+
+        public static int[] iID_TestTestata_Allarmi_PRESSOSTATO = new int[ConstantTable.cvd(9)];
+
+        public static int[] iID_TestTestata_Allarmi_INVERTER1 = new int[ConstantTable.cvd(9)];
+
+        public static int[] iID_TestTestata_Allarmi_INVERTER2 = new int[ConstantTable.cvd(9)];
+
+        public static int[] iID_TestTestata_Allarmi_MINOIL = new int[ConstantTable.cvd(9)];
+
+        public static int[] iID_TestTestata_Allarmi_SPORTELLO = new int[ConstantTable.cvd(9)];
+
+        public static int iId_TipoTest = ConstantTable.cvd(2);
+
+        public static int riga = ConstantTable.cvd(2);
+
+        public static str_PressureRamp currPressureRamp = default(str_PressureRamp);
+
+        public static bool temperature_sensor_install = ConstantTable.cvd(4) != 0;
+
+        public static INCT[] inct = new INCT[ConstantTable.cvd(54)];
+
+        public static COUNTERS Counters = default(COUNTERS);
+
+        public static C3iConnection Conn_C3I = new C3iConnection();
+
+        public static bool chiedi_magic = ConstantTable.cvd(4) != 0;
+
+        public static bool invia_risposta_magic = ConstantTable.cvd(2) != 0;
+
+        public static bool invia_attivazione_coder = ConstantTable.cvd(2) != 0;
+
+        public static bool blocca_invio_release = ConstantTable.cvd(2) != 0;
+
+        public static bool memorizza_codice_c3i = ConstantTable.cvd(2) != 0;
+
+        public static int iniettore_C3I = ConstantTable.cvd(4);
+
+        public static bool vialibera_coder = ConstantTable.cvd(4) != 0;
+
+        public static bool invia_comando_coder = ConstantTable.cvd(2) != 0;
+
+        public static bool intercetta_risposta = ConstantTable.cvd(2) != 0;
+
+        public static bool CODER_LICENZA_ERRATA = ConstantTable.cvd(2) != 0;
+
+        public static string fase_coder = "";
+
+        public static string bytes_letti_dll = StringTable.cva(79829);
+
+        public static int TRIGGER_DA_INVIARE = ConstantTable.cvd(736);
+
+        public static int TRIGGER2_DA_INVIARE = ConstantTable.cvd(736);
+
+        public static bool visualizza_tempo_risposta = ConstantTable.cvd(2) != 0;
+
+        public static int bytes_attesi = ConstantTable.cvd(2);
+
+        public static int tick5sec = ConstantTable.cvd(2);
+
+        public static int tick60sec = ConstantTable.cvd(2);
+
+        public static int secondi_in_allarme_pressostato = ConstantTable.cvd(2);
+
+        public static bool pid_gia_attivato = ConstantTable.cvd(2) != 0;
+
+        public static bool DENSO_EXT_ABSENT = ConstantTable.cvd(2) != 0;
+
+        public static bool DENSO_EXT_ENCODER = ConstantTable.cvd(2) != 0;
+
+        public static bool DENSO_EXT_PROXIMITY = ConstantTable.cvd(2) != 0;
+
+        /// <summary>
+        /// Null until assigned elsewhere. A null format provider makes formatting and parsing use
+        /// the current thread culture, as does DecimalNumberFormat while it is still null.
+        /// </summary>
+        public static NumberFormatInfo NumberFormat = null;
+
+        public static NumberFormatInfo DecimalNumberFormat = null;
+
+        public static string SEPARATORE_DECIMALE = StringTable.cva(79823);
+
+        public static bool CODITEC_SENSOR = ConstantTable.cvd(4) != 0;
+
+        public static double TEMPO_RISPOSTA = ConstantTable.dfi(8);
+
+        public static double TEMPO_RISPOSTA_CODICE_ORIGINALE = ConstantTable.dfi(8);
+
+        public static double TEMPERATURA_RICIRCOLO = ConstantTable.dfi(8);
+
+        public static bool NUOVA_VERSIONE = ConstantTable.cvd(2) != 0;
+
+        public static bool NUOVA_VERSIONE_PARAMETRI = ConstantTable.cvd(2) != 0;
+
+        public static short INTERNET_VER = (short)ConstantTable.cvd(2);
+
+        public static string INTERNET_VERSION = "";
+
+        public static string NUOVA_VERSIONE_PARAMETRI_SUL_SITO = "";
+
+        public static bool PREMUTO_YES = ConstantTable.cvd(2) != 0;
+
+        public static bool PREMUTO_NO = ConstantTable.cvd(2) != 0;
+
+        public static int SOGLIA_RAFFREDDAMENTO_HI = ConstantTable.cvd(74);
+
+        public static int SOGLIA_RAFFREDDAMENTO_LO = ConstantTable.cvd(99);
+
+        public static int COOLING_PRESSURE = ConstantTable.cvd(164);
+
+        public static int COOLING_PULSETIME = ConstantTable.cvd(1073);
+
+        public static bool simula_cooling = ConstantTable.cvd(2) != 0;
+
+        public static SlotTable delphicoding = new SlotTable();
+
+        public static LicenseValidator densocoding = new LicenseValidator();
+
+        /// <summary>
+        /// The CultureInfo constructor throws CultureNotFoundException for a name the system does
+        /// not know, and that stops the whole type initializer.
+        /// </summary>
+        public static CultureInfo culture = new CultureInfo(StringTable.cva(79530));
+
+        public static string LICENZA_ID = "";
+
+        public static string LICENZA_MATRICOLA = "";
+
+        public static int VERSIONE_LICENZA = ConstantTable.cvd(2);
+
+        public static bool LICENZA_NON_TROVATA = ConstantTable.cvd(2) != 0;
+
+        public static bool LICENZA_INVALIDA = ConstantTable.cvd(2) != 0;
+
+        public static string LICENZA_CODER = "";
+
+        public static string LICENZA_QRCODER = "";
+
+        public static string SN_LIC_IIC_CODER = "";
+
+        public static string opzioniLicenza = "";
+
+        public static bool BLOCCO_TEST_AUTOMATICI_POMPA = ConstantTable.cvd(2) != 0;
+
+        public static bool ERRORE2732 = ConstantTable.cvd(2) != 0;
+
+        public static int LICENZA_MAX_INIETTORI_UTILIZZABILI = ConstantTable.cvd(23);
+
+        public static bool ABILITA_HPP_SHARP = ConstantTable.cvd(2) != 0;
+
+        public static bool LICENZA_SCADUTA = ConstantTable.cvd(2) != 0;
+
+        public static bool LICENZA_PAGAMENTO_SCADUTA = ConstantTable.cvd(2) != 0;
+
+        public static bool ERRORE_DATA_SISTEMA = ConstantTable.cvd(2) != 0;
+
+        public static bool ERRORE_ULTIMA_VERSIONE = ConstantTable.cvd(2) != 0;
+
+        public static bool scheda_risponde = ConstantTable.cvd(2) != 0;
+
+        public static int comunicazioni_fallite = ConstantTable.cvd(2);
+
+        public static bool aggiungi_comandi_drv = ConstantTable.cvd(2) != 0;
+
+        public static bool rimuovi_comandi_drv = ConstantTable.cvd(2) != 0;
+
+        public static bool accendi_pompa = ConstantTable.cvd(2) != 0;
+
+        public static bool TESTINCORSO = ConstantTable.cvd(2) != 0;
+
+        public static bool TESTINCORSO_POMPA = ConstantTable.cvd(2) != 0;
+
+        public static bool TESTINCORSO_INIETTORE = ConstantTable.cvd(2) != 0;
+
+        public static bool TESTINCORSO_DRV = ConstantTable.cvd(2) != 0;
+
+        public static bool TESTINCORSO_CODIFICABOSCH = ConstantTable.cvd(2) != 0;
+
+        public static bool TESTINCORSO_CODIFICADELPHI = ConstantTable.cvd(2) != 0;
+
+        public static bool TESTINCORSO_CODIFICADENSO = ConstantTable.cvd(2) != 0;
+
+        public static bool TESTINCORSO_FREEINJ = ConstantTable.cvd(2) != 0;
+
+        public static bool TESTINCORSO_FREEPUMP = ConstantTable.cvd(2) != 0;
+
+        /// <summary>
+        /// string.Concat inserts no path separator, so any separator between StartupPath and the
+        /// suffix has to come from the table string itself.
+        /// </summary>
+        public static string urlscheda = string.Concat(Application.StartupPath, StringTable.cva(79549));
+
+        public static bool setta_vacuum_off = ConstantTable.cvd(2) != 0;
+
+        public static bool setta_vacuum_on = ConstantTable.cvd(2) != 0;
+
+        public static bool POMPA_SELEZIONATA = ConstantTable.cvd(2) != 0;
+
+        public static int QUANTOMANCA = ConstantTable.cvd(2);
+
+        public static int INIETTORE_SELEZIONATO = ConstantTable.cvd(2);
+
+        public static int VELOCITA_ATTUALE = ConstantTable.cvd(2);
+
+        public static int PRESSIONE_ATTUALE = ConstantTable.cvd(2);
+
+        public static int current_pressure = ConstantTable.cvd(2);
+
+        public static int VELOCITA_SETTATA = ConstantTable.cvd(2);
+
+        public static int PRESSIONE_SETTATA = ConstantTable.cvd(2);
+
+        public static double T1_ATTUALE = ConstantTable.dfj(0);
+
+        public static double T2_ATTUALE = ConstantTable.dfj(0);
+
+        public static double T3_ATTUALE = ConstantTable.dfj(0);
+
+        public static STORAGE storagedata = default(STORAGE);
+
+        public static double[] ultimapressione = new double[ConstantTable.cvd(83)];
+
+        public static double[] ultimoflux = new double[ConstantTable.cvd(13)];
+
+        public static double[] ultimofluxpompa = new double[ConstantTable.cvd(25)];
+
+        public static double[] ultimotempolio = new double[ConstantTable.cvd(13)];
+
+        public static double[] ultimotempolio_uscita = new double[ConstantTable.cvd(13)];
+
+        public static double[] ultimopresalim_pompa = new double[ConstantTable.cvd(13)];
+
+        public static bool INTERNET = ConstantTable.cvd(2) != 0;
+
+        public static bool ALLARMI_BLOCCANTI = ConstantTable.cvd(4) != 0;
+
+        public static bool allarme_settato = ConstantTable.cvd(2) != 0;
+
+        public static bool allarme_ok = ConstantTable.cvd(4) != 0;
+
+        public static bool richiesta_blocco = ConstantTable.cvd(2) != 0;
+
+        public static bool visualizza_comunicazioni = ConstantTable.cvd(2) != 0;
+
+        public static bool programma_bloccato_per_allarme = ConstantTable.cvd(2) != 0;
+
+        public static string INVERTER_UTILIZZATO = StringTable.cva(79825);
+
+        /// <summary>
+        /// The second dimension equals the length of inct, since both use cvd(54).
+        /// </summary>
+        public static DATATEST[,] datatest = new DATATEST[ConstantTable.cvd(9), ConstantTable.cvd(54)];
+
+        public static string iniettore_corrente = "";
+
+        public static string[] OLD_CODICE = new string[ConstantTable.cvd(9)];
+
+        public static string[] NEW_CODICE = new string[ConstantTable.cvd(9)];
+
+        public static string STATO_MOTORE = StringTable.cva(79819);
+
+        public static string STATO_EV1 = StringTable.cva(79819);
+
+        public static string STATO_EV2 = StringTable.cva(79819);
+
+        public static string STATO_EV3 = StringTable.cva(79819);
+
+        public static string STATO_EV4 = StringTable.cva(79819);
+
+        public static string STATO_EV5 = StringTable.cva(79819);
+
+        public static string STATO_EV6 = StringTable.cva(79819);
+
+        public static string STATO_EVD = StringTable.cva(79819);
+
+        public static string STATO_EVR = StringTable.cva(79819);
+
+        public static string STATO_EVFLUX = StringTable.cva(79819);
+
+        public static string STATO_EVGLASS = StringTable.cva(79819);
+
+        public static string STATO_PUMP = StringTable.cva(79819);
+
+        public static string STATO_FAN = StringTable.cva(79819);
+
+        public static string STATO_RESISTANCE = StringTable.cva(79819);
+
+        public static string STATO_VACUUM = StringTable.cva(79819);
+
+        public static string STATO_LS2 = StringTable.cva(79819);
+
+        public static string STATO_RELE1 = StringTable.cva(79819);
+
+        public static string STATO_RELE2 = StringTable.cva(79819);
+
+        public static string STATO_RELE3 = StringTable.cva(79819);
+
+        public static string STATO_RELE4 = StringTable.cva(79819);
+
+        private static SOGLIOLE[] sogliola = new SOGLIOLE[ConstantTable.cvd(530)];
+
+        public static int[] riga_report = new int[ConstantTable.cvd(9)];
+
+        public static string AZIENDA = "";
+
+        public static string EMAIL = "";
+
+        public static bool AGGIORNA_GRAFICO_POMPA = ConstantTable.cvd(2) != 0;
+
+        public static bool AGGIORNA_GRAFICO_INIETTORE = ConstantTable.cvd(2) != 0;
+
+        public static double KRDS = ConstantTable.dfi(121);
+
+        public static int ZRDS = ConstantTable.cvd(215);
+
+        public static double KTEMP = ConstantTable.dfi(122);
+
+        public static int ZTEMP = ConstantTable.cvd(1074);
+
+        public static int DEFAULT_GRADI = ConstantTable.cvd(56);
+
+        public static int MIN_TEMP_TEST = ConstantTable.cvd(42);
+
+        /// <summary>
+        /// Field initializers run in textual order, so DEFAULT_GRADI, KTEMP and ZTEMP must stay
+        /// declared above this line. If they were moved below it, they would still hold 0 when this
+        /// runs. KTEMP is a double, so the division is floating point and the cast truncates toward
+        /// zero. For example, with 40, 0.3 and 10 the sum is 143.33 and the field gets 143. The
+        /// value is computed once, at type initialization, and does not follow later changes to the
+        /// three inputs. KTEMP must not be zero: the resulting infinity has no defined int
+        /// conversion.
+        /// </summary>
+        public static int DEFAULT_TEMPERATURA = (int)(DEFAULT_GRADI / KTEMP + ZTEMP);
+
+        /// <summary>
+        /// KT2, KT3, ZT2 and ZT3 start from the same entries as KTEMP and ZTEMP, but they are
+        /// separate fields. Changing one scale or zero leaves the others unchanged.
+        /// </summary>
+        public static double KT2 = ConstantTable.dfi(122);
+
+        public static int ZT2 = ConstantTable.cvd(1074);
+
+        public static double KT3 = ConstantTable.dfi(122);
+
+        public static int ZT3 = ConstantTable.cvd(1074);
+
+        public static double KSPEED = ConstantTable.dfi(123);
+
+        public static int KF_INJ = ConstantTable.cvd(1075);
+
+        public static int KF_PUMP = ConstantTable.cvd(1076);
+
+        /// <summary>
+        /// Starts from the same entry as DEFAULT_GRADI but is not linked to it after
+        /// initialization.
+        /// </summary>
+        public static int TEMPERATURA_TEST = ConstantTable.cvd(56);
+
+        public static bool resistenza_attiva = ConstantTable.cvd(2) != 0;
+
+        public static bool ventola_attiva = ConstantTable.cvd(2) != 0;
+
+        public static double TEST_FLOWDIVISOR = ConstantTable.dfi(9);
+
+        public static int INJECTIONRATE_ATTUALE = ConstantTable.cvd(24);
+
+        // Valori NUOVA SCHEDA
+
+        public static bool invia_comando_oneshot = ConstantTable.cvd(2) != 0;
+
+        public static string comando_oneshot_dainviare = "";
+
+        public static string[] buffer_oneshot = new string[ConstantTable.cvd(69)];
+
+        public static bool memorizza_risposta_oneshot = ConstantTable.cvd(2) != 0;
+
+        public static bool TERMOREGOLAZIONE = ConstantTable.cvd(2) != 0;
+
+        // Parametri test produzione
+        public static double FLUSSO_INJ = ConstantTable.dfi(8);
+        public static double FLUSSO_PUMP = ConstantTable.dfi(8);
+        public static double FLUSSO_BACKFLOW_PUMP = ConstantTable.dfi(8);
+        /// <summary>
+        /// Created empty rather than null, so Add and Count work before anything is stored.
+        /// </summary>
+        public static List<double> list_stroke = new List<double>();
+        public static List<double> list_rt = new List<double>();
+        public static string messaggio = "";
+
+        public static bool STATO_F1 = ConstantTable.cvd(2) != 0;
+
+        public static bool STATO_F2 = ConstantTable.cvd(2) != 0;
+
+        public static bool STATO_F3 = ConstantTable.cvd(2) != 0;
+
+        public static bool STATO_F4 = ConstantTable.cvd(2) != 0;
+
+        public static bool STATO_F5 = ConstantTable.cvd(2) != 0;
+
+        public static bool STATO_F6 = ConstantTable.cvd(2) != 0;
+
+        public static bool STATO_F7 = ConstantTable.cvd(2) != 0;
+
+        public static bool STATO_F8 = ConstantTable.cvd(2) != 0;
+
+        public static bool STATO_F9 = ConstantTable.cvd(2) != 0;
+
+        public static bool ripristinavideo = ConstantTable.cvd(2) != 0;
+
+        public static string[] statoled = new string[ConstantTable.cvd(42)];
+
+        /// <summary>
+        /// Starts equal to OPERAZIONE_CORRENTE; the two are separate fields and change
+        /// independently.
+        /// </summary>
+        public static string OP_CORRENTE = StringTable.cva(79507);
+
+        public static string FASETEST_CORRENTE = StringTable.cva(79515);
+
+        public static string METODO_CORRENTE = StringTable.cva(79519);
+
+        public static double TENSIONE_HV1 = ConstantTable.dfj(0);
+
+        public static double TENSIONE_HV2 = ConstantTable.dfj(0);
+
+        public static double TEMPERATURA_OLIO = ConstantTable.dfj(0);
+
+        /// <summary>
+        /// Each form below is created once, at type initialization, on the thread that first
+        /// touches Form1, and its controls belong to that thread. A form closed after Show() is
+        /// disposed, and its field keeps referring to the disposed instance.
+        /// </summary>
+        public static FormTestPompa PumpTestForm = new FormTestPompa();
+
+        public static FormTestIniettore InjectorTestForm = new FormTestIniettore();
+
+        public static FormTestFree FreeTestForm = new FormTestFree();
+
+        public static FormDiag DiagnosticsForm = new FormDiag();
+
+        public static FormReports ReportsForm = new FormReports();
+
+        public static FormCreaTest fc = new FormCreaTest();
+
+        public static FormTaratura calibrationForm = new FormTaratura();
+
+        public static FormTaraturaScheda fBoardSetting = new FormTaraturaScheda();
+        
+        public static FormComs fboard = new FormComs();
+
+        public static FormAutoK formautok = new FormAutoK();
+
+        public static FormAttrezzaggioDenso fad = new FormAttrezzaggioDenso();
+
+        public static FormNews fnews = new FormNews();
+
+        public static FormLicense formlicense = new FormLicense();
+
+        public static FormFotoInstallazionePompa fip = new FormFotoInstallazionePompa();
+
+        public static FormInjLimit formlimit = new FormInjLimit();
+
+        public static TESTDRV_CONTINUITY[] testdrv_continuity = new TESTDRV_CONTINUITY[ConstantTable.cvd(23)];
+
+        public static TESTDRV_FUNCTIONALITYUP[] testdrv_functionalityup = new TESTDRV_FUNCTIONALITYUP[ConstantTable.cvd(23)];
+
+        public static TESTDRV_FUNCTIONALITYDOWN[] testdrv_functionalitydown = new TESTDRV_FUNCTIONALITYDOWN[ConstantTable.cvd(23)];
+
+        public static FormCT formct = new FormCT();
+
+        public static FormRawData formrawdata = new FormRawData();
+
+        public static string IP_Address = StringTable.cva(79836);
+
+        public static string PortNumber = StringTable.cva(79853);
+
+        public static string MAC_Address = StringTable.cva(79856);
+
+        public static int STEPS_TEST_LOWSPEED = ConstantTable.cvd(2);
+
+        public static int STEPS_TEST_EFFICIENCY = ConstantTable.cvd(2);
+
+        public static int STEPS_TEST_PRESSURELOST = ConstantTable.cvd(2);
+
+        public static int STEPS_TEST_REGULATOR = ConstantTable.cvd(2);
+
+        public static int STEPS_TEST_DENSOEXT = ConstantTable.cvd(2);
+
+        public static int STEPS_TEST_AIRCLEANING = ConstantTable.cvd(2);
+
+        public static int STEPS_TEST_CALIBRATION = ConstantTable.cvd(2);
+
+        public static int STEPS_TESTDRV_FUNCTIONALITYUP = ConstantTable.cvd(2);
+
+        public static int STEPS_TESTDRV_FUNCTIONALITYDOWN = ConstantTable.cvd(2);
+
+        public static int STEPS_TESTDRV_CONTINUITY = ConstantTable.cvd(2);
+
+        public static int CURRENT_TEST_REGULATOR = ConstantTable.cvd(2);
+
+        public static int CURRENT_TEST_PRESSURELOST = ConstantTable.cvd(2);
+
+        public static int CURRENT_TEST_LOWSPEED = ConstantTable.cvd(2);
+
+        public static int CURRENT_TEST_EFFICIENCY = ConstantTable.cvd(2);
+
+        public static int CURRENT_TEST_DENSOEXT = ConstantTable.cvd(2);
+
+        public static int CURRENT_TEST_CALIBRATION = ConstantTable.cvd(2);
+
+        public static ALLARMI allarme = default(ALLARMI);
+
+        public static DATIPOMPA datipompa = default(DATIPOMPA);
+
+        public static DATIINIETTORE[] datiiniettore = new DATIINIETTORE[ConstantTable.cvd(9)];
+
+        public static PILOTAGGIO_INJ[] pilotaggio_inj = new PILOTAGGIO_INJ[ConstantTable.cvd(9)];
+
+        public static PILOTAGGIO_INJ pilotaggio_denso = default(PILOTAGGIO_INJ);
+
+        public static DATIDRV datidrv = default(DATIDRV);
+
+        public static TEST_AIRCLEANING[] test_aircleaning = new TEST_AIRCLEANING[ConstantTable.cvd(23)];
+
+        public static TEST_LOWSPEED[] test_lowspeed = new TEST_LOWSPEED[ConstantTable.cvd(23)];
+
+        public static TEST_PRESSURELOST[] test_pressurelost = new TEST_PRESSURELOST[ConstantTable.cvd(23)];
+
+        public static TEST_EFFICIENCY[] test_efficiency = new TEST_EFFICIENCY[ConstantTable.cvd(23)];
+
+        public static TEST_REGULATOR[] test_regulator = new TEST_REGULATOR[ConstantTable.cvd(23)];
+
+        public static TEST_DENSOEXT[] test_densoext = new TEST_DENSOEXT[ConstantTable.cvd(23)];
+
+        public static TEST_CALIBRATION[] test_calibration = new TEST_CALIBRATION[ConstantTable.cvd(23)];
+
+        /// <summary>
+        /// customdatitest has the same dimensions, so any index pair valid here is valid there. The
+        /// second dimension equals the length of sogliola, since both use cvd(530).
+        /// </summary>
+        public static DATITEST[,] datitest = new DATITEST[ConstantTable.cvd(9), ConstantTable.cvd(530)];
+
+        public static DATITEST[,] customdatitest = new DATITEST[ConstantTable.cvd(9), ConstantTable.cvd(530)];
+
+        public static COMANDI comando = default(COMANDI);
+
+        public static string[] STRINGA_DI_PILOTAGGIO = new string[ConstantTable.cvd(9)];
+
+        public static int INJCNF = ConstantTable.cvd(2);
+
+        public static byte PiezoBoardChannel = (byte)ConstantTable.cvd(4);
+
+        public static string IsaLetter = "";
+
+        public static bool Piezoboard_ok = ConstantTable.cvd(2) != 0;
+
+        public static bool HW_LL_BRD = ConstantTable.cvd(2) != 0;
+
+        public static bool TicketExpired = ConstantTable.cvd(2) != 0;
+
+        public static int timer_show_message = ConstantTable.cvd(20);
+
+        public static int number_of_channel = ConstantTable.cvd(8);
+
+        public static bool workerBusy = ConstantTable.cvd(2) != 0;
+
+        public static byte info_cr = (byte)ConstantTable.cvd(2);
+    }
+}

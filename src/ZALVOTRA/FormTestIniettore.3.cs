@@ -1,0 +1,267 @@
+namespace ZALVOTRA {
+    using System;
+    using System.Data;
+    using System.IO;
+    using System.Linq;
+    using System.Management;
+    using System.Text;
+    using System.Windows.Forms;
+
+    public partial class FormTestIniettore : Form {
+        /// <summary>
+        /// Resets the injector and test-step tables, then, if the file exists, decrypts it,
+        /// deserializes it and copies its values into the injector slot at IntConstants.cvd(2) and
+        /// that slot's test steps. The result starts as IntConstants.cvd(4) != 0 and changes only
+        /// in the outer catch. A missing file is not an error: the tables stay reset and the
+        /// initial result is returned.
+        /// </summary>
+        private bool LoadInjectorFile(string fileName) {
+            bool result = IntConstants.cvd(4) != 0;
+            byte num = (byte)IntConstants.cvd(2);
+            // num is a byte stepped by IntConstants.cvd(4), so the loop ends only if that step
+            // reaches IntConstants.cvd(9) before the counter passes 255.
+            while(num < IntConstants.cvd(9)) {
+                Form1.datiiniettore[num].QR_SubscriptionNeeded = "";
+                Form1.datiiniettore[num].N8 = "";
+                Form1.datiiniettore[num].N4 = "";
+                Form1.datiiniettore[num].MaxRequiredPressure = IntConstants.cvd(695);
+                Form1.datiiniettore[IntConstants.cvd(2)].TestForResponseTime = "";
+                Form1.datiiniettore[num].N7 = "";
+                Form1.datiiniettore[num].N5 = "";
+                Form1.datiiniettore[IntConstants.cvd(2)].ResponseTime = IntConstants.cvd(2);
+                Form1.datiiniettore[num].N2 = "";
+                Form1.datiiniettore[num].N6 = "";
+                Form1.datiiniettore[num].N3 = "";
+                Form1.datiiniettore[IntConstants.cvd(2)].CharsMap = "";
+                Form1.datiiniettore[num].N1 = "";
+                Form1.datiiniettore[num].G3P_Kit = "";
+                Form1.datiiniettore[num].N10 = "";
+                Form1.datiiniettore[IntConstants.cvd(2)].NominalClass = (byte)IntConstants.cvd(2);
+                // This is the same text the NO_CODING case writes, so a coding type that matches
+                // no case below reads as no coding.
+                Form1.datiiniettore[IntConstants.cvd(2)].CodeType = StringVault.GetString(23085);
+                Form1.datiiniettore[num].N9 = "";
+                Form1.datiiniettore[IntConstants.cvd(2)].Calibration_Id = "";
+                num = (byte)(num + IntConstants.cvd(4));
+            }
+            byte num2 = (byte)IntConstants.cvd(2);
+            // num2 is also a byte, so the same bound rule applies to IntConstants.cvd(530).
+            while(num2 < IntConstants.cvd(530)) {
+                Form1.datitest[IntConstants.cvd(2), num2].CodingFlowRange = IntConstants.dfi(8);
+                Form1.datitest[IntConstants.cvd(2), num2].Resolution = IntConstants.dfi(8);
+                Form1.datitest[IntConstants.cvd(2), num2].Resolution = IntConstants.dfi(8);
+                num2 = (byte)(num2 + IntConstants.cvd(4));
+            }
+            // Any exception from here on, including one thrown while copying fields, ends in the
+            // message and result change at the bottom.
+            try {
+                if(File.Exists(fileName)) {
+                    StreamCipher cipher = new StreamCipher();
+                    FileStream stream = new FileStream(fileName, (FileMode)IntConstants.cvd(5), (FileAccess)IntConstants.cvd(4));
+                    MemoryStream buffer = new MemoryStream();
+                    // A decryption failure only shows a message, and deserialization still runs on
+                    // whatever the buffer holds.
+                    try {
+                        cipher.RewriteTextEntry(stream, buffer);
+                    } catch(Exception) {
+                        MessageBox.Show(StringVault.GetString(23095), StringVault.GetString(23108), (MessageBoxButtons)IntConstants.cvd(2), (MessageBoxIcon)IntConstants.cvd(18));
+                    }
+                    // datr is built before the call so that, if deserialization throws, the copy
+                    // below reads a default ParamData instead of null.
+                    ParamData datr = new ParamData();
+                    try {
+                        datr = DeserializeStreamParam(buffer);
+                    } catch(Exception) {
+                        MessageBox.Show(StringVault.GetString(23116), StringVault.GetString(23108), (MessageBoxButtons)IntConstants.cvd(2), (MessageBoxIcon)IntConstants.cvd(18));
+                    }
+                    // Every file value goes to the slot at IntConstants.cvd(2), except G3P_Kit,
+                    // which is written through INIETTORE_DA_TESTARE.
+                    Form1.datiiniettore[IntConstants.cvd(2)].InjectorCode = datr.Injname;
+                    Form1.datiiniettore[IntConstants.cvd(2)].PulseFileName = datr.Profile;
+                    Form1.datiiniettore[IntConstants.cvd(2)].NewPulseFileName = datr.NewProfile;
+                    Form1.datiiniettore[IntConstants.cvd(2)].Release = datr.DataParam;
+                    Form1.datiiniettore[IntConstants.cvd(2)].Points = (byte) datr.Points;
+                    Form1.datiiniettore[IntConstants.cvd(2)].Manufacturer = datr.Manufacturer;
+                    Form1.datiiniettore[IntConstants.cvd(2)].Model = datr.Model;
+                    // The kit text is written only when RequiredKit equals IntConstants.cvd(4).
+                    if((int) datr.RequiredKit == IntConstants.cvd(4)) {
+                        Form1.datiiniettore[INIETTORE_DA_TESTARE].G3P_Kit = StringVault.GetString(23146);
+                    }
+                    Form1.datiiniettore[IntConstants.cvd(2)].QR_SubscriptionNeeded = datr.SubscriptionNeeded;
+                    // InjectorType is not reset by the clearing loop, so a type value other than
+                    // these two keeps whatever an earlier load left there.
+                    if((byte) datr.InjType == 0) {
+                        Form1.datiiniettore[IntConstants.cvd(2)].InjectorType = StringVault.GetString(23150);
+                    }
+                    else if((byte) datr.InjType == IntConstants.cvd(4)) {
+                        Form1.datiiniettore[IntConstants.cvd(2)].InjectorType = StringVault.GetString(23159);
+                    }
+                    EncodingType codeType = datr.CodeType;
+                    // Each coded type sets both the code text and how many code characters to
+                    // expect. NO_CODING sets only the text, so NumberOfCodeChars keeps its
+                    // previous value.
+                    switch(codeType) {
+                        case EncodingType.NO_CODING:
+                            Form1.datiiniettore[IntConstants.cvd(2)].CodeType = StringVault.GetString(23085);
+                            break;
+
+                        case EncodingType.TYPE_0:
+                            Form1.datiiniettore[IntConstants.cvd(2)].CodeType = StringVault.GetString(23165);
+                            Form1.datiiniettore[IntConstants.cvd(2)].NumberOfCodeChars = IntConstants.cvd(11);
+                            break;
+
+                        case EncodingType.TYPE_1:
+                            Form1.datiiniettore[IntConstants.cvd(2)].CodeType = StringVault.GetString(23167);
+                            Form1.datiiniettore[IntConstants.cvd(2)].NumberOfCodeChars = IntConstants.cvd(8);
+                            break;
+
+                        case EncodingType.TYPE_2:
+                            Form1.datiiniettore[IntConstants.cvd(2)].CodeType = StringVault.GetString(23169);
+                            Form1.datiiniettore[IntConstants.cvd(2)].NumberOfCodeChars = IntConstants.cvd(9);
+                            break;
+
+                        case EncodingType.TYPE_3:
+                            Form1.datiiniettore[IntConstants.cvd(2)].CodeType = StringVault.GetString(23171);
+                            Form1.datiiniettore[IntConstants.cvd(2)].NumberOfCodeChars = IntConstants.cvd(10);
+                            break;
+
+                        case EncodingType.TYPE_4:
+                            Form1.datiiniettore[IntConstants.cvd(2)].CodeType = StringVault.GetString(23173);
+                            Form1.datiiniettore[IntConstants.cvd(2)].NumberOfCodeChars = IntConstants.cvd(11);
+                            break;
+
+                        case EncodingType.TYPE_5:
+                            Form1.datiiniettore[IntConstants.cvd(2)].CodeType = StringVault.GetString(23175);
+                            Form1.datiiniettore[IntConstants.cvd(2)].NumberOfCodeChars = IntConstants.cvd(9);
+                            break;
+
+                        case EncodingType.TYPE_6:
+                            Form1.datiiniettore[IntConstants.cvd(2)].CodeType = StringVault.GetString(23177);
+                            Form1.datiiniettore[IntConstants.cvd(2)].NumberOfCodeChars = IntConstants.cvd(12);
+                            break;
+
+                        case EncodingType.TYPE_7:
+                            Form1.datiiniettore[IntConstants.cvd(2)].CodeType = StringVault.GetString(23179);
+                            Form1.datiiniettore[IntConstants.cvd(2)].NumberOfCodeChars = IntConstants.cvd(12);
+                            break;
+                    }
+                    Form1.datiiniettore[IntConstants.cvd(2)].ResponseTime = datr.ResponseTime;
+                    Form1.datiiniettore[IntConstants.cvd(2)].CheckSum_M = datr.Checksum_M;
+                    Form1.datiiniettore[IntConstants.cvd(2)].Calibration_Id = Convert.ToString(datr.Calibration_Id);
+                    Form1.datiiniettore[IntConstants.cvd(2)].IsaVNP = datr.IsaVnp;
+                    // The index is incremented before each step is written, so the first step
+                    // lands at IntConstants.cvd(4) + IntConstants.cvd(4), not at
+                    // IntConstants.cvd(4).
+                    INDICE_TEST = IntConstants.cvd(4);
+                    Form1.datiiniettore[IntConstants.cvd(2)].N3 = datr.Note3;
+                    Form1.datiiniettore[IntConstants.cvd(2)].N4 = datr.Note4;
+                    Form1.datiiniettore[IntConstants.cvd(2)].N9 = datr.Note9;
+                    Form1.datiiniettore[IntConstants.cvd(2)].N10 = datr.Note10;
+                    Form1.datiiniettore[IntConstants.cvd(2)].N5 = datr.Note5;
+                    Form1.datiiniettore[IntConstants.cvd(2)].N6 = datr.Note6;
+                    Form1.datiiniettore[IntConstants.cvd(2)].IsaVLP = datr.IsaVlp;
+                    Form1.datiiniettore[IntConstants.cvd(2)].IsaVMP = datr.IsaVmp;
+                    Form1.datiiniettore[IntConstants.cvd(2)].IsaL = datr.IsaLow;
+                    Form1.datiiniettore[IntConstants.cvd(2)].IsaV = datr.IsaVolume;
+                    Form1.datiiniettore[IntConstants.cvd(2)].N7 = datr.Note7;
+                    Form1.datiiniettore[IntConstants.cvd(2)].N8 = datr.Note8;
+                    Form1.datiiniettore[IntConstants.cvd(2)].NominalClass = (byte) datr.NominalClass;
+                    Form1.datiiniettore[IntConstants.cvd(2)].CharsMap = datr.CharsMap;
+                    Form1.datiiniettore[IntConstants.cvd(2)].N1 = datr.Note1;
+                    Form1.datiiniettore[IntConstants.cvd(2)].N2 = datr.Note2;
+                    Form1.datiiniettore[IntConstants.cvd(2)].ImageFileName = datr.ImageFileName;
+                    Form1.datiiniettore[IntConstants.cvd(2)].K_Coefficient = datr.K_Coefficient;
+                    Form1.datiiniettore[IntConstants.cvd(2)].TestForResponseTime = datr.TestForResponseTime;
+                    Form1.datiiniettore[IntConstants.cvd(2)].MaxRequiredPressure = datr.MaxRequiredPressure;
+                    // Steps are written in list order to consecutive indexes, and an empty list
+                    // writes none.
+                    foreach(TestData current in datr.ListTestData) {
+                        INDICE_TEST += IntConstants.cvd(4);
+                        // Info has to be set first because the else branch builds Name from it.
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Info = current.NameTest;
+                        // A TP holding either marker is used alone as the name, with Info cleared.
+                        // Any other TP becomes TP, separator, then test name.
+                        if(current.TP.Contains(StringVault.GetString(23181)) || current.TP.Contains(StringVault.GetString(23185))) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Info = "";
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Name = current.TP;
+                        }
+                        else {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Name = string.Concat(current.TP, StringVault.GetString(23188), Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Info);
+                        }
+                        // TestTime and AdjustingTime both come from TimeAdj.
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].TestTime = current.TimeAdj;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].AdjustingTime = current.TimeAdj;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].MeasurementTime = current.TimeMeas;
+                        // Measurement values other than these two fall back to the last text.
+                        if((byte) current.Measurement == IntConstants.cvd(1)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Measurement = StringVault.GetString(23190);
+                        }
+                        else if((byte) current.Measurement == IntConstants.cvd(4)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Measurement = StringVault.GetString(23213);
+                        }
+                        else {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Measurement = StringVault.GetString(23223);
+                        }
+                        // CodeField has no fallback, so an unlisted value keeps the text already
+                        // stored at this index.
+                        if((int) current.CodeField == 0) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodeField = StringVault.GetString(23228);
+                        }
+                        else if((int) current.CodeField == IntConstants.cvd(4)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodeField = StringVault.GetString(23233);
+                        }
+                        else if((int) current.CodeField == IntConstants.cvd(5)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodeField = StringVault.GetString(23234);
+                        }
+                        else if((int) current.CodeField == IntConstants.cvd(6)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodeField = StringVault.GetString(23239);
+                        }
+                        else if((int) current.CodeField == IntConstants.cvd(1)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodeField = StringVault.GetString(23243);
+                        }
+                        else if((int) current.CodeField == IntConstants.cvd(9)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodeField = StringVault.GetString(23244);
+                        }
+                        else if((int) current.CodeField == IntConstants.cvd(11)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodeField = StringVault.GetString(23248);
+                        }
+                        else if((int) current.CodeField == IntConstants.cvd(10)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodeField = StringVault.GetString(23252);
+                        }
+                        else if((int) current.CodeField == IntConstants.cvd(12)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodeField = StringVault.GetString(23256);
+                        }
+                        else if((int) current.CodeField == IntConstants.cvd(13)) {
+                            Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodeField = StringVault.GetString(23260);
+                        }
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].MotorSpeed = current.RPM;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].NominalFlow = current.Target;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].InjectionRate = current.InjectionRate;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].TotalPulseTime = current.Pulse;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].SettedPressure = current.Pressure;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].CodingFlowRange = current.CodingFlowRange;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].MaxCorrection = current.MaxCorrection;
+                        // FlowDivisor is inversely proportional to the step's InjectionRate, so
+                        // doubling the rate halves it.
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].FlowDivisor = IntConstants.dfi(36) / current.InjectionRate;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].FlowRange = current.Tolerance;
+                        // The direct nominal flow and the direct flow range copy the same Target
+                        // and Tolerance as NominalFlow and FlowRange.
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].DirectNominalFlow = current.Target;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Resolution = current.Resolution;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Pulser_HV = current.Pulser_HV;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].Position = current.Position;
+                        Form1.datitest[IntConstants.cvd(2), INDICE_TEST].DirectFlowRange = current.Tolerance;
+                    }
+                }
+            } catch(Exception) {
+                // Only a failure that escapes to this catch turns the result into
+                // IntConstants.cvd(2) != 0. Tables already written before the failure keep their
+                // partial contents.
+                result = IntConstants.cvd(2) != 0;
+                MessageBox.Show(StringVault.GetString(23264), StringVault.GetString(23108), (MessageBoxButtons)IntConstants.cvd(2), (MessageBoxIcon)IntConstants.cvd(18));
+            }
+            return result;
+        }
+    }
+}

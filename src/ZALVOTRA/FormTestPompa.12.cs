@@ -1,0 +1,31 @@
+namespace ZALVOTRA
+{
+    using apparecchiature;
+    using Controllo;
+    using DGW;
+    using GDIb;
+    using log4net;
+    using Logger;
+    using Parser;
+    using ZALVOTRA.Strutture;
+    using System.Runtime.CompilerServices;
+    using System.Windows.Forms;
+    using Uscite;
+
+    public partial class FormTestPompa : Form
+    {
+        // Nested Types
+        
+        public struct PROGRAMMA_DI_TEST
+        {
+            /// <summary>
+            /// Null in a default-constructed struct, so check it before display or comparison.
+            /// </summary>
+            public string nome_test;
+            /// <summary>
+            /// Zero by default.
+            /// </summary>
+            public int numero_test;
+        }
+    }
+}
