@@ -6,9 +6,7 @@ using System.IO.Ports;
 using System.Management;
 using FTD2XX_NET;
 
-using Rabotti.BarCode;
-using ZALVOTRA.Connections;
-using ZALVOTRA.Tester_Flusso_Dinamico;
+using Connections;
 using log4net;
 
 

@@ -3,25 +3,16 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using GestioneFile;
 using System.Threading;
 using System.IO;
-using SerialNamespace;
-using CommandManager;
 using System.Management;
-using UsbHandle;
-using TrayNotification;
-using ZALVOTRA.Global;
 using System.IO.Ports;
 using System.Net.NetworkInformation;
-using PID = ZALVOTRA.PID;
 
 
-using DensoHydraulicTests;
 using Db4objects.Db4o;
 using System.Drawing.Drawing2D;
 using Microsoft.Win32;
-using CryptoLib_40;
 using System.Reflection.Emit;
 
 using Connections;

@@ -7,7 +7,6 @@ using System.Management;
 using Connections;
 using System.Xml.Serialization;
 using Db4objects.Db4o;
-using Db4objects.Db4o.Query;
 
 namespace ZALVOTRA
 {

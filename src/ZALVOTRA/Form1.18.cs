@@ -8,12 +8,7 @@ using System.Runtime.InteropServices;
 using System.Management;
 using Microsoft.Win32;
 using log4net;
-using CommonUtility;
 using Connections;
-using ZALVOTRA.DataType;
-using ZALVOTRA.SubPanels;
-using Updater;
-using ZALVOTRA.Database;
 
 namespace ZALVOTRA
 {

@@ -6,16 +6,7 @@ using System.Windows.Forms;
 
 using Connections;
 using ZALVOTRA.Properties;
-using ZALVOTRA.Menu;
-using ZALVOTRA.Source.CommAviso;
-using ZALVOTRA.License;
-using ZALVOTRA.MsgToCoder;
-using ZALVOTRA.Avvisi__Eventi__Report;
-using ZALVOTRA.Setup;
 using Dundas.Gauges.WinControl;
-using ZALVOTRA.Eccezioni;
-using ZALVOTRA.CfgReader;
-using ZALVOTRA.Logger;
 
 namespace ZALVOTRA
 {

@@ -15,15 +15,12 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 using Connections;
-using DataBaseNav;
 using log4net;
 using log4net.Appender;
 using log4net.Core;
 using log4net.Layout;
 using log4net.Repository.Hierarchy;
 using ZALVOTRA;
-using Tortevia;
-using WinBarCode;
 
 namespace ZALVOTRA
 {

@@ -161,11 +161,6 @@ namespace ZALVOTRA
 
         public static string ID_INFO = "";
 
-        /// <summary>
-        /// String arrays start with every slot null, not "", until each one is assigned. The same
-        /// holds for OLD_CODICE, NEW_CODICE, buffer_oneshot, statoled and STRINGA_DI_PILOTAGGIO.
-        /// </summary>
-        public static string[] MAC_COMPUTER = new string[ConstantTable.cvd(23)];
 
         public static bool COMUNICA_VIA_LAN = ConstantTable.cvd(4) != 0;
 
@@ -245,13 +240,13 @@ namespace ZALVOTRA
 
         public static bool visualizza_sensore_pompa_input = ConstantTable.cvd(2) != 0;
 
-        public static double KP_TP = ConstantTable.dfi(118);
+        public static float KP_TP = ConstantTable.dfi(118);
 
         public static int ZP_TP = ConstantTable.cvd(2);
 
-        public static double KP_IP = ConstantTable.dfi(119);
+        public static float KP_IP = ConstantTable.dfi(119);
 
-        public static double IP_IP = ConstantTable.dfi(31);
+        public static float IP_IP = ConstantTable.dfi(31);
 
         public static FormSplashScreen fss = new FormSplashScreen();
 
@@ -275,7 +270,7 @@ namespace ZALVOTRA
 
         public static bool porta_coder_exist = ConstantTable.cvd(2) != 0;
 
-        public static double KDivisor = ConstantTable.dfi(120);
+        public static float KDivisor = ConstantTable.dfi(120);
 
         public static int COMANDO_CICLICO_CODER = ConstantTable.cvd(4);
 
@@ -321,9 +316,7 @@ namespace ZALVOTRA
 
         public static bool temperature_sensor_install = ConstantTable.cvd(4) != 0;
 
-        public static INCT[] inct = new INCT[ConstantTable.cvd(54)];
 
-        public static COUNTERS Counters = default(COUNTERS);
 
         public static C3iConnection Conn_C3I = new C3iConnection();
 
@@ -385,11 +378,11 @@ namespace ZALVOTRA
 
         public static bool CODITEC_SENSOR = ConstantTable.cvd(4) != 0;
 
-        public static double TEMPO_RISPOSTA = ConstantTable.dfi(8);
+        public static float TEMPO_RISPOSTA = ConstantTable.dfi(8);
 
-        public static double TEMPO_RISPOSTA_CODICE_ORIGINALE = ConstantTable.dfi(8);
+        public static float TEMPO_RISPOSTA_CODICE_ORIGINALE = ConstantTable.dfi(8);
 
-        public static double TEMPERATURA_RICIRCOLO = ConstantTable.dfi(8);
+        public static float TEMPERATURA_RICIRCOLO = ConstantTable.dfi(8);
 
         public static bool NUOVA_VERSIONE = ConstantTable.cvd(2) != 0;
 
@@ -519,19 +512,12 @@ namespace ZALVOTRA
 
         public static double T3_ATTUALE = ConstantTable.dfj(0);
 
-        public static STORAGE storagedata = default(STORAGE);
 
-        public static double[] ultimapressione = new double[ConstantTable.cvd(83)];
 
-        public static double[] ultimoflux = new double[ConstantTable.cvd(13)];
 
-        public static double[] ultimofluxpompa = new double[ConstantTable.cvd(25)];
 
-        public static double[] ultimotempolio = new double[ConstantTable.cvd(13)];
 
-        public static double[] ultimotempolio_uscita = new double[ConstantTable.cvd(13)];
 
-        public static double[] ultimopresalim_pompa = new double[ConstantTable.cvd(13)];
 
         public static bool INTERNET = ConstantTable.cvd(2) != 0;
 
@@ -549,16 +535,10 @@ namespace ZALVOTRA
 
         public static string INVERTER_UTILIZZATO = StringTable.cva(79825);
 
-        /// <summary>
-        /// The second dimension equals the length of inct, since both use cvd(54).
-        /// </summary>
-        public static DATATEST[,] datatest = new DATATEST[ConstantTable.cvd(9), ConstantTable.cvd(54)];
 
         public static string iniettore_corrente = "";
 
-        public static string[] OLD_CODICE = new string[ConstantTable.cvd(9)];
 
-        public static string[] NEW_CODICE = new string[ConstantTable.cvd(9)];
 
         public static string STATO_MOTORE = StringTable.cva(79819);
 
@@ -600,9 +580,7 @@ namespace ZALVOTRA
 
         public static string STATO_RELE4 = StringTable.cva(79819);
 
-        private static SOGLIOLE[] sogliola = new SOGLIOLE[ConstantTable.cvd(530)];
 
-        public static int[] riga_report = new int[ConstantTable.cvd(9)];
 
         public static string AZIENDA = "";
 
@@ -612,11 +590,11 @@ namespace ZALVOTRA
 
         public static bool AGGIORNA_GRAFICO_INIETTORE = ConstantTable.cvd(2) != 0;
 
-        public static double KRDS = ConstantTable.dfi(121);
+        public static float KRDS = ConstantTable.dfi(121);
 
         public static int ZRDS = ConstantTable.cvd(215);
 
-        public static double KTEMP = ConstantTable.dfi(122);
+        public static float KTEMP = ConstantTable.dfi(122);
 
         public static int ZTEMP = ConstantTable.cvd(1074);
 
@@ -639,15 +617,15 @@ namespace ZALVOTRA
         /// KT2, KT3, ZT2 and ZT3 start from the same entries as KTEMP and ZTEMP, but they are
         /// separate fields. Changing one scale or zero leaves the others unchanged.
         /// </summary>
-        public static double KT2 = ConstantTable.dfi(122);
+        public static float KT2 = ConstantTable.dfi(122);
 
         public static int ZT2 = ConstantTable.cvd(1074);
 
-        public static double KT3 = ConstantTable.dfi(122);
+        public static float KT3 = ConstantTable.dfi(122);
 
         public static int ZT3 = ConstantTable.cvd(1074);
 
-        public static double KSPEED = ConstantTable.dfi(123);
+        public static float KSPEED = ConstantTable.dfi(123);
 
         public static int KF_INJ = ConstantTable.cvd(1075);
 
@@ -663,7 +641,7 @@ namespace ZALVOTRA
 
         public static bool ventola_attiva = ConstantTable.cvd(2) != 0;
 
-        public static double TEST_FLOWDIVISOR = ConstantTable.dfi(9);
+        public static float TEST_FLOWDIVISOR = ConstantTable.dfi(9);
 
         public static int INJECTIONRATE_ATTUALE = ConstantTable.cvd(24);
 
@@ -673,21 +651,15 @@ namespace ZALVOTRA
 
         public static string comando_oneshot_dainviare = "";
 
-        public static string[] buffer_oneshot = new string[ConstantTable.cvd(69)];
 
         public static bool memorizza_risposta_oneshot = ConstantTable.cvd(2) != 0;
 
         public static bool TERMOREGOLAZIONE = ConstantTable.cvd(2) != 0;
 
         // Parametri test produzione
-        public static double FLUSSO_INJ = ConstantTable.dfi(8);
-        public static double FLUSSO_PUMP = ConstantTable.dfi(8);
-        public static double FLUSSO_BACKFLOW_PUMP = ConstantTable.dfi(8);
-        /// <summary>
-        /// Created empty rather than null, so Add and Count work before anything is stored.
-        /// </summary>
-        public static List<double> list_stroke = new List<double>();
-        public static List<double> list_rt = new List<double>();
+        public static float FLUSSO_INJ = ConstantTable.dfi(8);
+        public static float FLUSSO_PUMP = ConstantTable.dfi(8);
+        public static float FLUSSO_BACKFLOW_PUMP = ConstantTable.dfi(8);
         public static string messaggio = "";
 
         public static bool STATO_F1 = ConstantTable.cvd(2) != 0;
@@ -710,7 +682,6 @@ namespace ZALVOTRA
 
         public static bool ripristinavideo = ConstantTable.cvd(2) != 0;
 
-        public static string[] statoled = new string[ConstantTable.cvd(42)];
 
         /// <summary>
         /// Starts equal to OPERAZIONE_CORRENTE; the two are separate fields and change
@@ -763,11 +734,8 @@ namespace ZALVOTRA
 
         public static FormInjLimit formlimit = new FormInjLimit();
 
-        public static TESTDRV_CONTINUITY[] testdrv_continuity = new TESTDRV_CONTINUITY[ConstantTable.cvd(23)];
 
-        public static TESTDRV_FUNCTIONALITYUP[] testdrv_functionalityup = new TESTDRV_FUNCTIONALITYUP[ConstantTable.cvd(23)];
 
-        public static TESTDRV_FUNCTIONALITYDOWN[] testdrv_functionalitydown = new TESTDRV_FUNCTIONALITYDOWN[ConstantTable.cvd(23)];
 
         public static FormCT formct = new FormCT();
 
@@ -815,39 +783,22 @@ namespace ZALVOTRA
 
         public static DATIPOMPA datipompa = default(DATIPOMPA);
 
-        public static DATIINIETTORE[] datiiniettore = new DATIINIETTORE[ConstantTable.cvd(9)];
 
-        public static PILOTAGGIO_INJ[] pilotaggio_inj = new PILOTAGGIO_INJ[ConstantTable.cvd(9)];
 
-        public static PILOTAGGIO_INJ pilotaggio_denso = default(PILOTAGGIO_INJ);
 
         public static DATIDRV datidrv = default(DATIDRV);
 
-        public static TEST_AIRCLEANING[] test_aircleaning = new TEST_AIRCLEANING[ConstantTable.cvd(23)];
 
-        public static TEST_LOWSPEED[] test_lowspeed = new TEST_LOWSPEED[ConstantTable.cvd(23)];
 
-        public static TEST_PRESSURELOST[] test_pressurelost = new TEST_PRESSURELOST[ConstantTable.cvd(23)];
 
-        public static TEST_EFFICIENCY[] test_efficiency = new TEST_EFFICIENCY[ConstantTable.cvd(23)];
 
-        public static TEST_REGULATOR[] test_regulator = new TEST_REGULATOR[ConstantTable.cvd(23)];
 
-        public static TEST_DENSOEXT[] test_densoext = new TEST_DENSOEXT[ConstantTable.cvd(23)];
 
-        public static TEST_CALIBRATION[] test_calibration = new TEST_CALIBRATION[ConstantTable.cvd(23)];
 
-        /// <summary>
-        /// customdatitest has the same dimensions, so any index pair valid here is valid there. The
-        /// second dimension equals the length of sogliola, since both use cvd(530).
-        /// </summary>
-        public static DATITEST[,] datitest = new DATITEST[ConstantTable.cvd(9), ConstantTable.cvd(530)];
 
-        public static DATITEST[,] customdatitest = new DATITEST[ConstantTable.cvd(9), ConstantTable.cvd(530)];
 
         public static COMANDI comando = default(COMANDI);
 
-        public static string[] STRINGA_DI_PILOTAGGIO = new string[ConstantTable.cvd(9)];
 
         public static int INJCNF = ConstantTable.cvd(2);
 
@@ -859,9 +810,7 @@ namespace ZALVOTRA
 
         public static bool HW_LL_BRD = ConstantTable.cvd(2) != 0;
 
-        public static bool TicketExpired = ConstantTable.cvd(2) != 0;
 
-        public static int timer_show_message = ConstantTable.cvd(20);
 
         public static int number_of_channel = ConstantTable.cvd(8);
 

@@ -3,8 +3,6 @@ using System.IO.Ports;
 using System.Timers;
 using System.Windows.Forms;
 using Connections;
-using Tortevia;
-using Parameters;
 
 
 namespace ZALVOTRA

@@ -8,8 +8,6 @@ using System.IO;
 using System.Management;
 using System.Windows.Forms;
 using Connections;
-using ZALVOTRA.BC;
-using ZALVOTRA.Global;
 using ZALVOTRA.Properties;
 
 #endregion

@@ -7,7 +7,6 @@ using System.IO.Ports;
 using System.Xml.Serialization;
 using Db4objects.Db4o;
 using System.Windows.Forms;
-using RaliMasterSetLib;
 using Connections;
 
 namespace ZALVOTRA

@@ -40,146 +40,75 @@ namespace ZALVOTRA
         //------------------------------------------- FINE SQL Global variables ------------------------------------------- 
 
         //VARIABILI DI FORM1
-        public static string VERSIONE_SOFTWARE;
-        /// <summary>
-        /// CURRENT_VER, INTERNET_VER, ULTIMA_VERSIONE and lastKnownVersion are all short, so a
-        /// version number can be at most 32767. Putting an int into one needs a cast, which wraps
-        /// silently when unchecked: 40000 becomes 40000 − 65536 = −25536, which then compares as
-        /// older than every real version.
-        /// </summary>
-        public static short CURRENT_VER;
-        public static string VERSIONE_FIRMWARE;
-        public static string MATRICOLA_SCHEDA;
         public static string VERSIONE_FIRMWARE_SERIALE;
-        public static string SERIAL;
-
-        public static string PAYOFF;
-        public static bool INVALID_PAR;
-
-        public static string OLD_OPERAZIONE_CORRENTE;
-        public static string OPERAZIONE_CORRENTE; //operazione corrente in corso - questa operazione viene copiata nel campo finale del database prima di iniziare un nuovo comando (di misura o di impostazione)
-        public static string log_operazione;
 
 
 
 
-        public static int MAX_SPEED;
-        public static int MAX_BAR;
+
+
         /// <summary>
         /// StreamWriter buffers its output. Text that has not been flushed is lost unless the
         /// writer is flushed or disposed before the program exits.
         /// </summary>
         public StreamWriter sw_service;
 
-        public static bool rimuove_ACK; //variabile di supporto per rimuovere ack all'inizio della ricezione della risposta, in modo da non tenere conto dell'ack quando stimo il tempo di risposta utilizzando il bit di start e stop (e quindi non uso l'ACK al calcolo del tempo di risposta)
-        public static bool azzera_tempo_risposta; //variabile di supporto per avere il tempo di risposta pulito dall'ack
 
         //VARIABILI DI FORM1
 
 
-        public static bool verifica_chiusura; //realizzata per far chiudere tutto il software senza dover ricliccare su x
 
-        public static string CODICE_PROGRAMMA_TEST;
         /// <summary>
         /// Holds DateTime.MinValue until a test start writes it.
         /// </summary>
         public static DateTime INIZIO_TEST;
 
-        public static string CPU_INFO;
-        public static string HDD_INFO;
-        public static string ID_INFO;
 
         /// <summary>
         /// Fixed at 100 slots, 0..99. Unfilled entries are null, and a 101st address would throw
         /// IndexOutOfRangeException.
         /// </summary>
         public static string[] MAC_COMPUTER = new string[100];
-        public static bool COMUNICA_VIA_LAN;
 
-        public static string INTESTAZIONE; //variabile che contiene tutto l'indirizzo da dove è partita la stringa di transmissione
         /// <summary>
         /// Taken once from local time when Form1's static fields are initialised. That happens no
         /// later than the first use of one of them, not when the window is shown.
         /// </summary>
         public static DateTime DATA_START_SOFTWARE = DateTime.Now;
 
-        public static bool partenza_pid; //variabile di continuo test senza premere continuamente yes
 
         //configurazione macchina
-        public static string MACHINE;
 
         public static bool bench_evolution;
         public static bool impulsatore;
         public static string com_impulsatore;
 
         //release inizializzazioni
-        public static string LINGUA;
-        public static string RELEASE_PARAMETRI;
-        public static int VER_C;
-        public static string RELEASE_BOSCH;
-        public static string RELEASE_DELPHI;
-        public static string RELEASE_DENSO;
-        public static string RELEASE_CATERPILLAR;
-        public static string RELEASE_SIEMENS;
 
-        public static string INDIRIZZO_IP; //variabile relativa all'indirizzo ip dell'utente
         //UTENZA
-        public static string LOGIN;
-        public static bool cambiauser;
 
         //SIMULATORE
-        public static bool SIMULATORE;
-        public static bool SIMULATORE_INJ;
-        public static bool BLOCCA_CODIFICA;
-        public static bool velocizza_test;
-        private static int ReadCycleBase;
 
         //variabile logging portate
-        public static bool LOGGA_PORTATE;
-
-        public static bool forza_stato_vacuum_on;
-        public static bool forza_stato_vacuum_off;
-
-        public static bool disattiva_vacuum; //variabile di memorizzazione presenza pompa, serve per disattivare il vacuum in assenza della pompa
 
 
 
-        public static bool RICHIEDI_VELOCITA;
-        public static bool RICHIEDI_PRESSIONE;
+
+
 
         //variabili bottoni attivabili
-        public static bool F1_DISABLED;
-        public static bool F2_DISABLED;
-        public static bool F3_DISABLED;
-        public static bool F4_DISABLED;
-        public static bool F5_DISABLED;
-        public static bool F6_DISABLED;
-        public static bool F7_DISABLED;
-        public static bool F8_DISABLED;
 
 
 
-        public static int ticktick;
 
         //VARIABILI SENSORI - TEMP E PRESSIONE POMPA
-        public static bool SENSORE_PRESSIONE_POMPA_INTERNA;
-        public static bool SENSORE_PRESSIONE_POMPA_INPUT;
-        public static bool visualizza_sensore_pompa_interna;
-        public static bool visualizza_sensore_pompa_input;
         public static double PRESSIONE_INTERNA_POMPA;
         public static double PRESSIONE_INPUT_POMPA;
-        public static float KP_TP;
-        public static int ZP_TP;
-        public static float KP_IP;
-        public static float IP_IP;
 
 
-        public static FormSplashScreen fss;
 
         //VARIABILI SENSORI - TEMP E PRESSIONE POMPA
 
-        public static bool PUMP_BACKFLOW;
-        public static bool DELTAT_CLASSICO;
 
         /// <summary>
         /// Raw byte readings, so each one stays within 0..255.
@@ -187,46 +116,28 @@ namespace ZALVOTRA
         public byte RAW_t1;
         public byte RAW_t2;
 
-        public static bool TESTCOOLING_INCORSO;
 
 
         //Variabili test di cooling
-        public static int TEMPO_RISPOSTA_RILEVATO; //lettura del tempo di risposta rilevato dalla scheda con il test di cooling
         //Variabili test di cooling
 
-        public static int OFFSET_TEMPO_RISPOSTA;
 
         public static int BUF_RT_LEN;
         public static int TRIGGER_RT; //trigger del realtime sul tempo di raggiungimento del tempo di risposta
 
 
         //Variabili per conoscere le linee di comunicazione in uso
-        public static bool ANSWER_CONNESSO;
-        public static bool QRCODER_CONNESSO;
-        public static bool IICCODER_CONNESSO;
-        public static bool LICENZA_IIC_OK;
         public static string iic_code;
         public static string IIC_CODER_VERSION;
         public static string IIC_SERIAL_NUMBER;
-        public static bool porta_coder_exist;
         //Variabili per conoscere le linee di comunicazione in uso
 
 
-        public static float KDivisor;
-        public static int COMANDO_CICLICO_CODER; //variabile di comando ciclico del coder
 
 
 
 
         //globali per la telemetria
-        public static int iID_TelemetriaInizio;
-        /// <summary>
-        /// Null until an array is assigned, so indexing it before then throws
-        /// NullReferenceException.
-        /// </summary>
-        public static int[] iID_TestTestata;
-        public static int iID_TestTestataPompa;
-        public static int iID_TelemCom2;
         private bool sensorReadPending;
         private bool coderReplyPending;
         private bool pumpCommandPending;
@@ -236,33 +147,16 @@ namespace ZALVOTRA
         private bool alarmAcknowledged;
 
         //abilita invio dati telemetria
-        public static bool ATTIVA_TELEMETRIA;
-        public static string operazione_telemetria;
-        public static bool ABILITA_HP0;
-        public static bool ABILITA_HP2;
 
-        /// <summary>
-        /// The six alarm id arrays also start null and follow the same rule.
-        /// </summary>
-        public static int[] iID_TestTestata_Allarmi_TERMOSTATO;
-        public static int[] iID_TestTestata_Allarmi_PRESSOSTATO;
-        public static int[] iID_TestTestata_Allarmi_INVERTER1;
-        public static int[] iID_TestTestata_Allarmi_INVERTER2;
-        public static int[] iID_TestTestata_Allarmi_MINOIL;
-        public static int[] iID_TestTestata_Allarmi_SPORTELLO;
         public static DateTime dtPar;
-        public static int iId_TipoTest;
 
 
 
-        public static int riga;
 
 
-        public static str_PressureRamp currPressureRamp;
 
 
         //VARIABILI Directly Temperature form
-        public static bool temperature_sensor_install;
         //VARIABILI Directly Temperature form
 
 
@@ -274,83 +168,48 @@ namespace ZALVOTRA
 
         public string risposta_seriale;
 
-        public static C3iConnection Conn_C3I;
 
         public int tick_coder;
 
 
 
-        public static bool chiedi_magic;
-        public static bool invia_risposta_magic;
-        public static bool invia_attivazione_coder;
-        public static bool blocca_invio_release;
 
 
 
-        public static bool memorizza_codice_c3i;
-        public static int iniettore_C3I;
 
         /// <summary>
         /// Fixed at 100 ints, indexes 0..99, all starting at 0.
         /// </summary>
         public static int[] buffer_tempo_risposta = new int[100];
 
-        public static bool vialibera_coder;
-        public static bool invia_comando_coder;
-
-        public static bool intercetta_risposta;
-
-        public static bool CODER_LICENZA_ERRATA;
 
 
-        public static string fase_coder;
 
 
-        public static string bytes_letti_dll;
 
 
-        public static int TRIGGER_DA_INVIARE;
-        public static int TRIGGER2_DA_INVIARE;
-        public static bool visualizza_tempo_risposta;
 
 
-        public static int bytes_attesi;
+
+
 
 
 
         public FTDI ftdi;
 
-        public static int tick5sec;
-        public static int tick60sec;
-        public static int secondi_in_allarme_pressostato;
 
         public int tick10;
 
-        public static bool pid_gia_attivato;
 
-        public static bool DENSO_EXT_ABSENT;
-        public static bool DENSO_EXT_ENCODER;
-        public static bool DENSO_EXT_PROXIMITY;
 
-        public static System.Globalization.NumberFormatInfo NumberFormat;
         public static System.Globalization.DateTimeFormatInfo nd;
-        public static string SEPARATORE_DECIMALE;
-        public static bool CODITEC_SENSOR;
-        public static float TEMPO_RISPOSTA;
-        public static float TEMPO_RISPOSTA_CODICE_ORIGINALE;
         public float SAMPLE_TEMPO_RISPOSTA;
-        public static float TEMPERATURA_RICIRCOLO;
 
 
         //versionamento software
-        public static bool NUOVA_VERSIONE;
-        public static bool NUOVA_VERSIONE_PARAMETRI;
 
 
-        public static short INTERNET_VER;
-        public static string INTERNET_VERSION;
         public static DateTime INTERNET_PAR;
-        public static string NUOVA_VERSIONE_PARAMETRI_SUL_SITO;
 
 
 
@@ -359,20 +218,10 @@ namespace ZALVOTRA
         public System.Globalization.NumberFormatInfo BoardDecimalFormat;
 
 
-        public static bool PREMUTO_YES;
-        public static bool PREMUTO_NO;
 
 
-        public static int SOGLIA_RAFFREDDAMENTO_HI;
-        public static int SOGLIA_RAFFREDDAMENTO_LO;
-        public static int COOLING_PRESSURE;
-        public static int COOLING_PULSETIME;
-        public static bool simula_cooling;
 
-        public static SlotTable delphicoding;
-        public static LicenseValidator densocoding;
 
-        public static System.Globalization.CultureInfo culture;
 
         /// <summary>
         /// Like every DateTime field here, these hold DateTime.MinValue, year 1, until they are
@@ -388,19 +237,11 @@ namespace ZALVOTRA
 
 
 
-        public static string LICENZA_ID;
-        public static string LICENZA_MATRICOLA;
-        public static int VERSIONE_LICENZA;
-        public static bool LICENZA_NON_TROVATA;
 
-        public static bool LICENZA_INVALIDA;
 
         //variabili per aggiunta coder fuori test
-        public static string LICENZA_CODER;
 
-        public static string LICENZA_QRCODER; //licenza per lettura Quick_Response Code
 
-        public static string SN_LIC_IIC_CODER;
 
         public static DateTime DATA_LICENZA_IIC;
 
@@ -411,31 +252,22 @@ namespace ZALVOTRA
 
         public static DateTime Realdatetime;
 
-        public static string opzioniLicenza;
         public static DateTime scadenzaOpzioni;
         public static bool LIC_OPZIONI_SCADUTA;
 
         //variabili utilizzo xml
         public static bool XML_ENABLED;
 
-        public static bool BLOCCO_TEST_AUTOMATICI_POMPA;
         public static DateTime ULTIMA_ESECUZIONE;
 
         public static short ULTIMA_VERSIONE;
 
 
-        public static bool ERRORE2732;
-
-        public static int LICENZA_MAX_INIETTORI_UTILIZZABILI;
-        public static bool ABILITA_HPP_SHARP;
-
-        public static bool LICENZA_SCADUTA;
-        public static bool LICENZA_PAGAMENTO_SCADUTA;
 
 
 
-        public static bool ERRORE_DATA_SISTEMA;
-        public static bool ERRORE_ULTIMA_VERSIONE;
+
+
 
         /// <summary>
         /// volatile makes each read see the latest write made on another thread. A check followed
@@ -452,51 +284,19 @@ namespace ZALVOTRA
 
         public string stringa_da_visualizzare;
 
-        public static bool scheda_risponde;
-
-        public static int comunicazioni_fallite;
 
 
 
-        public static bool aggiungi_comandi_drv; //variabile driver_aggiunte
-        public static bool rimuovi_comandi_drv; //variabile driver_rimozione
-        public static bool accendi_pompa; //variabile accensione pompa per i testdrv_funzionalità
 
-        public static bool TESTINCORSO;
-        public static bool TESTINCORSO_POMPA;
-        public static bool TESTINCORSO_INIETTORE;
-        public static bool TESTINCORSO_DRV;
-        public static bool TESTINCORSO_CODIFICABOSCH;
-        public static bool TESTINCORSO_CODIFICADELPHI;
-        public static bool TESTINCORSO_CODIFICADENSO;
-        public static bool TESTINCORSO_FREEINJ;
-        public static bool TESTINCORSO_FREEPUMP;
 
-        public static string urlscheda;
+
 
         //inizializzare variabili di stato per la pallina VACUUM led virtuale
-        public static bool setta_vacuum_off;
-        public static bool setta_vacuum_on;
 
-        public static bool POMPA_SELEZIONATA; //variabile che controlla che sia stata selezionata la pompa
-        public static int QUANTOMANCA;
-        public static int INIETTORE_SELEZIONATO;
 
-        /// <summary>
-        /// Plain ints that read 0 until the first value is written. Nothing here tells a real zero
-        /// apart from no reading yet.
-        /// </summary>
-        public static int VELOCITA_ATTUALE;
-        public static int PRESSIONE_ATTUALE;
         public static int PRESSIONE_POMPA_ATTUALE;
-        public static int current_pressure;
 
-        public static int VELOCITA_SETTATA;
-        public static int PRESSIONE_SETTATA;
 
-        public static double T1_ATTUALE;
-        public static double T2_ATTUALE;
-        public static double T3_ATTUALE;
 
         //variabile data_storage_configurazione
         public static STORAGE storagedata = new STORAGE();
@@ -515,19 +315,11 @@ namespace ZALVOTRA
         public static double[] ultimopresalim_pompa = new double[10];
 
 
-        public static bool INTERNET;
 
-        public static bool ALLARMI_BLOCCANTI;
 
-        public static bool allarme_settato;
-        public static bool allarme_ok;
-        public static bool richiesta_blocco;
-        public static bool visualizza_comunicazioni;
 
         //variabile mostra allarme generico
-        public static bool programma_bloccato_per_allarme;
 
-        public static string INVERTER_UTILIZZATO;
 
         //Variabile tabella data-test
 
@@ -544,7 +336,6 @@ namespace ZALVOTRA
 
         //************STORICO VARIABILI PER INIETTORI
 
-        public static string iniettore_corrente; //variabile iniettore corrente per i test
 
         //variabile setta-cilindri EDC provenienti dal database Codifica
         public static string[] OLD_CODICE = new string[20];
@@ -555,41 +346,19 @@ namespace ZALVOTRA
 
 
 
-        public static string STATO_MOTORE;
-        public static string STATO_EV1;
-        public static string STATO_EV2;
-        public static string STATO_EV3;
-        public static string STATO_EV4;
-        public static string STATO_EV5;
-        public static string STATO_EV6;
 
-        public static string STATO_EVD;
-        public static string STATO_EVR;
-        public static string STATO_EVFLUX;
-        public static string STATO_EVGLASS;
 
-        public static string STATO_PUMP;
-        public static string STATO_FAN;
-        public static string STATO_RESISTANCE;
-        public static string STATO_VACUUM;
-        public static string STATO_LS2;
 
-        public static string STATO_RELE1;
-        public static string STATO_RELE2;
-        public static string STATO_RELE3;
-        public static string STATO_RELE4;
 
         public static SOGLIOLE[] sogliola = new SOGLIOLE[30];
         public static int[] riga_report = new int[6];
 
-        public static string AZIENDA;
         public static string INDIRIZZO;
         public static string CITTA;
         public static string PROV;
         public static string STATO;
         public static string TELEFONO;
         public static string FAX;
-        public static string EMAIL;
         public static string WWW;
         public static string CLIENTENAME;
         public static string CLIENTEADDRESS;
@@ -597,39 +366,16 @@ namespace ZALVOTRA
 
 
 
-        public static bool AGGIORNA_GRAFICO_POMPA;
-        public static bool AGGIORNA_GRAFICO_INIETTORE;
 
 
-        public static float KRDS;
-        public static int ZRDS;
 
-        public static float KTEMP;
-        public static int ZTEMP;
-        public static int DEFAULT_GRADI;
-        public static int MIN_TEMP_TEST;
-        public static int DEFAULT_TEMPERATURA;
-        public static float KT2;
-        public static int ZT2;
-        public static float KT3;
-        public static int ZT3;
-        public static float KSPEED;
-        public static int KF_INJ;
-        public static int KF_PUMP;
 
-        public static int TEMPERATURA_TEST;
 
-        public static bool resistenza_attiva;
-        public static bool ventola_attiva;
 
-        public static float TEST_FLOWDIVISOR;
-        public static int INJECTIONRATE_ATTUALE;
 
         public int attesa_visualizzazione_oneshot;
 
         public bool vialibera;
-        public static bool invia_comando_oneshot;
-        public static string comando_oneshot_dainviare;
 
         /// <summary>
         /// 255 slots, indexes 0..254. Unset entries are null, not empty strings.
@@ -639,13 +385,8 @@ namespace ZALVOTRA
         public static int numero_com_oneshot_ricevuta;
         public static int numero_com_ciclico_ricevuta;
         public static string tipo_com; //variabile per lettura oneshot da F3 o F4
-        public static bool memorizza_risposta_oneshot;
-        public static bool TERMOREGOLAZIONE;
 
 
-        public static float FLUSSO_INJ;
-        public static float FLUSSO_PUMP;
-        public static float FLUSSO_BACKFLOW_PUMP;
 
 
         public static List<double> list_stroke = new List<double>();
@@ -667,7 +408,6 @@ namespace ZALVOTRA
         static string FluxPumpText;
 
 
-        public static string messaggio;
         public string statolan;
         public string statocom;
 
@@ -676,15 +416,6 @@ namespace ZALVOTRA
         public int original_X;
         public int original_Y;
 
-        public static bool STATO_F1;
-        public static bool STATO_F2;
-        public static bool STATO_F3;
-        public static bool STATO_F4;
-        public static bool STATO_F5;
-        public static bool STATO_F6;
-        public static bool STATO_F7;
-        public static bool STATO_F8;
-        public static bool STATO_F9;
 
 
 
@@ -694,40 +425,18 @@ namespace ZALVOTRA
         public bool DUESECONDI_PASSATI;
 
 
-        public static bool ripristinavideo;
 
         /// <summary>
         /// 7 entries, 0..6, null until they are set.
         /// </summary>
         public static string[] statoled = new string[7];
 
-        public static string OP_CORRENTE;
-        public static string FASETEST_CORRENTE;
-        public static string METODO_CORRENTE;
 
         public int ultima_posizione_ciclo;
 
-        public static double TENSIONE_HV1;
-        public static double TENSIONE_HV2;
 
-        public static double TEMPERATURA_OLIO;
 
-        public static FormTestPompa PumpTestForm;
-        public static FormTestIniettore InjectorTestForm;
-        public static FormTestFree FreeTestForm;
-        public static FormDiag DiagnosticsForm;
-        public static FormReports ReportsForm;
 
-        public static FormCreaTest fc;
-        public static FormTaratura calibrationForm;
-        public static FormTaraturaScheda fBoardSetting;
-        public static FormComs fboard;
-        public static FormAutoK formautok;
-        public static FormAttrezzaggioDenso fad;
-        public static FormNews fnews;
-        public static FormLicense formlicense;
-        public static FormFotoInstallazionePompa fip;
-        public static FormInjLimit formlimit;
         public string comando_singolo;
 
 
@@ -735,16 +444,11 @@ namespace ZALVOTRA
         public static TESTDRV_FUNCTIONALITYUP[] testdrv_functionalityup = new TESTDRV_FUNCTIONALITYUP[50];
         public static TESTDRV_FUNCTIONALITYDOWN[] testdrv_functionalitydown = new TESTDRV_FUNCTIONALITYDOWN[50];
 
-        public static FormCT formct;
-
-        public static FormRawData formrawdata;
 
 
-        public static string IP_Address;
-        public static string PortNumber;
 
 
-        public static string MAC_Address;
+
 
         public Connections.Communication BoardConnection { get { return communication; } }
         
@@ -762,36 +466,17 @@ namespace ZALVOTRA
         public System.Windows.Forms.Timer timer1sec;
 
         //INIZIO VARIABILI NUMERO DI TEST
-        public static int STEPS_TEST_LOWSPEED;
-        public static int STEPS_TEST_EFFICIENCY;
-        public static int STEPS_TEST_PRESSURELOST;
-        public static int STEPS_TEST_REGULATOR;
-        public static int STEPS_TEST_DENSOEXT;
-        public static int STEPS_TEST_AIRCLEANING;
-        public static int STEPS_TEST_CALIBRATION;
 
-        public static int STEPS_TESTDRV_FUNCTIONALITYUP;
-        public static int STEPS_TESTDRV_FUNCTIONALITYDOWN;
-        public static int STEPS_TESTDRV_CONTINUITY;
 
-        public static int CURRENT_TEST_REGULATOR;
-        public static int CURRENT_TEST_PRESSURELOST;
-        public static int CURRENT_TEST_LOWSPEED;
-        public static int CURRENT_TEST_EFFICIENCY;
-        public static int CURRENT_TEST_DENSOEXT;
-        public static int CURRENT_TEST_CALIBRATION;
         //FINE VARIABILI NUMERO DI TEST
 
         //INIZIO VARIABILI STRUTTURATE DEI TEST
-        public static ALLARMI allarme;
-        public static DATIPOMPA datipompa;
         public static DATIINIETTORE[] datiiniettore = new DATIINIETTORE[20];
         /// <summary>
         /// Only 5 slots, 0..4, unlike the 20 of datiiniettore above.
         /// </summary>
         public static PILOTAGGIO_INJ[] pilotaggio_inj = new PILOTAGGIO_INJ[5];
         public static PILOTAGGIO_INJ pilotaggio_denso = new PILOTAGGIO_INJ();
-        public static DATIDRV datidrv;
         /// <summary>
         /// Each step table holds 20 entries, 0..19, except test_densoext, which holds only 10. Any
         /// index of 10 or more into that one throws IndexOutOfRangeException.
@@ -818,7 +503,6 @@ namespace ZALVOTRA
         public static DATITEST[,] datitest = new DATITEST[20, MAX_NUM_DATI_TEST];
         public static DATITEST[,] customdatitest = new DATITEST[20, MAX_NUM_DATI_TEST];
 
-        public static COMANDI comando;
         //FINE VARIABILI STRUTTURATE DEI TEST
 
         //stringa di pilotaggio testdrv
@@ -827,20 +511,15 @@ namespace ZALVOTRA
 
 
         public string P4095;
-        public static int INJCNF;
         static bool detailLogEnabled;
         static bool reservedLogEnabled;
 
         public static string pump_rpo_value;
         public static string pump_rpo_value_off;
-        public static byte PiezoBoardChannel;
-        public static string IsaLetter;
-        public static bool Piezoboard_ok;
 
         public static DateTime DataTicket;
         public static DateTime DataScadenzaTicket;
 
-        public static bool HW_LL_BRD;
 
         public Calibration curr_calib;
 
@@ -867,16 +546,13 @@ namespace ZALVOTRA
         FormBack backForm;
 
         //Variabile che indica il reale numero di canali massimi disponibili erogabili dal circuito stampato
-        public static int number_of_channel;
 
         /// <summary>
         /// Static, so one worker is shared by every Form1 instance. Calling RunWorkerAsync while it
         /// is still busy throws InvalidOperationException.
         /// </summary>
         static BackgroundWorker backgroundWorker;
-        static bool workerBusy;
 
-        public static byte info_cr;
 
         byte infoByte;
         string deviceId;

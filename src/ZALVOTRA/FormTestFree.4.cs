@@ -3,7 +3,6 @@ using System;
 using System.Windows.Forms;
 using Dundas.Charting.WinControl;
 using Dundas.Gauges.WinControl;
-using Tortevia_BC;
 
 namespace ZALVOTRA
 {

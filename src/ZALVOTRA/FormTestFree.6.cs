@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Dundas.Gauges.WinControl;
-using Rabotti_BC;
 
 namespace ZALVOTRA {
 

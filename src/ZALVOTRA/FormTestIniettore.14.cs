@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using Rabotti_BC;
 using log4net;
 using CryptoLib;
 using log4net.Appender;

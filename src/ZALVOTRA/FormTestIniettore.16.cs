@@ -1,4 +1,3 @@
-using Tortevia_BC;
 using System;
 using System.Data;
 using System.Drawing;
@@ -14,39 +13,19 @@ namespace ZALVOTRA
     public partial class FormTestIniettore : Form
     {
        
-        FrameCodec codeMapper;
         
-        public int[] INJ_microsecondi_da_togliere;
 
-        public bool procedi_col_test;
 
-        public int FASE_TEST;
 
-        public float[, ] RISULTATO_TEST;
 
-        public bool[] MOSTRA_TEMPO_DI_APERTURA;
 
-        public int TEST_DA_ESEGUIRE;
-        public int INIETTORE_DA_TESTARE;
-        public int INDICE_TEST;
 
-        public string[] stato_test;
 
-        public int STEP_ATTUALE;
 
         string lastValue = "";
 
-        private static bool isInitialized;
 
-        public Dundas.Charting.WinControl.Chart chart1;
         
-        public Label label_tempoapertura;
-        public Label label_nominal;
-        public Label label_range;
-        public Label label_testincorso;
-        public Label label_newcode;
-        public ListView listView1;
-        private Label statusLabel;
 
         private void SendInjectionSettings(int injectionRate, float pulseTime, float holdTime)
         {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using ZALVOTRA;
-using Tortevia_BC;
 
 
 namespace ZALVOTRA

@@ -250,7 +250,7 @@ namespace ZALVOTRA
                 {
                     this.CORREZIONE_ATTUALE = this.CORREZIONE_OFFSET;
                     this.animazione_correzione = "+";
-                    this.RAGGIUNTO_LIMITE_CODIFICA_PIEZO = false;
+                    RAGGIUNTO_LIMITE_CODIFICA_PIEZO = false;
                 }
                 if (this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE] > this.ottimalemax)
                 {
@@ -273,7 +273,7 @@ namespace ZALVOTRA
                 this.portate_rilevate, "Failed", Form1.datatest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].codifica);
             StoreCorrection(a);
             this.STEP_ATTUALE = 0;
-            this.RAGGIUNTO_LIMITE_CODIFICA_PIEZO = false;
+            RAGGIUNTO_LIMITE_CODIFICA_PIEZO = false;
             this.procedi_col_test = false;
             return continua;
         }

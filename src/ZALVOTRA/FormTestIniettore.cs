@@ -280,7 +280,6 @@ namespace ZALVOTRA
         private string[] isaParts;
         private string[] pendingNames;
         private byte phaseCode;
-        private string lastValue;
         public static string pathTrg;
         public static string pathCal;
         public static string pathPending;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using RAILPOM;
 using System.Globalization;
 using Dundas.Gauges.WinControl;
 

@@ -1,16 +1,8 @@
 namespace ZALVOTRA
 {
-    using apparecchiature;
-    using Controllo;
-    using DGW;
-    using GDIb;
     using log4net;
-    using Logger;
-    using Parser;
-    using ZALVOTRA.Strutture;
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
-    using Uscite;
 
     public partial class FormTestPompa : Form
     {

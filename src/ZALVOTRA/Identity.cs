@@ -7,7 +7,7 @@ namespace ZALVOTRA
     /// Licence identity of the device, stored in the local database. UpdateIdentity stores a new
     /// one after removing the first existing entry.
     /// </summary>
-    public class Identity
+    public partial class Identity
     {
         private string _serial;
         private string _id_device;

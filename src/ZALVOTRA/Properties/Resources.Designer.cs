@@ -1396,5 +1396,86 @@ namespace ZALVOTRA.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to AZIENDA.
+        /// </summary>
+        public static string AZIENDA {
+            get {
+                return ResourceManager.GetString("AZIENDA", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to BOSCH.
+        /// </summary>
+        public static string BOSCH {
+            get {
+                return ResourceManager.GetString("BOSCH", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DELPHI.
+        /// </summary>
+        public static string DELPHI {
+            get {
+                return ResourceManager.GetString("DELPHI", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DENSO.
+        /// </summary>
+        public static string DENSO {
+            get {
+                return ResourceManager.GetString("DENSO", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to JE36ZZ.
+        /// </summary>
+        public static string JE36ZZ {
+            get {
+                return ResourceManager.GetString("JE36ZZ", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SERIAL_invalid_.
+        /// </summary>
+        public static string SERIAL_invalid_ {
+            get {
+                return ResourceManager.GetString("SERIAL_invalid_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SITO_WEB.
+        /// </summary>
+        public static string SITO_WEB {
+            get {
+                return ResourceManager.GetString("SITO_WEB", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TEL.
+        /// </summary>
+        public static string TEL {
+            get {
+                return ResourceManager.GetString("TEL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VariabiliGestite_Process_AllProcesses__IMPOSSIBILE_AVVIARE_DUE_APPLICAZIONI.
+        /// </summary>
+        public static string VariabiliGestite_Process_AllProcesses__IMPOSSIBILE_AVVIARE_DUE_APPLICAZIONI {
+            get {
+                return ResourceManager.GetString("VariabiliGestite_Process_AllProcesses__IMPOSSIBILE_AVVIARE_DUE_APPLICAZIONI", resourceCulture);
+            }
+        }
     }
 }

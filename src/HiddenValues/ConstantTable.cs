@@ -1,0 +1,18 @@
+// Stand-in for a lookup table that is not in the repository; its values are not decoded.
+// Every lookup returns its own key (shared/CONVENTIONS.md, "Hidden values").
+public static class ConstantTable
+{
+    public static int cvd(int key) { return key; }
+
+    public static int GetInt(int key) { return key; }
+
+    public static int GetValue(int key) { return key; }
+
+    public static float GetFloat(int key) { return key; }
+
+    public static double GetDouble(int key) { return key; }
+
+    public static float dfi(int key) { return key; }
+
+    public static double dfj(int key) { return key; }
+}

@@ -1,0 +1,6 @@
+// Stand-in for a lookup table that is not in the repository; its values are not decoded.
+// Every lookup returns its own key (shared/CONVENTIONS.md, "Hidden values").
+public static class NumberTable
+{
+    public static int GetValue(int key) { return key; }
+}

@@ -1,0 +1,8 @@
+// Stand-in for a lookup table that is not in the repository; its values are not decoded.
+// Every lookup returns its own key (shared/CONVENTIONS.md, "Hidden values").
+public static class StringTable
+{
+    public static string GetString(int key) { return key.ToString(); }
+
+    public static string cva(int key) { return key.ToString(); }
+}
