@@ -19,6 +19,43 @@ class AesCipher
 	private byte[] gf_mul_8;
 	private byte[] gf_mul_32;
 
+	///\brief Constructeur: calcule la S-box (inverse dans GF(2^8) puis transformation affine), Rcon et les tables de gf_mul
+	public AesCipher()
+	{
+		sBox = new byte[256];
+		invSBox = new byte[256];
+		for (int i = 0; i < 256; ++i)
+		{
+			int inv = 0;
+			for (int j = 1; i != 0 && inv == 0; ++j)
+			{
+				if (gf_product((byte)i, (byte)j) == 1) inv = j;
+			}
+			int s = inv ^ 0x63;
+			for (int k = 1; k < 5; ++k) s ^= ((inv << k) | (inv >> (8 - k))) & 0xFF;
+			sBox[i] = (byte)s;
+			invSBox[s] = (byte)i;
+		}
+		Rcon = new byte[RoundCount];
+		Rcon[0] = 1;
+		for (int i = 1; i < RoundCount; ++i) Rcon[i] = gf_double(Rcon[i - 1]);
+		// gf_mul_8[h] reduit les bits 8 a 10 (h) d'un produit, gf_mul_32 porte les facteurs 11, 13, 9, 14 de InvMixColumns
+		gf_mul_8 = new byte[8];
+		for (int h = 0; h < 8; ++h) for (int k = 0; k < 3; ++k) if ((h >> k & 1) != 0) gf_mul_8[h] ^= (byte)(ReductionByte << k);
+		gf_mul_32 = new byte[7];
+		for (int i = 0; i < 7; ++i) gf_mul_32[i] = new byte[] { 11, 13, 9, 14 }[i % 4];
+		expandedKeys = new byte[RoundCount + 1][];
+		for (int i = 0; i <= RoundCount; ++i) expandedKeys[i] = new byte[KeySize];
+	}
+
+	///\brief Produit dans GF(2^8)
+	private byte gf_product(byte a, byte b)
+	{
+		byte p = 0;
+		for (; b != 0; b >>= 1, a = gf_double(a)) if ((b & 1) != 0) p ^= a;
+		return p;
+	}
+
 	///\brief Getter de la clé
 	///\return Retourne cle
 	public byte[] Key

@@ -208,7 +208,18 @@ internal partial class AppLog
 
         Directory.CreateDirectory(text);
 
-        mt(sInstance, text, true);
+        ConfigureFileLogger(sInstance, text, true);
+    }
+
+    /// <summary>
+    /// Sends every logger of the repository to one rolling log file "Zalvotra_{sInstance}_.log"
+    /// in sPath, from Debug level up.
+    /// </summary>
+    public static void ConfigureFileLogger(string sInstance, string sPath, bool bIncludeDate)
+    {
+        Hierarchy hierarchy = (Hierarchy)LogManager.GetRepository();
+        hierarchy.Root.AddAppender(CreateAppender(sInstance, sPath, AppenderType.DEBUG, false, bIncludeDate, MaxFileSizeText, MaxBackupFiles));
+        hierarchy.Configured = true;
     }
     #endregion Metodi pubblici statici
 

@@ -104,6 +104,11 @@ internal static partial class CryptoHelper
     }
 
 
+    // ReadConsole and LoadConsole are the two halves of UnLockConsole's round trip under other names.
+    private static string ReadConsole(string chaine) { return encryptCCM(chaine); }
+
+    private static void LoadConsole(string chaine) { decryptCCM(chaine); }
+
     public static void LockConsole()
     {
 
@@ -157,6 +162,19 @@ internal static partial class CryptoHelper
         }
     }
 
+
+    // Stand-in for a hidden value that is not in the repository and is not decoded: it holds its own name.
+    private static readonly byte[] CRYPT_KEY = Encoding.UTF8.GetBytes("CRYPT_KEY");
+
+    // Text files (activation, CIV data) are stored as Base64 of the bytes encrypted below with CRYPT_KEY;
+    // rd and re are the same two methods under the names the licence check calls them by.
+    public static string Encrypt(string clearText) { return Convert.ToBase64String(Encrypt(Encoding.UTF8.GetBytes(clearText), CRYPT_KEY)); }
+
+    public static string Decrypt(string cryptedText) { return Encoding.UTF8.GetString(Decrypt(Convert.FromBase64String(cryptedText), CRYPT_KEY)); }
+
+    public static string rd(string clearText) { return Encrypt(clearText); }
+
+    public static string re(string cryptedText) { return Decrypt(cryptedText); }
 
     public static byte[] Encrypt(byte[] clearBytes, byte[] Key)
     {

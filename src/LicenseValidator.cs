@@ -214,6 +214,11 @@ public class LicenseValidator
         return HRL.code;
     }
 
+    // The same checks under the name the injector test form calls them by.
+    public bool mp(string Chk, string NoK, string KeyMask) { return Validate(Chk, NoK, KeyMask); }
+
+    public string mp(string Chk, int NWch, string KeyMask, int[] Wch) { return GenerateCode(Chk, NWch, KeyMask, Wch); }
+
     //Two hex digits of the integer
     private string ToHexByte(int Dt)
     {

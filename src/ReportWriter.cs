@@ -35,7 +35,7 @@ internal static class ReportWriter
         int code = int.Parse(line.Substring(IntConstants.cvd(91), IntConstants.cvd(4)));
         // The type can only take one of two values. A code equal to cvd(1) selects one, and every
         // other code selects the other.
-        Conversions.InjectorType type = (Conversions.InjectorType)(code == IntConstants.cvd(1) ? IntConstants.cvd(4) : IntConstants.cvd(2));
+        ZALVOTRA.InjectorType type = (ZALVOTRA.InjectorType)(code == IntConstants.cvd(1) ? IntConstants.cvd(4) : IntConstants.cvd(2));
         // The two offsets are set only in the type cvd(4) branch further down. Every later cvd(4)
         // section adds both of them, so that branch has to run before those sections. For any
         // other type they stay at dfj(0).

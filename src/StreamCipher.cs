@@ -24,6 +24,37 @@ class StreamCipher
 
     #endregion
 
+    #region Constructors
+
+    public StreamCipher() : this(0) { }
+
+    public StreamCipher(int offset) : this(offset, ZALVOTRA.Form1.info_cr) { }
+
+    /// <summary>
+    /// The key bytes are hidden values, read from the hidden table 16 at a time from the offset on;
+    /// the AES key of the compressed files also depends on info (static, so it stays set).
+    /// </summary>
+    public StreamCipher(int offset, int info)
+    {
+        assKey = HiddenKey(offset);
+        audKey = HiddenKey(offset + 16);
+        fatKey = HiddenKey(offset + 32);
+        glaKey = HiddenKey(offset + 48);
+        locKey = HiddenKey(offset + 64);
+        rypKey = HiddenKey(offset + 80);
+        scKey = HiddenKey(offset + 96);
+        wd.Key = HiddenKey(offset + 112 + info);
+    }
+
+    private static byte[] HiddenKey(int offset)
+    {
+        byte[] key = new byte[AesCipher.KeySize];
+        for (int i = 0; i < key.Length; i++) key[i] = (byte)IntConstants.cvd(offset + i);
+        return key;
+    }
+
+    #endregion
+
     #region Methods
 
     public void ExtractCompressedFile(FileStream input, MemoryStream output)

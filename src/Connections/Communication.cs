@@ -126,7 +126,7 @@ namespace Connections
                         }
                     }
 
-                    new System.Threading.Thread(new Communication.AnswerNotify(Token.SenderReference, ConnectionStatus, receivedLength, receiveBuffer).ThreadNotify).Start();
+                    new System.Threading.Thread(new AnswerNotify(Token.SenderReference, ConnectionStatus, receivedLength, receiveBuffer).ThreadNotify).Start();
                 }
 
                 // Runs every cycle, even with no command, so the status is published on a fixed
@@ -310,7 +310,7 @@ namespace Connections
                         }
                     }
 
-                    new System.Threading.Thread(new Communication.AnswerNotify(Token.SenderReference, ConnectionStatus, receivedLength, buffer).ThreadNotify).Start();
+                    new System.Threading.Thread(new AnswerNotify(Token.SenderReference, ConnectionStatus, receivedLength, buffer).ThreadNotify).Start();
                 }
 
                 RefreshSatus(ConnectionStatus);

@@ -331,7 +331,13 @@ namespace ZALVOTRA
         Warn,
         Fatal,
         Error,
-        All
+        All,
+        // Names AppLog.CreateAppender uses, each with the level it gives
+        INFO = Info,
+        DEBUG = Debug,
+        WARNING = Warn,
+        ALERT = Fatal,
+        ERROR = Error
     }
 
     /// <summary>
@@ -386,7 +392,19 @@ namespace ZALVOTRA
         NOT_ASSIGNED,
         CONNECTION_OK,
         TX_ERROR,
-        RX_ERROR
+        RX_ERROR,
+        // The bus (BusConnection), the board wrapper (PulserBoard) and Form1 name these states their
+        // own way: an answer (WriteDataCorrect) is OK for Form1's indicator, and both bus errors turn it red.
+        None = NOT_ASSIGNED,
+        WriteDataCorrect = CONNECTION_OK,
+        OK = CONNECTION_OK,
+        CONNECTED = CONNECTION_OK,
+        WriteDataError = TX_ERROR,
+        OPEN = TX_ERROR,
+        ResponseTimeout = RX_ERROR,
+        RT_LESS_THRESHOLD = RX_ERROR,
+        NOT_CONNECTED,
+        CONNECTING
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ namespace ZALVOTRA
     {
         #region Metodi privati
 
-        private void CheckLicense()
+        private void CheckLicenseStatus()
         {
             // Both ID and serial are compared case-insensitively through ToUpper. The serial is
             // only checked when the ID matches.
@@ -112,7 +112,7 @@ namespace ZALVOTRA
             }
             // A system clock earlier than the recorded start date disables the function buttons
             // and login. Nothing in this handler re-enables them.
-            if ((System.DateTime.Now < this.DATA_START_SOFTWARE))
+            if ((System.DateTime.Now < DATA_START_SOFTWARE))
             {
                 F1ButtonBox.Enabled = (1 == 0);
                 F2ButtonBox.Enabled = (1 == 0);
@@ -148,12 +148,12 @@ namespace ZALVOTRA
                 }
 
             }
-            this.tick5sec = (this.tick5sec + 1);
+            tick5sec = (tick5sec + 1);
             // tick5sec counts ticks and resets once it passes the limit, so this block runs once
             // per cycle rather than every second.
-            if ((this.tick5sec > IntConstants.cvd(7)))
+            if ((tick5sec > IntConstants.cvd(7)))
             {
-                this.tick5sec = 0;
+                tick5sec = 0;
                 if (((LICENZA_PAGAMENTO_SCADUTA == true)
                             || (ERRORE_DATA_SISTEMA == true)
                             || (LICENZA_NON_TROVATA == true)))
@@ -162,30 +162,30 @@ namespace ZALVOTRA
                     // event-handler signature.
                     SaveCountersAndExit(null, null);
                 }
-                if ((this.partenza_pid == true))
+                if ((partenza_pid == true))
                 {
                     // This is a one-shot. The command is queued once, the request flag is cleared,
                     // and pid_gia_attivato records that it has been sent.
                     aggiungicomando_oneshot(comando.SET_CONTROLLO_PRESSIONE_ON);
-                    this.partenza_pid = (1 == 0);
-                    this.pid_gia_attivato = true;
+                    partenza_pid = (1 == 0);
+                    pid_gia_attivato = true;
                 }
             }
-            if ((this.TicketExpired == true))
+            if ((TicketExpired == true))
             {
                 // This counts down only while the ticket is expired. The form closes on the tick
                 // that reaches exactly 0. After that the value goes negative and Close is not
                 // called again.
-                this.timer_show_message -= 1;
-                if ((this.timer_show_message == 0))
+                timer_show_message -= 1;
+                if ((timer_show_message == 0))
                 {
                     this.backForm.Close();
                 }
             }
             // Shows how many read cycles happened since the previous tick, then restarts the
             // count, giving a per-second figure.
-            this.formrawdata.label_current_cmd.Text = ReadCycleBase.ToString();
-            this.ReadCycleBase = 0;
+            formrawdata.label_current_cmd.Text = ReadCycleBase.ToString();
+            ReadCycleBase = 0;
             if (cambiauser == true)
             {
                 UpdateMenuAccess();
@@ -194,27 +194,27 @@ namespace ZALVOTRA
             // The countdown only advances while the pressure ramp is idle (state 0). If both pump
             // and injector test flags are set, the two blocks each take one off, so QUANTOMANCA
             // drops by 2 per tick.
-            if (this.QUANTOMANCA > 0)
+            if (QUANTOMANCA > 0)
             {
                 if (((TESTINCORSO_POMPA == true)
-                            && (this.currPressureRamp.state == 0)))
+                            && (currPressureRamp.state == 0)))
                 {
-                    this.QUANTOMANCA = (this.QUANTOMANCA - 1);
+                    QUANTOMANCA = (QUANTOMANCA - 1);
                     // The bar shows elapsed time as Maximum minus what remains. For example,
                     // Maximum 60 and QUANTOMANCA 45 gives Value 15. QUANTOMANCA must not exceed
                     // Maximum, or Value goes negative and ProgressBar throws
                     // ArgumentOutOfRangeException.
-                    this.PumpTestForm.progressBar1.Value = (this.PumpTestForm.progressBar1.Maximum - this.QUANTOMANCA);
+                    PumpTestForm.progressBar1.Value = (PumpTestForm.progressBar1.Maximum - QUANTOMANCA);
                 }
             }
-            if (this.QUANTOMANCA > 0)
+            if (QUANTOMANCA > 0)
             {
                 if (((TESTINCORSO_INIETTORE == true)
-                            && (this.currPressureRamp.state == 0)))
+                            && (currPressureRamp.state == 0)))
                 {
-                    this.QUANTOMANCA = (this.QUANTOMANCA - 1);
-                    this.InjectorTestForm.label_time.Text = QUANTOMANCA.ToString();
-                    this.InjectorTestForm.progressBar1.Value = (this.InjectorTestForm.progressBar1.Maximum - this.QUANTOMANCA);
+                    QUANTOMANCA = (QUANTOMANCA - 1);
+                    InjectorTestForm.label_time.Text = QUANTOMANCA.ToString();
+                    InjectorTestForm.progressBar1.Value = (InjectorTestForm.progressBar1.Maximum - QUANTOMANCA);
                 }
             }
             if ((MACHINE.ToUpper() != StringVault.GetString(65090)))
@@ -226,15 +226,15 @@ namespace ZALVOTRA
                         // The setta_* requests become forza_stato_* flags once and are then
                         // cleared. This only happens for machine names that match none of the
                         // three compared above.
-                        if ((this.setta_vacuum_off == true))
+                        if ((setta_vacuum_off == true))
                         {
-                            this.forza_stato_vacuum_off = true;
-                            this.setta_vacuum_off = (1 == 0);
+                            forza_stato_vacuum_off = true;
+                            setta_vacuum_off = (1 == 0);
                         }
-                        if ((this.setta_vacuum_on == true))
+                        if ((setta_vacuum_on == true))
                         {
-                            this.forza_stato_vacuum_on = true;
-                            this.setta_vacuum_on = (1 == 0);
+                            forza_stato_vacuum_on = true;
+                            setta_vacuum_on = (1 == 0);
                         }
                     }
                 }
@@ -246,7 +246,7 @@ namespace ZALVOTRA
                 // needs Piezoboard_ok.
                 if ((this.vialibera == true))
                 {
-                    if ((this.impulsatore == true))
+                    if ((impulsatore == true))
                     {
                         if ((Piezoboard_ok == true))
                         {
@@ -280,8 +280,8 @@ namespace ZALVOTRA
                 DUESECONDI_PASSATI = true;
                 if ((HasInstalledInjector() == true))
                 {
-                    this.label_iniettore_corrente.Text = ((this.datiiniettore[FreeTestForm.INIETTORE_DA_TESTARE].Manufacturer + (StringVault.GetString(65116) + this.datiiniettore[FreeTestForm.INIETTORE_DA_TESTARE].InjectorCode)));
-                    if ((this.datiiniettore[FreeTestForm.INIETTORE_DA_TESTARE].InjectorType.ToUpper() == StringVault.GetString(65118)))
+                    this.label_iniettore_corrente.Text = ((datiiniettore[FreeTestForm.INIETTORE_DA_TESTARE].Manufacturer + (StringVault.GetString(65116) + datiiniettore[FreeTestForm.INIETTORE_DA_TESTARE].InjectorCode)));
+                    if ((datiiniettore[FreeTestForm.INIETTORE_DA_TESTARE].InjectorType.ToUpper() == StringVault.GetString(65118)))
                     {
                         this.label_injtype.Text = StringVault.GetString(65124);
                     }
@@ -303,18 +303,18 @@ namespace ZALVOTRA
             }
             if ((AGGIORNA_GRAFICO_INIETTORE == true))
             {
-                this.InjectorTestForm.chart1.Series[StringVault.GetString(65166)].ChartArea = StringVault.GetString(65166);
+                InjectorTestForm.chart1.Series[StringVault.GetString(65166)].ChartArea = StringVault.GetString(65166);
                 try
                 {
                     // Small flows get a fixed axis ceiling, and larger flows a ceiling scaled from
                     // the flow. An axis error is swallowed, and the point is still added below.
-                    if ((this.FLUSSO_INJ < IntConstants.dfi(35)))
+                    if ((FLUSSO_INJ < IntConstants.dfi(35)))
                     {
-                        ((AxisScale)(this.InjectorTestForm.chart1.ChartAreas[StringVault.GetString(65166)].AxisY)).Maximum = IntConstants.dfj(29);
+                        ((AxisScale)(InjectorTestForm.chart1.ChartAreas[StringVault.GetString(65166)].AxisY)).Maximum = IntConstants.dfj(29);
                     }
                     else
                     {
-                        ((AxisScale)(this.InjectorTestForm.chart1.ChartAreas[StringVault.GetString(65166)].AxisY)).Maximum = ((this.FLUSSO_INJ * IntConstants.dfi(99)) 
+                        ((AxisScale)(InjectorTestForm.chart1.ChartAreas[StringVault.GetString(65166)].AxisY)).Maximum = ((FLUSSO_INJ * IntConstants.dfi(99)) 
                                     + IntConstants.dfi(9));
                     }
 
@@ -322,27 +322,27 @@ namespace ZALVOTRA
                 catch
                 {
                 }
-                this.InjectorTestForm.chart1.Series[StringVault.GetString(65166)].Points.AddY(this.FLUSSO_INJ);
+                InjectorTestForm.chart1.Series[StringVault.GetString(65166)].Points.AddY(FLUSSO_INJ);
             }
             if ((AGGIORNA_GRAFICO_POMPA == true))
             {
                 if (((PumpTestForm.NOME_TEST_DAESEGUIRE == StringVault.GetString(65174))
                             || (PumpTestForm.NOME_TEST_DAESEGUIRE == StringVault.GetString(65185))))
                 {
-                    this.PumpTestForm.chart1.Series[StringVault.GetString(65166)].ChartArea = StringVault.GetString(65166);
-                    ((AxisScale)(this.PumpTestForm.chart1.ChartAreas[0].AxisY)).Maximum = ((this.PRESSIONE_ATTUALE * IntConstants.dfj(58)) 
+                    PumpTestForm.chart1.Series[StringVault.GetString(65166)].ChartArea = StringVault.GetString(65166);
+                    ((AxisScale)(PumpTestForm.chart1.ChartAreas[0].AxisY)).Maximum = ((PRESSIONE_ATTUALE * IntConstants.dfj(58)) 
                                 + IntConstants.dfj(1));
-                    this.PumpTestForm.chart1.Series[StringVault.GetString(65166)].Points.AddY(this.PRESSIONE_ATTUALE);
+                    PumpTestForm.chart1.Series[StringVault.GetString(65166)].Points.AddY(PRESSIONE_ATTUALE);
                 }
                 else
                 {
                     // An empty test name adds no point and leaves the axis unchanged.
                     if ((PumpTestForm.NOME_TEST_DAESEGUIRE != ""))
                     {
-                        this.PumpTestForm.chart1.Series[StringVault.GetString(65166)].ChartArea = StringVault.GetString(65166);
-                        ((AxisScale)(this.PumpTestForm.chart1.ChartAreas[0].AxisY)).Maximum = ((this.FLUSSO_PUMP * IntConstants.dfi(34)) 
+                        PumpTestForm.chart1.Series[StringVault.GetString(65166)].ChartArea = StringVault.GetString(65166);
+                        ((AxisScale)(PumpTestForm.chart1.ChartAreas[0].AxisY)).Maximum = ((FLUSSO_PUMP * IntConstants.dfi(34)) 
                                     + IntConstants.dfi(9));
-                        this.PumpTestForm.chart1.Series[StringVault.GetString(65166)].Points.AddY(this.FLUSSO_PUMP);
+                        PumpTestForm.chart1.Series[StringVault.GetString(65166)].Points.AddY(FLUSSO_PUMP);
                     }
 
                 }
@@ -350,20 +350,20 @@ namespace ZALVOTRA
             }
             if ((TESTINCORSO_FREEPUMP == true))
             {
-                this.FreeTestForm.chart1.Series[StringVault.GetString(65166)].ChartArea = StringVault.GetString(65166);
-                this.FreeTestForm.offset_axisx++;
+                FreeTestForm.chart1.Series[StringVault.GetString(65166)].ChartArea = StringVault.GetString(65166);
+                FreeTestForm.offset_axisx++;
                 try
                 {
                     // Once the offset passes the threshold, the X minimum follows the offset. This
                     // keeps a fixed-width window scrolling with new points.
-                    if ((this.FreeTestForm.offset_axisx > IntConstants.cvd(15)))
+                    if ((FreeTestForm.offset_axisx > IntConstants.cvd(15)))
                     {
-                        ((AxisScale)(this.FreeTestForm.chart1.ChartAreas[StringVault.GetString(65166)].AxisX)).Minimum = (this.FreeTestForm.offset_axisx - IntConstants.cvd(14));
+                        ((AxisScale)(FreeTestForm.chart1.ChartAreas[StringVault.GetString(65166)].AxisX)).Minimum = (FreeTestForm.offset_axisx - IntConstants.cvd(14));
                     }
-                    this.FreeTestForm.chart1.Series[StringVault.GetString(65166)].ChartArea = StringVault.GetString(65166);
-                    ((AxisScale)(this.FreeTestForm.chart1.ChartAreas[0].AxisY)).Maximum = ((this.FLUSSO_PUMP * IntConstants.dfi(34)) 
+                    FreeTestForm.chart1.Series[StringVault.GetString(65166)].ChartArea = StringVault.GetString(65166);
+                    ((AxisScale)(FreeTestForm.chart1.ChartAreas[0].AxisY)).Maximum = ((FLUSSO_PUMP * IntConstants.dfi(34)) 
                                 + IntConstants.dfi(9));
-                    this.FreeTestForm.chart1.Series[StringVault.GetString(65166)].Points.AddY(this.FLUSSO_PUMP);
+                    FreeTestForm.chart1.Series[StringVault.GetString(65166)].Points.AddY(FLUSSO_PUMP);
                 }
                 catch (Exception)
                 {
@@ -373,44 +373,44 @@ namespace ZALVOTRA
             {
                 // Both free-test branches advance the same offset_axisx. With both flags set it
                 // moves by 2 per tick.
-                this.FreeTestForm.offset_axisx++;
-                if ((this.FreeTestForm.offset_axisx > IntConstants.cvd(15)))
+                FreeTestForm.offset_axisx++;
+                if ((FreeTestForm.offset_axisx > IntConstants.cvd(15)))
                 {
-                    ((AxisScale)(this.FreeTestForm.chart2.ChartAreas[StringVault.GetString(65166)].AxisX)).Minimum = (this.FreeTestForm.offset_axisx - IntConstants.cvd(14));
+                    ((AxisScale)(FreeTestForm.chart2.ChartAreas[StringVault.GetString(65166)].AxisX)).Minimum = (FreeTestForm.offset_axisx - IntConstants.cvd(14));
                 }
-                ((AxisScale)(this.FreeTestForm.chart2.ChartAreas[StringVault.GetString(65166)].AxisX)).Maximum = (this.FreeTestForm.offset_axisx + 1);
-                this.FreeTestForm.chart2.Series[0].ChartArea = StringVault.GetString(65166);
+                ((AxisScale)(FreeTestForm.chart2.ChartAreas[StringVault.GetString(65166)].AxisX)).Maximum = (FreeTestForm.offset_axisx + 1);
+                FreeTestForm.chart2.Series[0].ChartArea = StringVault.GetString(65166);
                 try
                 {
-                    if ((this.FLUSSO_INJ < IntConstants.dfi(35)))
+                    if ((FLUSSO_INJ < IntConstants.dfi(35)))
                     {
-                        ((AxisScale)(this.FreeTestForm.chart2.ChartAreas[0].AxisY)).Maximum = IntConstants.dfj(29);
+                        ((AxisScale)(FreeTestForm.chart2.ChartAreas[0].AxisY)).Maximum = IntConstants.dfj(29);
                     }
                     else
                     {
-                        ((AxisScale)(this.FreeTestForm.chart2.ChartAreas[0].AxisY)).Maximum = ((this.FLUSSO_INJ * IntConstants.dfj(59)) 
+                        ((AxisScale)(FreeTestForm.chart2.ChartAreas[0].AxisY)).Maximum = ((FLUSSO_INJ * IntConstants.dfj(59)) 
                                     + IntConstants.dfj(1));
                     }
                 }
                 catch
                 {
                 }
-                this.FreeTestForm.chart2.Series[0].Points.AddY(this.FLUSSO_INJ);
+                FreeTestForm.chart2.Series[0].Points.AddY(FLUSSO_INJ);
             }
 
-            if ((this.STATO_F7 == true))
+            if ((STATO_F7 == true))
             {
                 this.UpdateStatusLabels();
             }
-            if ((this.visualizza_sensore_pompa_interna == true))
+            if ((visualizza_sensore_pompa_interna == true))
             {
-                this.visualizza_sensore_pompa_interna = false;
+                visualizza_sensore_pompa_interna = false;
                 captionLabel51.Visible = true;
                 captionLabel52.Visible = true;
             }
-            if ((this.visualizza_sensore_pompa_input == true))
+            if ((visualizza_sensore_pompa_input == true))
             {
-                this.visualizza_sensore_pompa_input = false;
+                visualizza_sensore_pompa_input = false;
                 captionLabel50.Visible = true;
                 captionLabel49.Visible = true;
             }
@@ -519,7 +519,7 @@ namespace ZALVOTRA
 
         }
 
-        private void ShowConnectionStatus(string msg)
+        private void ReportAlarm(string msg)
         {
             // Only an exact match with the OK text turns both labels green. Any other message is
             // shown in red as passed.
@@ -544,38 +544,38 @@ namespace ZALVOTRA
         /// Returns true only while the pressure switch is active and thermoregulation is on.
         /// Otherwise the consecutive-call counter is reset to 0.
         /// </summary>
-        private bool CheckPressureSwitchAlarm()
+        private bool IsAlarmSuppressed()
         {
             bool allarme_attivo = false;
             if ((allarme.PRESSOSTATO == true))
             {
                 if ((TERMOREGOLAZIONE == true))
                 {
-                    this.allarme_settato = true;
-                    this.allarme_ok = true;
-                    this.secondi_in_allarme_pressostato = (this.secondi_in_allarme_pressostato + 1);
+                    allarme_settato = true;
+                    allarme_ok = true;
+                    secondi_in_allarme_pressostato = (secondi_in_allarme_pressostato + 1);
                     // richiesta_blocco becomes true after the alarm persists for cvd(7)
                     // consecutive calls. allarme_settato and allarme_ok are set here but never
                     // cleared.
-                    if ((this.secondi_in_allarme_pressostato < IntConstants.cvd(7)))
+                    if ((secondi_in_allarme_pressostato < IntConstants.cvd(7)))
                     {
-                        this.richiesta_blocco = (1 == 0);
+                        richiesta_blocco = (1 == 0);
                     }
                     else
                     {
-                        this.richiesta_blocco = true;
+                        richiesta_blocco = true;
                     }
-                    this.ShowConnectionStatus(StringVault.GetString(63780));
+                    this.ReportAlarm(StringVault.GetString(63780));
                     allarme_attivo = true;
                 }
                 else
                 {
-                    this.secondi_in_allarme_pressostato = 0;
+                    secondi_in_allarme_pressostato = 0;
                 }
             }
             else
             {
-                this.secondi_in_allarme_pressostato = 0;
+                secondi_in_allarme_pressostato = 0;
             }
             return allarme_attivo;
         }

@@ -21,6 +21,15 @@ namespace ZALVOTRA
             SaveCountersAndExit(null, null);
         }
 
+        /// <summary>
+        /// Deletes the temporary files (*.tmp) left in the program folder.
+        /// </summary>
+        private void DeleteTempFiles()
+        {
+            foreach (string file in System.IO.Directory.GetFiles(Application.StartupPath, "*.tmp"))
+                System.IO.File.Delete(file);
+        }
+
         private void OpenRawDataForm(object sender, EventArgs e)
         {
             // The raw-data view opens only for this login. For any other login the click does

@@ -134,11 +134,11 @@ namespace ZALVOTRA
                     fip.label2.Text = "File Version";
                     // formlimit is reached through this. It must be non-null just like the other
                     // sub-forms.
-                    this.formlimit.labela.Text = "Modifica set-point";
+                    formlimit.labela.Text = "Modifica set-point";
                         // ticket_exp_warn is a string field, not a control. This line only stores
                         // the text, and nothing is shown here. Whatever value the last case stored
                         // stays until another case overwrites it.
-                        this.ticket_exp_warn = "Attenzione! Stai per uscire senza registrare";
+                        ticket_exp_warn = "Attenzione! Stai per uscire senza registrare";
 						break;
 				// The EN and US cases assign the same literal texts, except that US also sets
 				// captionLabel11. A change to one of them does not carry over to the other.
@@ -220,8 +220,8 @@ namespace ZALVOTRA
                     ReportsForm.tabPage_pompa.Text = "Pump control";
                     fip.label1.Text = "Software Release";
                     fip.label2.Text = "File Version";
-                    this.formlimit.labela.Text = "Set-point modify";
-                        this.ticket_exp_warn = "Attenzione! Stai per uscire senza registrare";
+                    formlimit.labela.Text = "Set-point modify";
+                        ticket_exp_warn = "Attenzione! Stai per uscire senza registrare";
 						break;
 
 				// In this case every caption is a StringVault id. The same id always gives the
@@ -316,8 +316,8 @@ namespace ZALVOTRA
                     fip.label2.Text = StringVault.GetString(52999);
                     // Id 51165 is the formlimit caption for every StringVault-based case: FR, CN,
                     // RS, SL and GR.
-                    this.formlimit.labela.Text = StringVault.GetString(51165);
-                    this.ticket_exp_warn = StringVault.GetString(52762);
+                    formlimit.labela.Text = StringVault.GetString(51165);
+                    ticket_exp_warn = StringVault.GetString(52762);
 					break;
 
 				case "BR":
@@ -398,8 +398,8 @@ namespace ZALVOTRA
                     ReportsForm.tabPage_pompa.Text = "Controle bomba";
                     fip.label1.Text = "Versão do Software";
                     fip.label2.Text = "Versão do Arquivo";
-                    this.formlimit.labela.Text = "Modificar Ponto";
-                    this.ticket_exp_warn = "Atenção! Você está prestes a sair sem salvar";
+                    formlimit.labela.Text = "Modificar Ponto";
+                    ticket_exp_warn = "Atenção! Você está prestes a sair sem salvar";
 					break;
 				case "US":
 
@@ -480,8 +480,8 @@ namespace ZALVOTRA
                     ReportsForm.tabPage_pompa.Text = "Pump control";
                     fip.label1.Text = "Software Release";
                     fip.label2.Text = "File Version";
-                    this.formlimit.labela.Text = "Set-point modify";
-                        this.ticket_exp_warn = "Attenzione! Stai per uscire senza registrare";
+                    formlimit.labela.Text = "Set-point modify";
+                        ticket_exp_warn = "Attenzione! Stai per uscire senza registrare";
 					break;
 				// In this case some ids serve more than one control. For example, 52934 is used
 				// for both captionLabel4 and PumpTestForm.label1, and 51464 for both
@@ -568,8 +568,8 @@ namespace ZALVOTRA
                     // Ids 50506 and 50514 supply the fip labels in both the CN and RS cases.
                     fip.label1.Text = StringVault.GetString(50506);
                     fip.label2.Text = StringVault.GetString(50514);
-                    this.formlimit.labela.Text = StringVault.GetString(51165);
-                    this.ticket_exp_warn = StringVault.GetString(51352);
+                    formlimit.labela.Text = StringVault.GetString(51165);
+                    ticket_exp_warn = StringVault.GetString(51352);
 					break;
 
 				// This case takes several ids from the FR list: 64229, 52665, 49170 and 50668. It
@@ -652,8 +652,8 @@ namespace ZALVOTRA
                     ReportsForm.tabPage_pompa.Text = StringVault.GetString(51959);
                     fip.label1.Text = StringVault.GetString(50506);
                     fip.label2.Text = StringVault.GetString(50514);
-                    this.formlimit.labela.Text = StringVault.GetString(51165);
-                    this.ticket_exp_warn = StringVault.GetString(54532);
+                    formlimit.labela.Text = StringVault.GetString(51165);
+                    ticket_exp_warn = StringVault.GetString(54532);
 					break;
 
 				case "SL":
@@ -740,8 +740,8 @@ namespace ZALVOTRA
                     ReportsForm.tabPage_pompa.Text = StringVault.GetString(56671);
                     fip.label1.Text = StringVault.GetString(56687);
                     fip.label2.Text = StringVault.GetString(56696);
-                    this.formlimit.labela.Text = StringVault.GetString(51165);
-                    this.ticket_exp_warn = StringVault.GetString(56804);
+                    formlimit.labela.Text = StringVault.GetString(51165);
+                    ticket_exp_warn = StringVault.GetString(56804);
 					break;
 
 				case "GR":
@@ -823,8 +823,8 @@ namespace ZALVOTRA
                     ReportsForm.tabPage_pompa.Text = StringVault.GetString(56954);
                     fip.label1.Text = StringVault.GetString(56972);
                     fip.label2.Text = StringVault.GetString(56983);
-                    this.formlimit.labela.Text = StringVault.GetString(51165);
-                    this.ticket_exp_warn = StringVault.GetString(55558);
+                    formlimit.labela.Text = StringVault.GetString(51165);
+                    ticket_exp_warn = StringVault.GetString(55558);
 					break;
 			}
             // This runs after the switch for every language, including an unmatched one. Each

@@ -126,7 +126,7 @@ namespace ZALVOTRA
               else
               {
                 cks_iic = buffer[6];
-                this.PrintLogDebug("LICENZA SCADUTA");
+                PrintLogDebug("LICENZA SCADUTA");
                 result_iic = true;
                 MessageBox.Show("Attenzione: licenza scaduta. Contattare " + Resources.AZIENDA, "AVVISO", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
               }
@@ -152,21 +152,21 @@ namespace ZALVOTRA
               else
               {
                 Form1.LICENZA_IIC_OK = false;
-                this.PrintLogDebug("Codice seriale IIC errato : " + num2.ToString());
+                PrintLogDebug("Codice seriale IIC errato : " + num2.ToString());
                 MessageBox.Show(StringTable.GetString(55720), "AVVISO", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
               }
             }
             else
             {
               Form1.LICENZA_IIC_OK = false;
-              this.PrintLogDebug("Licenza IIC scaduta : " + Form1.DATA_LICENZA_IIC.ToString());
+              PrintLogDebug("Licenza IIC scaduta : " + Form1.DATA_LICENZA_IIC.ToString());
               MessageBox.Show("ATTENZIONE: licenza scaduta!\r\nContattare " + Resources.AZIENDA + "(" + Resources.TEL + "/" + Resources.SITO_WEB + ")!", "AVVISO", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
           }
         }
         catch (Exception ex)
         {
-          this.PrintLogError("COLLEGAMENTO COM " + ex.Message);
+          PrintLogError("COLLEGAMENTO COM " + ex.Message);
         }
       }
       else
@@ -175,8 +175,27 @@ namespace ZALVOTRA
         var buffer = new byte[this.serialPort.BytesToRead];
         this.serialPort.Read(buffer, 0, buffer.Length);
         var str2 = string.Join(".", ((IEnumerable<byte>)buffer).Select<byte, string>(x => x.ToString()).ToArray<string>());
-        this.PrintLogError("Ric IIC " + str2);
+        PrintLogError("Ric IIC " + str2);
       }
+    }
+
+    /// <summary>
+    /// Takes a coder reply: its bytes are kept in risposta_seriale and, while the C3I coder is
+    /// locked, added to Conn_C3I.WorkBuffer, whose fill StepCount counts. The coder path is then
+    /// free for the next request.
+    /// </summary>
+    private void ProcessSerialData()
+    {
+      var buffer = new byte[this.serialPort.BytesToRead];
+      this.serialPort.Read(buffer, 0, buffer.Length);
+      this.risposta_seriale = BitConverter.ToString(buffer);
+      if (Form1.Conn_C3I.IsLocked && Form1.Conn_C3I.WorkBuffer != null)
+      {
+        int n = Math.Min(buffer.Length, Form1.Conn_C3I.WorkBuffer.Length - Form1.Conn_C3I.StepCount);
+        Array.Copy(buffer, 0, Form1.Conn_C3I.WorkBuffer, Form1.Conn_C3I.StepCount, n);
+        Form1.Conn_C3I.StepCount += n;
+      }
+      Form1.vialibera_coder = true;
     }
     #endregion
   }

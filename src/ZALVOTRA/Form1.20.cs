@@ -12,6 +12,14 @@ namespace ZALVOTRA
 {
     public partial class Form1 : Form, Connections.CommunicationMember
 	{
+		/// <summary>
+		/// Sends the first trigger in the same frame as invia_PWM2.
+		/// </summary>
+		public void invia_PWM1(int pwm1)
+		{
+			invia_PWM2(pwm1);
+		}
+
 		public void invia_PWM2(int pwm2)
 		{
             byte CRC = 0;

@@ -47,7 +47,7 @@ namespace ZALVOTRA
                 while (dirSize > sizeLimit && days > 1)
                 {
                     days--;
-                    this.PrintLog(StringVault.GetString(74975) + path + StringVault.GetString(74994) + days.ToString() + StringVault.GetString(75537));
+                    PrintLog(StringVault.GetString(74975) + path + StringVault.GetString(74994) + days.ToString() + StringVault.GetString(75537));
                     FilePurger.PurgeOldFiles(path, (double)days, regValueName, regValueStored);
                     // Measure again after every purge, or the loop would never see the effect and
                     // would run down to one day.
@@ -57,7 +57,7 @@ namespace ZALVOTRA
             catch (Exception ex)
             {
                 // Any failure ends the trimming where it stands and is only logged.
-                this.PrintLog(ex.Message);
+                PrintLog(ex.Message);
             }
 		}
 

@@ -817,5 +817,40 @@ namespace ZALVOTRA
         public static bool workerBusy = ConstantTable.cvd(2) != 0;
 
         public static byte info_cr = (byte)ConstantTable.cvd(2);
+
+        // Names the test forms use for values that Form1 builds from the same lookups
+        // (STOP_MACCHINA, OPERAZIONE_CORRENTE, VERSIONE_SOFTWARE).
+        public static string VERSIONE { get { return VERSIONE_SOFTWARE; } }
+
+        public static string PARAMETER_SEPARATOR = StringVault.GetString(64744);
+
+        public static string INVERTER_ABB = StringVault.GetString(64746);
+
+        public static int OPTI_HEADS = IntConstants.cvd(608);
+
+        public static string T0_ATTESA_START = StringTable.cva(79507);
+
+        public static string MISURA_PORTATA = Strings.FLOW_UNIT;
+
+        public static bool ELSANEX_SENSOR;
+
+        /// <summary>
+        /// Message texts by path, e.g. lang["print"]["warn"]["coding_not_possible"]. Their table is
+        /// not in the repository, so each text is its own path ("print.warn.coding_not_possible").
+        /// </summary>
+        public static readonly LangText lang = new LangText(null);
+
+        public class LangText
+        {
+            private readonly string path;
+
+            public LangText(string path) { this.path = path; }
+
+            public LangText this[string key] { get { return new LangText(path == null ? key : path + "." + key); } }
+
+            public static implicit operator string(LangText text) { return text.path; }
+
+            public override string ToString() { return path; }
+        }
     }
 }

@@ -134,6 +134,10 @@ namespace ZALVOTRA
 			public string SET_STOP_PUMP_CR;
 			public string ENABLE_KIT;
 			public string DISABLE_KIT;
+			public string SET_ATTIVA_FUNZ_START_DRV;
+			public string SET_ACQUISIZIONE_CAMPIONI_DRV;
+			public string SET_RESET_PID;
+			public string SET_RESET_FUNZ_RETE;
 		}
 		/// <summary>
 		/// Run counters are a value type, so copying the struct copies every count; an increment

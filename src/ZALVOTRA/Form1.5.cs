@@ -236,14 +236,14 @@ namespace ZALVOTRA
             captionLabel15.ForeColor = Color.PaleGreen;
             PrintLog("OFFLINE MODE ACTIVATED ...");
 
-            this.INTERNET = b.CanPingServer();
+            INTERNET = b.CanPingServer();
 
 
             if (File.Exists(Application.StartupPath + @"\ENABLEVACUUM.TXT"))
             {
                 ReadConfigFile();
             }
-            captionLabel36.Text = this.PAYOFF;
+            captionLabel36.Text = PAYOFF;
 
             if (INTERNET)
             {
@@ -290,31 +290,31 @@ namespace ZALVOTRA
             // buffer_oneshot must hold at least 100 entries.
             for (int i = 0; i < 100; i++)
             {
-                this.buffer_oneshot[i] = "";
+                buffer_oneshot[i] = "";
             }
             HandleIncomingMessage(comando.READ_VERSIONE, 0);
 
             HandleIncomingMessage(comando.READ_MATRICOLA, 0);
             // Set after the version and serial reads and before the temperature commands, so only
             // the later replies are kept as one-shot answers.
-            this.memorizza_risposta_oneshot = true;
+            memorizza_risposta_oneshot = true;
             // Worked example: DEFAULT_GRADI 40, KTEMP 0.5 and ZTEMP 100 give 40 / 0.5 + 100 = 180.
             // The int cast truncates toward zero, and KTEMP must not be zero.
-            this.DEFAULT_TEMPERATURA = (int)((this.DEFAULT_GRADI / (double)this.KTEMP) + (double)ZTEMP);
-            HandleIncomingMessage(comando.SET_SETPOINT_TEMPERATURA + ":" + this.DEFAULT_TEMPERATURA, 0);
+            DEFAULT_TEMPERATURA = (int)((DEFAULT_GRADI / (double)KTEMP) + (double)ZTEMP);
+            HandleIncomingMessage(comando.SET_SETPOINT_TEMPERATURA + ":" + DEFAULT_TEMPERATURA, 0);
             HandleIncomingMessage(comando.TERMOREGOLAZIONE_OFF, 0);
 
             // Despite the name, the timer ticks every 800 ms.
             this.timer1sec.Interval = 800;
-            this.timer1sec.Tick += new EventHandler(this.timer1sec_Tick);
+            this.timer1sec.Tick += new EventHandler(this.OnSecondTimerTick);
             this.timer1sec.Enabled = true;
 
             // The installed culture's NumberFormatInfo is read-only, so it is cloned before its
             // separator is changed. The machine's own separator is kept in SEPARATORE_DECIMALE
             // first, then the copy is forced to ".".
             NumberFormat = (NumberFormatInfo)CultureInfo.InstalledUICulture.NumberFormat.Clone();
-            this.SEPARATORE_DECIMALE = NumberFormat.NumberDecimalSeparator;
-            this.NumberFormat.NumberDecimalSeparator = ".";
+            SEPARATORE_DECIMALE = NumberFormat.NumberDecimalSeparator;
+            NumberFormat.NumberDecimalSeparator = ".";
 
             PumpTestForm.scrividatigenerali();
 
@@ -325,7 +325,7 @@ namespace ZALVOTRA
 
             try
             {
-                this.dtPar = Convert.ToDateTime(RELEASE_PARAMETRI);
+                dtPar = Convert.ToDateTime(RELEASE_PARAMETRI);
             }
             catch { dtPar = DateTime.MinValue; }
 
@@ -336,7 +336,7 @@ namespace ZALVOTRA
                 {
                     // A known version newer than the running one starts the automatic update.
                     // Otherwise the running build is treated as an unsupported beta.
-                    if (lastKnownVersion > this.CURRENT_VER)
+                    if (lastKnownVersion > CURRENT_VER)
                         LaunchUpdater();          // update apllicativo automatico
                     else
                     {
@@ -355,16 +355,16 @@ namespace ZALVOTRA
                 MessageBox.Show(ans, "Caution!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
-            this.fnews.refresh();
+            fnews.refresh();
 
             PumpTestForm.chart1.Series.Clear();
             InjectorTestForm.chart1.Series.Clear();
             FreeTestForm.chart1.Series.Clear();
             FreeTestForm.chart2.Series.Clear();
 
-            datidrv.NominalCurrent = 20.0;
+            datidrv.NominalCurrent = 20.0F;
 
-            this.disattiva_vacuum = true;
+            disattiva_vacuum = true;
 
             if (bench_evolution)
             {
@@ -372,9 +372,9 @@ namespace ZALVOTRA
                 if (File.Exists(vfileTellevex))
                 {
                     PumpTestForm.LoadTellevexPump(vfileTellevex);
-                    this.OFFSET_TEMPO_RISPOSTA = DeviceInfo.GetResponseTimeOffset();
-                    this.TRIGGER_RT = DeviceInfo.GetTriggerRt();
-                    this.pump_rpo_value = DeviceInfo.GetPumpRpoValue();
+                    OFFSET_TEMPO_RISPOSTA = DeviceInfo.GetResponseTimeOffset();
+                    TRIGGER_RT = DeviceInfo.GetTriggerRt();
+                    pump_rpo_value = DeviceInfo.GetPumpRpoValue();
                 }
                 else
                     MessageBox.Show("Please Insert Program.zip Data File !", "WARNING !!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -387,16 +387,16 @@ namespace ZALVOTRA
                 {
                     string vfileTellevex = DeviceInfo.GetPumpDataFile();
                     PumpTestForm.LoadTellevexPump(vfileTellevex);
-                    this.pump_rpo_value = DeviceInfo.GetPumpRpoValue();
-                    this.pump_rpo_value_off = DeviceInfo.GetPumpRpoValueOff();
+                    pump_rpo_value = DeviceInfo.GetPumpRpoValue();
+                    pump_rpo_value_off = DeviceInfo.GetPumpRpoValueOff();
                 }
             }
 
             // The buffer length comes from the device data, and the buffer must be allocated
             // before it is emptied on the next lines.
-            this.BUF_RT_LEN = DeviceInfo.GetResponseBufferLength();
-            this.buffer_tempo_risposta = new int[this.BUF_RT_LEN];
-            this.svuota_buffer_tempo_di_risposta();
+            BUF_RT_LEN = DeviceInfo.GetResponseBufferLength();
+            buffer_tempo_risposta = new int[BUF_RT_LEN];
+            svuota_buffer_tempo_di_risposta();
 
             InitializeHardwareState();
             // The indicator stays grey until the pulser status callback recolours it.
@@ -407,7 +407,7 @@ namespace ZALVOTRA
             {
                 // The drive channel is set before connecting. The RT threshold is sent only when
                 // the connection succeeds.
-                this.PiezoBoardChannel = FormTaraturaScheda.current_boardSetting.piezo_channel;          // setta il canale di pilotaggio
+                PiezoBoardChannel = FormTaraturaScheda.current_boardSetting.piezo_channel;          // setta il canale di pilotaggio
 
                 if (!PulserBoard.ConnectBoard(com_impulsatore, this.CurrentPulser_StatusChanged, this.PulserResponseTime))
                     MessageBox.Show("ATTENTION ! Pulser Board does not be connected !", "WARNING !!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -438,7 +438,7 @@ namespace ZALVOTRA
             if (LICENZA_MAX_INIETTORI_UTILIZZABILI == 3)
             {
                 MAX_BAR = 8000;
-                this.gaugeRAIL.CircularGauges[0].Scales[0].Maximum = this.MAX_BAR;
+                this.gaugeRAIL.CircularGauges[0].Scales[0].Maximum = MAX_BAR;
                 ((Dundas.Gauges.WinControl.TickMark)this.gaugeRAIL.CircularGauges[0].Scales[0].MinorTickMark).Interval = (double)((int)(gaugeDial2.CircularGauges[0].Scales[0].Interval / 10.0));
                 this.gaugeRAIL.CircularGauges[0].Scales[0].Interval = (double)(MAX_BAR / 8);
                 this.gaugeRAIL.CircularGauges[0].Ranges[1].EndValue = (double)MAX_BAR;
@@ -529,6 +529,15 @@ namespace ZALVOTRA
             }
 
             return a;
+        }
+
+        /// <summary>
+        /// Nothing in the program marks a Synevik bench, so every bench takes the non-Synevik path
+        /// with its ticket and coder licence checks.
+        /// </summary>
+        private bool IsSynevik()
+        {
+            return false;
         }
 
         // GESTIONE IMPULSATORE =====================================================================================>

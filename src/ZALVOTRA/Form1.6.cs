@@ -37,6 +37,15 @@ namespace ZALVOTRA
         {
             list_rt.Clear();
         }
+
+        /// <summary>
+        /// Empties the response-time buffer and clears the request that asked for it.
+        /// </summary>
+        public static void svuota_buffer_tempo_di_risposta()
+        {
+            Array.Clear(buffer_tempo_risposta, 0, buffer_tempo_risposta.Length);
+            azzera_tempo_risposta = false;
+        }
         #endregion
 
         #region SERIAL SEND

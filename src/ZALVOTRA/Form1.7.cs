@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -122,7 +123,7 @@ namespace ZALVOTRA
             }
             catch (Exception e)
             {
-                this.PrintLog("Errore di connessione IP: " + e.Message);
+                PrintLog("Errore di connessione IP: " + e.Message);
             }
         }
 
@@ -181,6 +182,72 @@ namespace ZALVOTRA
                     ProcessBoardMessage(s, Num);
                 }
             }
+        }
+
+        /// <summary>
+        /// Reads a board answer. The board repeats the command it answers, then its fields, each
+        /// closed by the separator SplitTokens splits on. READ_VERSIONE and READ_MATRICOLA carry the
+        /// firmware version and the board serial. A reading carries the eight raw counts FormRawData
+        /// shows (rail pressure, T1, T2, T3, injector flow, pump flow, pump pressures P1 and P2),
+        /// turned into values with the calibration of the settings file, then the input word (hex)
+        /// whose bits are the ALLARMI flags in their declared order, the link alarm left out.
+        /// </summary>
+        private void ProcessBoardMessage(string s, byte Num)
+        {
+            ArrayList campi = SplitTokens(s);
+            scheda_risponde = true;
+            if (campi.Count < 2)
+                return;
+            if ((string)campi[0] == comando.READ_VERSIONE)
+                VERSIONE_FIRMWARE = (string)campi[1];
+            else if ((string)campi[0] == comando.READ_MATRICOLA)
+                MATRICOLA_SCHEDA = (string)campi[1];
+            if (campi.Count < 10)
+                return;
+            ReadCycleBase++;
+            COUNTS_RDS = (string)campi[1];
+            RawPressureRailText = (string)campi[2];
+            RawT2Text = (string)campi[3];
+            RawT3Text = (string)campi[4];
+            FluxInjectorText = (string)campi[5];
+            FluxPumpText = (string)campi[6];
+            COUNTS_P1 = (string)campi[7];
+            RawPumpPressureText = (string)campi[8];
+            // The simulator sets the readings itself.
+            if (SIMULATORE)
+                return;
+            PRESSIONE_ATTUALE = (int)((Convert.ToInt32(COUNTS_RDS) - ZRDS) * KRDS);
+            T1_ATTUALE = (Convert.ToInt32(RawPressureRailText) - ZTEMP) * KTEMP;
+            T2_ATTUALE = (Convert.ToInt32(RawT2Text) - ZT2) * KT2;
+            T3_ATTUALE = (Convert.ToInt32(RawT3Text) - ZT3) * KT3;
+            FLUSSO_INJ = Convert.ToSingle(FluxInjectorText) / KF_INJ / TEST_FLOWDIVISOR;
+            FLUSSO_PUMP = Convert.ToSingle(FluxPumpText) / KF_PUMP;
+            PRESSIONE_INTERNA_POMPA = (Convert.ToInt32(COUNTS_P1) - ZP_TP) * KP_TP;
+            PRESSIONE_INPUT_POMPA = (Convert.ToInt32(RawPumpPressureText) - IP_IP) * KP_IP;
+            int ingressi = Convert.ToInt32((string)campi[9], 16);
+            allarme.EMERGENZA = (ingressi >> 0 & 1) != 0;
+            allarme.LOCK = (ingressi >> 1 & 1) != 0;
+            allarme.PRESSOSTATO = (ingressi >> 2 & 1) != 0;
+            allarme.TERMOSTATO = (ingressi >> 3 & 1) != 0;
+            allarme.INVERTER1 = (ingressi >> 4 & 1) != 0;
+            allarme.INVERTER2 = (ingressi >> 5 & 1) != 0;
+            allarme.COVER = (ingressi >> 6 & 1) != 0;
+            allarme.OILMIN = (ingressi >> 7 & 1) != 0;
+            allarme.OILMAX = (ingressi >> 8 & 1) != 0;
+            allarme.PRESS_AIR = (ingressi >> 9 & 1) != 0;
+            allarme.MAGNETO = (ingressi >> 10 & 1) != 0;
+            allarme.F2 = (ingressi >> 11 & 1) != 0;
+            allarme.F3 = (ingressi >> 12 & 1) != 0;
+            allarme.U20 = (ingressi >> 13 & 1) != 0;
+            allarme.U26 = (ingressi >> 14 & 1) != 0;
+            allarme.U65 = (ingressi >> 15 & 1) != 0;
+            allarme.U17 = (ingressi >> 16 & 1) != 0;
+            allarme.U52 = (ingressi >> 17 & 1) != 0;
+            allarme.U69 = (ingressi >> 18 & 1) != 0;
+            allarme.DRIVER_HV = (ingressi >> 19 & 1) != 0;
+            allarme.ENCODER_READY = (ingressi >> 20 & 1) != 0;
+            allarme.USCITE_POTENZA_ESTERNE = (ingressi >> 21 & 1) != 0;
+            allarme.CHILLER = (ingressi >> 22 & 1) != 0;
         }
 
         private void UpdateMessageList()

@@ -70,8 +70,8 @@ namespace ZALVOTRA
             // but the band colours keep the value computed from the reading.
             if (workerBusy)
             {
-                this.gaugeRAIL.CircularGauges[0].Pointers[0].Value = this.current_pressure;
-                this.gaugeRAIL.NumericIndicators[0].Value = this.current_pressure;
+                this.gaugeRAIL.CircularGauges[0].Pointers[0].Value = current_pressure;
+                this.gaugeRAIL.NumericIndicators[0].Value = current_pressure;
             }
             // The response time is shown when visualizza_tempo_risposta is set and either a C3I or
             // ANSWER link is present, or a QR coder with a valid licence is connected. With none

@@ -12,6 +12,7 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
+using FTD2XX_NET;
 using static ZALVOTRA.VERSIONAMENTO_FIRMWARE;
 using static ZALVOTRA.ZALVOTRA_GLOBAL;
 
@@ -215,7 +216,7 @@ namespace ZALVOTRA
 
         static short lastKnownVersion;
 
-        public System.Globalization.NumberFormatInfo BoardDecimalFormat;
+        public System.Globalization.NumberFormatInfo BoardDecimalFormat = new System.Globalization.NumberFormatInfo();
 
 
 
@@ -543,7 +544,7 @@ namespace ZALVOTRA
 		/// </summary>
 		public static int timer_show_message = TIMEOUT_MSG_TICKET;
 
-        FormBack backForm;
+        FormBack backForm = new FormBack();
 
         //Variabile che indica il reale numero di canali massimi disponibili erogabili dal circuito stampato
 

@@ -43,6 +43,17 @@ namespace ZALVOTRA
         public System.Windows.Forms.Timer StepTimer;
 
         /// <summary>
+        /// StepTimer is the designer's timer1: each pause stops it at its first tick, as the STOP
+        /// menu item does by hand.
+        /// </summary>
+        public FormTestDRV()
+        {
+            InitializeComponent();
+            StepTimer = timer1;
+            timer1.Tick += new System.EventHandler(this.STOPToolStripMenuItem_Click_1);
+        }
+
+        /// <summary>
         /// Builds one row per configured step: Continuity first, then the Up steps, then the Down
         /// steps, all with READY in both subitems. The Up and Down arrays are read from index 1 to
         /// the step count inclusive.
@@ -909,6 +920,18 @@ namespace ZALVOTRA
             title1.Font = new System.Drawing.Font("Microsoft Sans Serif", 15F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))), System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             title1.Name = "Title1";
             this.chart1.Titles.Add(title1);
+            this.chart1.ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.chart1.ContextMenuStrip.Items.Add("PIE", null, new System.EventHandler(this.ToolStripMenuItem4_Click));
+            this.chart1.ContextMenuStrip.Items.Add("BAR", null, new System.EventHandler(this.ToolStripMenuItem5_Click));
+            this.chart1.ContextMenuStrip.Items.Add("LINE", null, new System.EventHandler(this.ToolStripMenuItem6_Click));
+            this.chart1.ContextMenuStrip.Items.Add("COLUMN", null, new System.EventHandler(this.ToolStripMenuItem7_Click));
+            this.chart1.ContextMenuStrip.Items.Add("RUOTA X +", null, new System.EventHandler(this.RUOTAXPIUTOOLStripMenuItem_Click));
+            this.chart1.ContextMenuStrip.Items.Add("RUOTA X -", null, new System.EventHandler(this.RUSOTAXMENOTOOLStripMenuItem_Click));
+            this.chart1.ContextMenuStrip.Items.Add("RUOTA Y +", null, new System.EventHandler(this.RUOTAYPIUTOOLStripMenuItem_Click));
+            this.chart1.ContextMenuStrip.Items.Add("RUOTA Y -", null, new System.EventHandler(this.RUOTAYMENOTOOLStripMenuItem_Click));
+            this.chart1.ContextMenuStrip.Items.Add("DRAW GRAPH 3D", null, new System.EventHandler(this.DRAWGRAPH3DToolStripMenuItem_Click));
+            this.chart1.ContextMenuStrip.Items.Add("DRAW GRAPH 2D", null, new System.EventHandler(this.DRAWGRAPH2DToolStripMenuItem_Click));
+            this.chart1.ContextMenuStrip.Items.Add("STOP", null, new System.EventHandler(this.STOPToolStripMenuItem_Click_1));
             // 
             // FormTestDRV
             // 

@@ -57,7 +57,7 @@ namespace ZALVOTRA
                         // full scale. With Min 200, Max 1800 and knob 5 this gives 1600 / 2 + 200
                         // = 1000. A knob at 0 makes the divisor infinite in float arithmetic, so
                         // the result is the minimum and no exception is thrown.
-                        numericValue = ((Form1.datipompa.MaximumRegulatorCurrent - Form1.datipompa.MinimumRegulatorCurrent) / (10.0F / gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value)) + Form1.datipompa.MinimumRegulatorCurrent;
+                        numericValue = ((Form1.datipompa.MaximumRegulatorCurrent - Form1.datipompa.MinimumRegulatorCurrent) / (10.0F / (Single)gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value)) + Form1.datipompa.MinimumRegulatorCurrent;
 
                         if (Form1.datipompa.estensione == "OFF")
                             label_RPO1A.NumericIndicators["num1"].Value = numericValue;
@@ -87,7 +87,7 @@ namespace ZALVOTRA
                         // Unit pump current has no minimum offset: knob 0 gives 0 and knob 10
                         // gives the maximum. For example, Max 2000 with knob 2.5 gives 500. Knob 1
                         // goes out as the DRVP command and knob 2 as the RPO command.
-                        numericValue = Form1.datipompa.MaximumRegulatorCurrent / (10.0F / gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value);
+                        numericValue = Form1.datipompa.MaximumRegulatorCurrent / (10.0F / (Single)gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value);
 
                         if (Form1.datipompa.estensione == "OFF")
                             label_RPO1A.NumericIndicators["num1"].Value = numericValue;
@@ -97,7 +97,7 @@ namespace ZALVOTRA
 
                         // ------------------------------
 
-                        numericValue2 = Form1.datipompa.MaximumRegulatorCurrent / (10.0F / gaugerpo2.CircularGauges["gauge1"].Knobs["i"].Value);
+                        numericValue2 = Form1.datipompa.MaximumRegulatorCurrent / (10.0F / (Single)gaugerpo2.CircularGauges["gauge1"].Knobs["i"].Value);
 
                         if (Form1.datipompa.estensione == "OFF")
                             label_RPO2A.NumericIndicators["num1"].Value = numericValue2;
@@ -147,7 +147,7 @@ namespace ZALVOTRA
                         // Voltage piloting inverts the knob by subtracting the same span from the
                         // maximum. With Min 200 and Max 1800, knob 5 gives 1800 - 800 = 1000, knob
                         // 10 gives 200 and knob 0 gives 1800.
-                        numericValue = ((Form1.datipompa.MaximumRegulatorCurrent - Form1.datipompa.MinimumRegulatorCurrent) / (10.0F / gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value));
+                        numericValue = ((Form1.datipompa.MaximumRegulatorCurrent - Form1.datipompa.MinimumRegulatorCurrent) / (10.0F / (Single)gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value));
                         numericValue = Form1.datipompa.MaximumRegulatorCurrent - numericValue;
 
                         if (Form1.datipompa.estensione == "OFF")
@@ -171,7 +171,7 @@ namespace ZALVOTRA
 
                         // This is the inverted scale down to zero: Max 2000 with knob 2.5 gives
                         // 2000 - 500 = 1500, and knob 10 gives 0.
-                        numericValue = Form1.datipompa.MaximumRegulatorCurrent / (10.0F / gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value);
+                        numericValue = Form1.datipompa.MaximumRegulatorCurrent / (10.0F / (Single)gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value);
                         numericValue = Form1.datipompa.MaximumRegulatorCurrent - numericValue;
 
                         if (Form1.datipompa.estensione == "OFF")
@@ -182,7 +182,7 @@ namespace ZALVOTRA
 
                         // ------------------------------
 
-                        numericValue2 = Form1.datipompa.MaximumRegulatorCurrent / (10.0F / gaugerpo2.CircularGauges["gauge1"].Knobs["i"].Value);
+                        numericValue2 = Form1.datipompa.MaximumRegulatorCurrent / (10.0F / (Single)gaugerpo2.CircularGauges["gauge1"].Knobs["i"].Value);
                         numericValue2 = Form1.datipompa.MaximumRegulatorCurrent - numericValue2;
 
                         if (Form1.datipompa.estensione == "OFF")
@@ -216,7 +216,7 @@ namespace ZALVOTRA
 
                         case "ELECTRONIC_PUMP":
 
-                            numericValue = ((Form1.datipompa.MaximumRegulatorCurrent - Form1.datipompa.MinimumRegulatorCurrent) / (10.0F / gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value)) + Form1.datipompa.MinimumRegulatorCurrent;
+                            numericValue = ((Form1.datipompa.MaximumRegulatorCurrent - Form1.datipompa.MinimumRegulatorCurrent) / (10.0F / (Single)gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value)) + Form1.datipompa.MinimumRegulatorCurrent;
                             if (Form1.datipompa.estensione == "OFF")
                                 label_RPO1A.NumericIndicators["num1"].Value = numericValue;
                             Form1.aggiungicomando_oneshot(Form1.comando.SET_CORRENTE_RPO + ":" + System.Convert.ToString(numericValue, Form1.NumberFormat));
@@ -226,14 +226,14 @@ namespace ZALVOTRA
 
                             // In this pass the unit pump scales the per-regulator test currents
                             // instead of the maximum, so knob 10 gives the full test current.
-                            numericValue = Form1.datipompa.I_RegulatorCurrentForInjTests / (10.0F / gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value);
+                            numericValue = Form1.datipompa.I_RegulatorCurrentForInjTests / (10.0F / (Single)gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value);
                             Form1.aggiungicomando_oneshot(Form1.comando.SET_CORRENTE_DRVP + ":" + System.Convert.ToString(numericValue, Form1.NumberFormat));
                             if (Form1.datipompa.estensione == "OFF")
                                 label_RPO1A.NumericIndicators["num1"].Value = numericValue;
 
                             // ------------------------------
 
-                            numericValue2 = Form1.datipompa.II_RegulatorCurrentForInjTests / (10.0F / gaugerpo2.CircularGauges["gauge1"].Knobs["i"].Value);
+                            numericValue2 = Form1.datipompa.II_RegulatorCurrentForInjTests / (10.0F / (Single)gaugerpo2.CircularGauges["gauge1"].Knobs["i"].Value);
                             Form1.aggiungicomando_oneshot(Form1.comando.SET_CORRENTE_RPO + ":" + System.Convert.ToString(numericValue2, Form1.NumberFormat));
                             if (Form1.datipompa.estensione == "OFF")
                                 label_RPO2A.NumericIndicators["num1"].Value = numericValue2;
@@ -258,7 +258,7 @@ namespace ZALVOTRA
 
                         case "ELECTRONIC_PUMP":
 
-                            numericValue = (Form1.datipompa.MaximumRegulatorCurrent - Form1.datipompa.MinimumRegulatorCurrent) / (10.0F / gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value);
+                            numericValue = (Form1.datipompa.MaximumRegulatorCurrent - Form1.datipompa.MinimumRegulatorCurrent) / (10.0F / (Single)gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value);
                             numericValue = Form1.datipompa.MaximumRegulatorCurrent - numericValue;
                             if (Form1.datipompa.estensione == "OFF")
                                 label_RPO1A.NumericIndicators["num1"].Value = numericValue;
@@ -269,7 +269,7 @@ namespace ZALVOTRA
 
                             // This inverts around the test current: a test current of 1000 with
                             // knob 2.5 gives 1000 - 250 = 750.
-                            numericValue = Form1.datipompa.I_RegulatorCurrentForInjTests / (10.0F / gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value);
+                            numericValue = Form1.datipompa.I_RegulatorCurrentForInjTests / (10.0F / (Single)gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value);
                             numericValue = Form1.datipompa.I_RegulatorCurrentForInjTests - numericValue;
                             if (Form1.datipompa.estensione == "OFF")
                                 label_RPO1A.NumericIndicators["num1"].Value = numericValue;
@@ -277,7 +277,7 @@ namespace ZALVOTRA
 
                             // ------------------------------
 
-                            numericValue2 = Form1.datipompa.II_RegulatorCurrentForInjTests / (10.0F / gaugerpo2.CircularGauges["gauge1"].Knobs["i"].Value);
+                            numericValue2 = Form1.datipompa.II_RegulatorCurrentForInjTests / (10.0F / (Single)gaugerpo2.CircularGauges["gauge1"].Knobs["i"].Value);
                             numericValue2 = Form1.datipompa.II_RegulatorCurrentForInjTests - numericValue2;
                             if (Form1.datipompa.estensione == "OFF")
                                 label_RPO2A.NumericIndicators["num1"].Value = numericValue2;
@@ -382,6 +382,23 @@ namespace ZALVOTRA
                     Form1.aggiungicomando_oneshot(Form1.comando.SET_CORRENTE_DRVP + ":" + aux);    // Per rail comunque!
                 }
             }
+        }
+
+        /// <summary>
+        /// The board takes a point as decimal mark: a current formatted with a comma, as "13,3",
+        /// goes out as "13.3".
+        /// </summary>
+        private String ParseQuotedValue(String v)
+        {
+            return Form1.PumpTestForm.convertivirgoleinpunti(v);
+        }
+
+        /// <summary>
+        /// Formats an RPO current as the other regulator commands do, with Form1.NumberFormat.
+        /// </summary>
+        private String FormatRpoValue(Single v)
+        {
+            return System.Convert.ToString(v, Form1.NumberFormat);
         }
 
 

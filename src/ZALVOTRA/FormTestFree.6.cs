@@ -290,6 +290,17 @@ namespace ZALVOTRA {
         }
 
         /// <summary>
+        /// Handler of radio_mod_denso. With PILOTAGGIO_DENSO set, the regulators are set again,
+        /// so impostaregolatori sends the Denso piloting currents.
+        /// </summary>
+        private void ApplyDensoMode(object sender, System.EventArgs e) {
+            if (PILOTAGGIO_DENSO)
+            {
+                impostaregolatori();
+            }
+        }
+
+        /// <summary>
         /// Clears the run flags and setpoints, blanks the one-shot buffer, and then runs the full
         /// stop sequence. Both free-test stop handlers share this path.
         /// </summary>

@@ -13,6 +13,14 @@ namespace ZALVOTRA
 			PulserBoard.StopInjection();
 		}
 
+		/// <summary>
+		/// Callers send the pulse time only when the pulser channel is the injector under test.
+		/// </summary>
+		private void SendPulseTime(uint a)
+		{
+			PulserBoard.SetPulseTime(a);
+		}
+
 		private void OnResetClick(object a, EventArgs b)
 		{
 			SaveGaugeValues();
@@ -43,6 +51,19 @@ namespace ZALVOTRA
 		private void OnConfirmClick(object a, EventArgs b)
 		{
 			SyncGaugeNeedles();
+		}
+
+		/// <summary>
+		/// Each readout takes the value of its knob, as Form1 does on every tick while F6 is on.
+		/// </summary>
+		private void SyncGaugeNeedles()
+		{
+			label_rpm.NumericIndicators[0].Value = gaugerpm.CircularGauges[0].Knobs[0].Value;
+			label_bar.NumericIndicators[0].Value = gaugerailbar.CircularGauges[0].Knobs[0].Value;
+			labeldrvp.NumericIndicators[0].Value = gaugedrvp.CircularGauges[0].Knobs[0].Value;
+			label_rpm2.NumericIndicators[0].Value = gaugerpm2.CircularGauges[0].Knobs[0].Value;
+			label_bar2.NumericIndicators[0].Value = gaugerailbar2.CircularGauges[0].Knobs[0].Value;
+			label_pilot.NumericIndicators[0].Value = gaugepilot.CircularGauges[0].Knobs[0].Value;
 		}
 	}
 }

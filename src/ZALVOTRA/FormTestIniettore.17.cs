@@ -466,5 +466,13 @@ namespace ZALVOTRA
                     break;
             }
         }
+
+        /// <summary>
+        /// Test TMLKOF: a leak-off measurement like INJLKOF, run by the same phases.
+        /// </summary>
+        private void RunInjectorTest4()
+        {
+            RunInjectorTest2();
+        }
     }
 }

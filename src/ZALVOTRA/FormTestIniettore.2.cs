@@ -129,7 +129,7 @@ namespace ZALVOTRA
         private void ApplyInjectionParams()
         {
             // Only the first driving entry is read and updated.
-            string i = Form1.pilotaggio_inj[0].Note1;
+            string i = Form1.pilotaggio_inj[0].N1;
             if (i != null)
             {
                 // A length above 5 makes the prefix check safe and means a key with an empty
@@ -148,7 +148,7 @@ namespace ZALVOTRA
             }
             // Notes are read in order 1 to 5, so when several carry the same key the later note
             // overwrites the earlier value.
-            i = Form1.pilotaggio_inj[0].Note2;
+            i = Form1.pilotaggio_inj[0].N2;
             if (i != null)
                 if (i.Length > 5)
                 {
@@ -159,7 +159,7 @@ namespace ZALVOTRA
                     if (i.Substring(0, 5) == "vcap=")
                         Form1.pilotaggio_inj[0].capacita = i.Substring(5);
                 }
-            i = Form1.pilotaggio_inj[0].Note3;
+            i = Form1.pilotaggio_inj[0].N3;
             if (i != null)
                 if (i.Length > 5)
                 {
@@ -170,7 +170,7 @@ namespace ZALVOTRA
                     if (i.Substring(0, 5) == "vcap=")
                         Form1.pilotaggio_inj[0].capacita = i.Substring(5);
                 }
-            i = Form1.pilotaggio_inj[0].Note4;
+            i = Form1.pilotaggio_inj[0].N4;
             if (i != null)
                 if (i.Length > 5)
                 {
@@ -181,7 +181,7 @@ namespace ZALVOTRA
                     if (i.Substring(0, 5) == "vcap=")
                         Form1.pilotaggio_inj[0].capacita = i.Substring(5);
                 }
-            i = Form1.pilotaggio_inj[0].Note5;
+            i = Form1.pilotaggio_inj[0].N5;
             if (i != null)
                 if (i.Length > 5)
                 {

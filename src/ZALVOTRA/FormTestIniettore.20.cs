@@ -412,7 +412,7 @@ namespace ZALVOTRA
                             // entry takes the pass/fail from the sogliamin..sogliamax check, not
                             // from the coding band.
                             FASE_TEST = 1; 
-                            UpdateOnLocalDB((UInt16) INDICE_TEST, PassFailString, IMA_DELTA3_REPORT);
+                            UpdateOnLocalDB((byte) INDICE_TEST, PassFailString, IMA_DELTA3_REPORT);
                             SetPilotingActive(false);
                             if (Form1.impulsatore && Form1.PiezoBoardChannel == INIETTORE_DA_TESTARE)
                             {

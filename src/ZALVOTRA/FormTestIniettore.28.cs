@@ -224,6 +224,22 @@ namespace ZALVOTRA
         label_newcode.Text = "INCOMPLETO";
       }
     }
+    /// <summary>
+    /// SIEMENS coding other than "4 Point" (C2I): like ApplyInjectorTiming, sends the coder row i
+    /// of correzione (columns 15 down to 1) after the response time worked out by the caller.
+    /// </summary>
+    private void TRASFERIMENTO_CODING_DATA_SIEMENS_DA_C2I(int i, int tempo_risposta)
+    {
+      if (CODING_IMPOSSIBLE[i] == true)
+      {
+        Form1.datiiniettore[i].CODICE = "INCOMPLETO";
+        label_newcode.Text = "INCOMPLETO";
+        return;
+      }
+      Form1.Conn_C3I.FORM_POIN = "";
+      Form1.iniettore_C3I = i;
+      Form1.Conn_C3I.leggi_codici(tempo_risposta, Form1.datiiniettore[i].CheckSum_M, correzione[i, 15], correzione[i, 14], correzione[i, 13], correzione[i, 12], correzione[i, 11], correzione[i, 10], correzione[i, 9], correzione[i, 8], correzione[i, 7], correzione[i, 6], correzione[i, 5], correzione[i, 4], correzione[i, 3], correzione[i, 2], correzione[i, 1]);
+    }
     private void HandleInjectorEventA(object sender, EventArgs e)
     {
     }

@@ -263,5 +263,53 @@ namespace ZALVOTRA {
             }
             return result;
         }
+
+        /// <summary>
+        /// Reads the injector piloting file (PulseFileName) into Form1.pilotaggio_inj[0]. It is the
+        /// same ciphered "field;value" file as the pump piloting file (FormTestPompa.LoadPilotingData):
+        /// the piloting values, in file order, make Form1.STRINGA_DI_PILOTAGGIO[0], which SET_PONTE1
+        /// and SET_PONTE2 send to the bench. A failure leaves what was read so far.
+        /// </summary>
+        private void LoadInjectorFile2(string fileName) {
+            int[] pilotaggio = { 81134, 81151, 81678, 81692, 81703, 81710, 81716, 81726, 81732, 81749, 81764, 81778, 81789,
+                                 81796, 81802, 81812, 81818, 81841, 81862, 81882, 81894, 81906, 81917, 81416, 81481 };
+            StreamCipher cipher = new StreamCipher();
+            Form1.STRINGA_DI_PILOTAGGIO[0] = "";
+            try {
+                FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+                MemoryStream buffer = new MemoryStream();
+                StreamReader reader = new StreamReader(buffer);
+                cipher.DecryptStreamWithKeyOne(stream, buffer);
+                while(!reader.EndOfStream) {
+                    string line = reader.ReadLine();
+                    if(line.Length <= IntConstants.GetValue(2)) {
+                        continue;
+                    }
+                    string[] parts = line.Split((char)IntConstants.GetValue(79));
+                    string field = parts[IntConstants.GetValue(2)];
+                    string value = parts[IntConstants.GetValue(4)].Trim();
+                    if(value == StringVault.GetString(81102) || value == "") {
+                        value = StringVault.GetString(81104);
+                    }
+                    if(field == StringVault.GetString(81113)) Form1.pilotaggio_inj[0].Release = value;
+                    if(field == StringVault.GetString(81121)) Form1.pilotaggio_inj[0].N1 = value;
+                    if(field == StringVault.GetString(81122)) Form1.pilotaggio_inj[0].N2 = value;
+                    if(field == StringVault.GetString(81127)) Form1.pilotaggio_inj[0].N3 = value;
+                    if(field == StringVault.GetString(81128)) Form1.pilotaggio_inj[0].N4 = value;
+                    if(field == StringVault.GetString(81133)) Form1.pilotaggio_inj[0].N5 = value;
+                    if(field == StringVault.GetString(81732)) Form1.pilotaggio_inj[0].tslopeup = Convert.ToInt32(value);
+                    if(field == StringVault.GetString(81749)) Form1.pilotaggio_inj[0].tinrush1 = Convert.ToInt32(value);
+                    if(field == StringVault.GetString(81764)) Form1.pilotaggio_inj[0].tboost = Convert.ToInt32(value);
+                    if(field == StringVault.GetString(81778)) Form1.pilotaggio_inj[0].tinrush2 = Convert.ToInt32(value);
+                    if(field == StringVault.GetString(81789)) Form1.pilotaggio_inj[0].tslopedw = Convert.ToInt32(value);
+                    foreach(int key in pilotaggio) {
+                        if(field == StringVault.GetString(key)) {
+                            Form1.STRINGA_DI_PILOTAGGIO[0] += StringVault.GetString(81493) + value;
+                        }
+                    }
+                }
+            } catch(Exception) {
+            }
+        }
     }
 }

@@ -45,20 +45,20 @@ namespace ZALVOTRA
             if (f.Extension == ".parx")
             {
                 Form1.datiiniettore[0].estensione_parametro = ".par";
-                ret = pd.ReadFileXMLOpen(filename);
+                ret = !pd.ReadFileXMLOpen(filename);
                 LoadInjectorData();
                 parx_loaded = true;
             }
             else if (f.Extension == ".parxm")
             {
                 Form1.datiiniettore[0].estensione_parametro = ".par";
-                ret = pd.ReadFileXMLNew(filename, Form1.VER_C);
+                ret = !pd.ReadFileXMLNew(filename, Form1.VER_C);
                 LoadInjectorData();
             }
             else if (f.Extension == ".parxp")
             {
                 Form1.datiiniettore[0].estensione_parametro = ".par";
-                ret = pd.ReadFileXMLPiezo(filename, Form1.VER_C);
+                ret = !pd.ReadFileXMLPiezo(filename, Form1.VER_C);
                 LoadInjectorData();
             }
             else

@@ -32,7 +32,7 @@ namespace ZALVOTRA
 				injector.G3P_Kit = "";
 				injector.Manufacturer = "";
 				injector.MaxRequiredPressure = 0;
-				injector.MaxInRushTime = 0.0;
+				injector.MaxInRushTime = 0.0F;
 				injector.Model = "";
 				injector.N10 = "";
 				injector.N1 = "";
@@ -52,17 +52,17 @@ namespace ZALVOTRA
 				injector.K_Coefficient = 0;
 				injector.OLD_CODICE = "";
 				injector.family = "";
-				injector.HighVoltage = 0.0;
-				injector.HoldLevel = 0.0;
+				injector.HighVoltage = 0.0F;
+				injector.HoldLevel = 0.0F;
 				injector.ImageFileName = "";
-				injector.SlopeDown = 0.0;
-				injector.SlopeUp = 0.0;
+				injector.SlopeDown = 0.0F;
+				injector.SlopeUp = 0.0F;
 				injector.SN = "";
 				injector.InjectorCode = "";
 				injector.InjectorType = "";
-				injector.InRushLevel = 0.0;
-				injector.OnTime = 0.0;
-				injector.OffTime = 0.0;
+				injector.InRushLevel = 0.0F;
+				injector.OnTime = 0.0F;
+				injector.OffTime = 0.0F;
 				injector.Release = "";
 				injector.ResponseTime = 0;
 				injector.Serial = "";
@@ -73,7 +73,7 @@ namespace ZALVOTRA
 				injector.IsaL = "";
 				injector.IsaV = "";
 				injector.IsaVLP = "";
-				injector.TotalPulseTime = 0.0;
+				injector.TotalPulseTime = 0.0F;
 			}
 			Form1.datiiniettore[0].Calibration_Id = ParamDataInj.current_InjectorData.Calibration_Id;
 			Form1.datiiniettore[0].CharsMap = ParamDataInj.current_InjectorData.CharsMap;
@@ -143,8 +143,8 @@ namespace ZALVOTRA
 			}
 			// Slopes are forced to zero after the copy, overriding whatever the selected injector
 			// carried.
-			Form1.datiiniettore[0].SlopeDown = 0.0;
-			Form1.datiiniettore[0].SlopeUp = 0.0;
+			Form1.datiiniettore[0].SlopeDown = 0.0F;
+			Form1.datiiniettore[0].SlopeUp = 0.0F;
 			Form1.datiiniettore[0].SN = ParamDataInj.current_InjectorData.SN;
 			Form1.datiiniettore[0].TestForResponseTime = ParamDataInj.current_InjectorData.TestForResponseTime;
 			// Clears all 2120 test rows of table row 0 so no step from a longer earlier list
@@ -154,29 +154,29 @@ namespace ZALVOTRA
 			{
 				Form1.datitest[0, index].AdjustingTime = 0;
 				Form1.datitest[0, index].CodeField = "";
-				Form1.datitest[0, index].CodingFlowRange = 0.0;
-				Form1.datitest[0, index].DirectFlowRange = 0.0;
-				Form1.datitest[0, index].DirectNominalFlow = 0.0;
-				Form1.datitest[0, index].FlowDivisor = 0.0;
-				Form1.datitest[0, index].FlowRange = 0.0;
-				Form1.datitest[0, index].HoldTime = 0.0;
+				Form1.datitest[0, index].CodingFlowRange = 0.0F;
+				Form1.datitest[0, index].DirectFlowRange = 0.0F;
+				Form1.datitest[0, index].DirectNominalFlow = 0.0F;
+				Form1.datitest[0, index].FlowDivisor = 0.0F;
+				Form1.datitest[0, index].FlowRange = 0.0F;
+				Form1.datitest[0, index].HoldTime = 0.0F;
 				Form1.datitest[0, index].Info = "";
 				Form1.datitest[0, index].InjectionRate = 24;
-				Form1.datitest[0, index].InRushTime = 0.0;
+				Form1.datitest[0, index].InRushTime = 0.0F;
 				Form1.datitest[0, index].MaxCorrection = 0;
 				Form1.datitest[0, index].Measurement = "";
 				Form1.datitest[0, index].MeasurementTime = 0;
 				Form1.datitest[0, index].MotorSpeed = 0;
 				Form1.datitest[0, index].Name = "";
-				Form1.datitest[0, index].NominalFlow = 0.0;
+				Form1.datitest[0, index].NominalFlow = 0.0F;
 				Form1.datitest[0, index].Position = 0;
 				Form1.datitest[0, index].priorita = 0;
 				Form1.datitest[0, index].Pulser_HV = -1;
-				Form1.datitest[0, index].Resolution = 0.0;
+				Form1.datitest[0, index].Resolution = 0.0F;
 				Form1.datitest[0, index].SettedPressure = 0;
 				Form1.datitest[0, index].TestPressure = 0;
 				Form1.datitest[0, index].TestTime = 0;
-				Form1.datitest[0, index].TotalPulseTime = 0.0;
+				Form1.datitest[0, index].TotalPulseTime = 0.0F;
 				index++;
 			}
 			while (index < 2120);

@@ -59,6 +59,11 @@ namespace ZALVOTRA
         public int[] TEMPO_RISPOSTA_PERCENTUALE = new int[9] { 0, 0, 0, 0, 0, 0, 0, 0, 0 };
         public string TEST_AUTOMATICI_DENSO;
         public FormInputCode InputCodeForm = new FormInputCode();
+        // The code dialog of positions 3 to 6 (OnCode3..6Validate) is the same InputCodeForm.
+        FormInputCode fic => InputCodeForm;
+        // Login that also sees the pulser high voltage: the same lookup as the same check in
+        // RunInjectorTest() (INJCTRL).
+        public string DITTA = StringVault.GetString(45622);
         public string portata_iniziale;
         public string[] portata_step = new string[12];
         public string portate_rilevate = "";
@@ -161,6 +166,13 @@ namespace ZALVOTRA
         public int DIVISORE_CORREZIONE = 1;
         public int CORREZIONE_ATTUALE = 0;
         public int CORREZIONE_OFFSET = 0;
+        /// <summary>
+        /// C3I correction step (RunInjectorTest(string)): first offset of P3_L, and the divisors
+        /// of the other points. Their values are not in the repository: one code unit, no scaling.
+        /// </summary>
+        public int granularita = 1;
+        public float sncf_normale = 1f;
+        public float sncf_piezo = 1f;
         public int delphi_STEP_HOLDTIME_PLUS;
         public int delphi_STEP_HOLDTIME_MINUS;
         public int CORREZIONE_TEST1 = 0;

@@ -144,7 +144,7 @@ namespace ZALVOTRA
                 stringa = "";
                 // This is set before LoadTestDrive runs, so any value set while loading the drive
                 // file comes after it.
-                Form1.datidrv.NominalCurrent = 13.3;
+                Form1.datidrv.NominalCurrent = 13.3F;
                 // Only null skips loading. An empty name still builds a folder-only path and calls
                 // both loaders.
                 if (Form1.datipompa.DRV_FileName != null)

@@ -324,6 +324,119 @@ namespace ZALVOTRA
             }
         }
 
+        /// <summary>
+        /// Efficiency step (test_efficiency), run as the regulator flow test: 0 setup, 1 spin-up, 99
+        /// operator wait, 2 pressure check, 3 flow reading graded within MinFlow..MaxFlow.
+        /// </summary>
+        private void RunTestPhase2()
+        {
+            switch (FASE_TEST)
+            {
+                case 0:
+                    Form1.log_operazione = "Start Test Efficiency";
+                    Form1.PrintLog(Form1.datipompa.Model + ":" + Form1.log_operazione + " " + Form1.test_efficiency[SUBTEST].Test);
+                    resultsList.Items[TESTPOMPA_DAESEGUIRE].BackColor = Color.LightGreen;
+                    label_nominal.Text = Form1.test_efficiency[SUBTEST].MinFlow.ToString() + " to " + Form1.test_efficiency[SUBTEST].MaxFlow.ToString() + " l/min";
+                    chart1.Visible = false;
+                    if (Form1.test_efficiency[SUBTEST].Vacuum.ToUpper() == "ON")
+                        Form1.forza_stato_vacuum_on = true;
+                    else
+                        Form1.forza_stato_vacuum_off = true;
+                    Form1.aggiungicomando_oneshot(Form1.comando.KOBOLD_MISURA_POMPA);
+                    Form1.aggiungicomando_oneshot(Form1.comando.SET_EVF_OFF);
+                    ApplyCurrentSettings(Convert.ToString(Form1.test_efficiency[SUBTEST].DRV_Current, Form1.NumberFormat), Convert.ToString(Form1.test_efficiency[SUBTEST].I_RegulatorCurrent, Form1.NumberFormat), Convert.ToString(Form1.test_efficiency[SUBTEST].II_RegulatorCurrent, Form1.NumberFormat));
+                    CountPumpTestByManufacturer();
+                    Form1.VELOCITA_SETTATA = Form1.test_efficiency[SUBTEST].MotorSpeed;
+                    if (!Form1.RICHIEDI_VELOCITA)
+                    {
+                        Form1.aggiungicomando_oneshot(Form1.comando.SET_TENSIONE_INVERTER + ":" + Form1.calcola_velocita(Form1.VELOCITA_SETTATA));
+                        if (Form1.INVERTER_UTILIZZATO == "ABB")
+                        {
+                            if (Form1.datipompa.PumpDirection.ToUpper() == "LEFT")
+                                Form1.aggiungicomando_oneshot(Form1.comando.SET_ROTAZIONE_SINISTRA_ABB);
+                            else
+                                Form1.aggiungicomando_oneshot(Form1.comando.SET_ROTAZIONE_DESTRA_ABB);
+                            Form1.aggiungicomando_oneshot(Form1.comando.SET_START_MOTORE_ABB);
+                        }
+                        else if (Form1.datipompa.PumpDirection.ToUpper() == "LEFT")
+                            Form1.aggiungicomando_oneshot(Form1.comando.SET_START_MOTORE_KEB_LEFT);
+                        else
+                            Form1.aggiungicomando_oneshot(Form1.comando.SET_START_MOTORE_KEB_RIGHT);
+                        Form1.QUANTOMANCA = 3;
+                        Form1.PrintLog("Motor Speed " + Form1.VELOCITA_SETTATA);
+                        FASE_TEST = 1;
+                    }
+                    else
+                    {
+                        Form1.PRESSIONE_SETTATA = 0;
+                        Form1.aggiungicomando_oneshot(Form1.comando.SET_IMPOSTA_PRESSIONE + ":" + Form1.calcola_pressione(Form1.PRESSIONE_SETTATA));
+                        StatusLabel.Text = "Starting at: " + Form1.VELOCITA_SETTATA.ToString() + "rpm  vacuum:" + Form1.test_efficiency[SUBTEST].Vacuum;
+                        procedi_col_test = false;
+                        button_continue.Visible = true;
+                        FASE_TEST = 99;
+                    }
+                    break;
+                case 1:
+                case 99:
+                    // Phase 1 waits for the spin-up count, phase 99 for the operator's continue.
+                    if ((FASE_TEST == 1 && Form1.QUANTOMANCA < 1) || (FASE_TEST == 99 && procedi_col_test))
+                    {
+                        if (FASE_TEST == 99)
+                        {
+                            Form1.aggiungicomando_oneshot(Form1.comando.SET_EVF_ON);
+                            button_continue.Visible = false;
+                        }
+                        SetTargetPressure(Form1.test_efficiency[SUBTEST].SettedPressure);
+                        Form1.PrintLog("Set point pressione " + Form1.test_efficiency[SUBTEST].SettedPressure);
+                        Form1.QUANTOMANCA = Form1.test_efficiency[SUBTEST].TestTime + Form1.test_efficiency[SUBTEST].AdjustingTime;
+                        progressBar1.Value = 0;
+                        progressBar1.Maximum = Form1.QUANTOMANCA;
+                        if (!Form1.pid_gia_attivato)
+                        {
+                            Form1.partenza_pid = true;
+                            Form1.tick5sec = 0;
+                        }
+                        StatusLabel.Text = "";
+                        FASE_TEST = 2;
+                    }
+                    break;
+                case 2:
+                    if (Form1.QUANTOMANCA <= Form1.test_efficiency[SUBTEST].TestTime)
+                    {
+                        if (Form1.PRESSIONE_ATTUALE > (float)Form1.PRESSIONE_SETTATA - (float)0.10 && Form1.PRESSIONE_ATTUALE < (float)Form1.PRESSIONE_SETTATA + (float)0.10)
+                        {
+                            chart1.Visible = true;
+                            Form1.AGGIORNA_GRAFICO_POMPA = true;
+                            FASE_TEST = 3;
+                        }
+                        else
+                        {
+                            FASE_TEST = 9999;
+                            StartPumpTestButtonClick(null, null);
+                            MessageBox.Show("Error Pressure during test");
+                            Form1.PrintLog("Error Pressure during test");
+                        }
+                    }
+                    break;
+                case 3:
+                    RISULTATOTEST = Form1.FLUSSO_PUMP;
+                    if (Form1.QUANTOMANCA < 1)
+                    {
+                        if (RISULTATOTEST >= Form1.test_efficiency[SUBTEST].MinFlow && RISULTATOTEST <= Form1.test_efficiency[SUBTEST].MaxFlow)
+                            resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[2].Text = "PASSED";
+                        else
+                            resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[2].Text = "NOT PASSED";
+                        resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[1].Text = RISULTATOTEST.ToString("0.00") + " l/min";
+                        Form1.PrintLog("FLOW TEST STATUS: " + resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[2].Text + " " + RISULTATOTEST.ToString("0.00"));
+                        SaveReportEntry(resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[0].Text, ":" + Form1.test_efficiency[SUBTEST].MinFlow.ToString() + " to " + Form1.test_efficiency[SUBTEST].MaxFlow.ToString(), resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[1].Text, resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[2].Text);
+                        resultsList.Items[TESTPOMPA_DAESEGUIRE].BackColor = Color.Gainsboro;
+                        stato_test[TESTPOMPA_DAESEGUIRE] = "Finished";
+                        FASE_TEST = 0;
+                    }
+                    break;
+            }
+        }
+
         private void SendDensoPilotingSetup()
         {
             int condizione_successo = 0;

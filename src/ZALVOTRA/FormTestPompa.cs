@@ -124,6 +124,32 @@ namespace ZALVOTRA
         #endregion
         private Label StatusLabel;
 
+        /// <summary>
+        /// Builds the controls, the number format for the board values and the report connection
+        /// (the one the injector test form opens), then lists the pump families, the folders
+        /// under PUMPFAMILY, and selects the first one, which lists its pumps.
+        /// </summary>
+        public FormTestPompa()
+        {
+            InitializeComponent();
+            BoardDecimalFormat = new NumberFormatInfo();
+            connectionString = StringVault.GetString(23457);
+            conn = new OleDbConnection(connectionString);
+
+            String path_family = Application.StartupPath + "\\PUMPFAMILY\\";
+            if (Directory.Exists(path_family))
+            {
+                foreach (string dir in Directory.GetDirectories(path_family))
+                {
+                    comboBoxPumpType.Items.Add(dir.Substring(path_family.Length));
+                }
+                if (comboBoxPumpType.Items.Count > 0)
+                {
+                    comboBoxPumpType.SelectedIndex = 0;
+                }
+            }
+        }
+
 
 
         #region Pompa

@@ -62,6 +62,7 @@ namespace ZALVOTRA
             public int NumberOfCodeChars;
             public string ImageFileName;
             public int K_Coefficient;
+            public float HighVoltage, HoldLevel, InRushLevel, MaxInRushTime, OffTime, OnTime, SlopeDown, SlopeUp;
 
             /// <summary>
             /// One bench test step. ReadFile fills it key by key; the XML readers convert it from

@@ -1,0 +1,9 @@
+// Stand-in for a named value whose table is not in the repository; it is not decoded.
+// The named string member holds its own name (shared/CONVENTIONS.md, "Hidden values").
+namespace ZALVOTRA
+{
+    public static class TorteviaBC
+    {
+        public static readonly string CRYPT_NSERIE = nameof(CRYPT_NSERIE);
+    }
+}
