@@ -415,7 +415,7 @@ class LicenseValidator2
         //# Concatenate the HD value with the Network Adapter value, #
         //# then return the concatenated string to the caller.       #
         //############################################################
-        return sSerialNumber.Substring(0, 10) + sMACAddress.Substring(sMACAddress.Length - 10, 10);              
+        return sSerialNumber.PadRight(10, '*').Substring(0, 10) + sMACAddress.Substring(sMACAddress.Length - 10, 10);              
     }
 
     public string GetSystemSerial()

@@ -412,11 +412,6 @@ namespace ZALVOTRA
 
         public static LicenseValidator densocoding = new LicenseValidator();
 
-        /// <summary>
-        /// The CultureInfo constructor throws CultureNotFoundException for a name the system does
-        /// not know, and that stops the whole type initializer.
-        /// </summary>
-        public static CultureInfo culture = new CultureInfo(StringTable.cva(79530));
 
         public static string LICENZA_ID = "";
 
@@ -714,7 +709,6 @@ namespace ZALVOTRA
 
         public static FormReports ReportsForm = new FormReports();
 
-        public static FormCreaTest fc = new FormCreaTest();
 
         public static FormTaratura calibrationForm = new FormTaratura();
 
@@ -724,13 +718,11 @@ namespace ZALVOTRA
 
         public static FormAutoK formautok = new FormAutoK();
 
-        public static FormAttrezzaggioDenso fad = new FormAttrezzaggioDenso();
 
         public static FormNews fnews = new FormNews();
 
         public static FormLicense formlicense = new FormLicense();
 
-        public static FormFotoInstallazionePompa fip = new FormFotoInstallazionePompa();
 
         public static FormInjLimit formlimit = new FormInjLimit();
 

@@ -34,7 +34,7 @@ namespace ZALVOTRA
         {
             this.components = new System.ComponentModel.Container();
             this.timer1sec = new System.Windows.Forms.Timer(this.components);
-            this.refreshTimer = new System.Windows.Forms.Timer(this.components) { Interval = 100, Enabled = true };
+            this.refreshTimer = new System.Windows.Forms.Timer(this.components) { Interval = 100 };
             this.backgroundWorkerUpdate = new System.ComponentModel.BackgroundWorker();
             this.serialPort = new System.IO.Ports.SerialPort(this.components);
 
@@ -213,6 +213,9 @@ namespace ZALVOTRA
             this.FormClosing += new FormClosingEventHandler(this.OnFormClosing);
             this.KeyDown += new KeyEventHandler(this.HandleKeyDown);
             this.refreshTimer.Tick += new EventHandler(this.OnMainTimerTick);
+            // The main tick reads what the constructor sets up (the board link, the command names), so it starts
+            // once the window is shown, after the constructor's licence checks.
+            this.Shown += (sender, e) => this.refreshTimer.Start();
             this.backgroundWorkerUpdate.DoWork += new System.ComponentModel.DoWorkEventHandler(this.OnPollingDoWork);
             this.serialPort.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(this.OnSerialDataReceived);
             this.F1ButtonBox.Click += new EventHandler(this.ToggleF1);

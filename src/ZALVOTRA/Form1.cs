@@ -438,6 +438,12 @@ namespace ZALVOTRA
 
 
 
+        // Kept from this copy, not Form1.22.cs's: see the README ("Hidden values"). The culture name and these
+        // three forms' designers come from hidden values that stop the type initializer.
+        public static System.Globalization.CultureInfo culture;
+        public static FormCreaTest fc;
+        public static FormAttrezzaggioDenso fad;
+        public static FormFotoInstallazionePompa fip;
         public string comando_singolo;
 
 
