@@ -163,14 +163,12 @@ internal static partial class CryptoHelper
     }
 
 
-    // Stand-in for a hidden value that is not in the repository and is not decoded: it holds its own name.
-    private static readonly byte[] CRYPT_KEY = Encoding.UTF8.GetBytes("CRYPT_KEY");
+    // Text files (activation, CIV data) are stored as Base64 of the bytes encrypted below; the Key (salt) is
+    // the one key this class holds, pubccm. rd and re are the same two methods under the names the licence
+    // check calls them by.
+    public static string Encrypt(string clearText) { return Convert.ToBase64String(Encrypt(Encoding.UTF8.GetBytes(clearText), Encoding.UTF8.GetBytes(pubccm))); }
 
-    // Text files (activation, CIV data) are stored as Base64 of the bytes encrypted below with CRYPT_KEY;
-    // rd and re are the same two methods under the names the licence check calls them by.
-    public static string Encrypt(string clearText) { return Convert.ToBase64String(Encrypt(Encoding.UTF8.GetBytes(clearText), CRYPT_KEY)); }
-
-    public static string Decrypt(string cryptedText) { return Encoding.UTF8.GetString(Decrypt(Convert.FromBase64String(cryptedText), CRYPT_KEY)); }
+    public static string Decrypt(string cryptedText) { return Encoding.UTF8.GetString(Decrypt(Convert.FromBase64String(cryptedText), Encoding.UTF8.GetBytes(pubccm))); }
 
     public static string rd(string clearText) { return Encrypt(clearText); }
 

@@ -229,6 +229,10 @@ namespace ZALVOTRA
                     {
                         InjectorTestForm.GESTIONE_TESTS_INIETTORE();
                     }
+                    if (TESTINCORSO_DRV)
+                    {
+                        DRVTestForm.GESTIONE_TESTS_DRV();
+                    }
                 }
             }
             if (ticktick % IntConstants.cvd(7) == 0)

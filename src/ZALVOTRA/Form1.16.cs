@@ -231,6 +231,57 @@ namespace ZALVOTRA
             ripristinavideo = true;
   
         }
+
+        /// <summary>
+        /// The set-up panel's OK button (wired in InitializeComponent): the values shown go back into
+        /// the settings fields, the reverse of RefreshCalibrationControls, parsed as LoadSettings parses
+        /// the file. LoadSettings, finding no settings file, then writes it anew from those fields, and
+        /// the panel is given back. A value that does not parse throws before the file is rewritten, and
+        /// the panel stays open.
+        /// </summary>
+        private void SaveCalibration(object sender, EventArgs e)
+        {
+            RadioButton[] machines = { calibrationForm.radio_tec100, calibrationForm.radio_tec100b, calibrationForm.radio_tec200, calibrationForm.radio_tec200hd, calibrationForm.radio_unitec, calibrationForm.radio_coditec, calibrationForm.radio_minitec, calibrationForm.radio_pcr, calibrationForm.radio_tecpump, calibrationForm.radio_tecpump2500, calibrationForm.radio_tec200_2500, calibrationForm.radio_tec100_2500 };
+            int[] names = { 63642, 63651, 63660, 63669, 63676, 63685, 63693, 63701, 63709, 63717, 63729, 63741 };
+            for (int i = 0; i < machines.Length; i++)
+                if (machines[i].Checked) MACHINE = StringTable.GetString(names[i]);
+            if (calibrationForm.radio_abb.Checked) INVERTER_UTILIZZATO = StringTable.GetString(64265);
+            if (calibrationForm.radio_keb.Checked) INVERTER_UTILIZZATO = StringTable.GetString(64269);
+            SERIAL = calibrationForm.textBox_sn.Text;
+            IP_Address = calibrationForm.textBox_ip.Text;
+            PortNumber = calibrationForm.textBox_port.Text;
+            MAC_Address = calibrationForm.textBox_mac.Text;
+            KSPEED = Convert.ToSingle(calibrationForm.textBox_kspeed.Text, BoardDecimalFormat);
+            ZRDS = Convert.ToInt32(calibrationForm.textBox_zrds.Text);
+            KRDS = Convert.ToSingle(calibrationForm.textBox_krds.Text, BoardDecimalFormat);
+            ZTEMP = Convert.ToInt32(calibrationForm.textBox_zt1.Text);
+            KTEMP = Convert.ToSingle(calibrationForm.textBox_kt1.Text, BoardDecimalFormat);
+            ZT2 = Convert.ToInt32(calibrationForm.textBox_zt2.Text);
+            KT2 = Convert.ToSingle(calibrationForm.textBox_kt2.Text, BoardDecimalFormat);
+            ZT3 = Convert.ToInt32(calibrationForm.textBox_zt3.Text);
+            KT3 = Convert.ToSingle(calibrationForm.textBox_kt3.Text, BoardDecimalFormat);
+            DEFAULT_GRADI = Convert.ToInt32(calibrationForm.textBox_temp.Text);
+            MIN_TEMP_TEST = Convert.ToInt32(calibrationForm.textBoxTempMinStartTest.Text);
+            datipompa.I_RegulatorCurrentForInjTests = Convert.ToSingle(calibrationForm.textBox_limitrpo.Text, BoardDecimalFormat);
+            SENSORE_PRESSIONE_POMPA_INTERNA = calibrationForm.check_pump_internal_pressure.Checked;
+            KP_TP = Convert.ToSingle(calibrationForm.textBox_Ki.Text, BoardDecimalFormat);
+            ZP_TP = Convert.ToInt32(calibrationForm.textBox_Zi.Text);
+            SENSORE_PRESSIONE_POMPA_INPUT = calibrationForm.check_pip.Checked;
+            KP_IP = Convert.ToSingle(calibrationForm.textBox_Kp.Text, BoardDecimalFormat);
+            IP_IP = Convert.ToSingle(calibrationForm.textBox_Zp.Text, BoardDecimalFormat);
+            SOGLIA_RAFFREDDAMENTO_LO = Convert.ToInt32(calibrationForm.textBox_lo_temp.Text);
+            SOGLIA_RAFFREDDAMENTO_HI = Convert.ToInt32(calibrationForm.textBox_hi_temp.Text);
+            COOLING_PRESSURE = Convert.ToInt32(calibrationForm.textBox_pr.Text);
+            COOLING_PULSETIME = Convert.ToInt32(calibrationForm.textBox_ti.Text);
+            KDivisor = Convert.ToSingle(calibrationForm.textBox_kdiv.Text, BoardDecimalFormat);
+            MAX_SPEED = Convert.ToInt32(calibrationForm.textBox_maxrpm.Text);
+            PUMP_BACKFLOW = calibrationForm.checkBox_pump_back.Checked;
+            DELTAT_CLASSICO = calibrationForm.radio_deltat_100.Checked;
+            bench_evolution = calibrationForm.checkBox_BE.Checked;
+            System.IO.File.Delete(Application.StartupPath + StringTable.cva(59656));
+            LoadSettings();
+            chiudi_taratura();
+        }
         public static void chiudi_taraturascheda()
         {
             fBoardSetting.panel3.Parent = calibrationForm;

@@ -298,13 +298,13 @@ namespace ZALVOTRA
         /// </summary>
         private void SelectLanguageOption1(object sender, EventArgs e)
 		{
-			Form1.LINGUA = "I";
+			Form1.LINGUA = "IT";
 			this.ApplyLanguageTexts();
 		}
 
 		private void SelectLanguageOption2(object sender, EventArgs e)
 		{
-			Form1.LINGUA = "E";
+			Form1.LINGUA = "EN";
 			this.ApplyLanguageTexts();
 		}
 
@@ -316,25 +316,25 @@ namespace ZALVOTRA
 
 		private void SelectLanguageOption4(object sender, EventArgs e)
 		{
-			Form1.LINGUA = "F";
+			Form1.LINGUA = "FR";
 			this.ApplyLanguageTexts();
 		}
 
 		private void SelectLanguageOption5(object sender, EventArgs e)
 		{
-			Form1.LINGUA = "S";
+			Form1.LINGUA = "SL";
 			this.ApplyLanguageTexts();
 		}
 
 		private void SelectLanguageOption6(object sender, EventArgs e)
 		{
-			Form1.LINGUA = "C";
+			Form1.LINGUA = "CN";
 			this.ApplyLanguageTexts();
 		}
 
 		private void SelectLanguageOption7(object sender, EventArgs e)
 		{
-			Form1.LINGUA = "B";
+			Form1.LINGUA = "BR";
 			this.ApplyLanguageTexts();
 		}
 

@@ -705,6 +705,8 @@ namespace ZALVOTRA
 
         public static FormTestFree FreeTestForm = new FormTestFree();
 
+        public static FormTestDRV DRVTestForm = new FormTestDRV();
+
         public static FormDiag DiagnosticsForm = new FormDiag();
 
         public static FormReports ReportsForm = new FormReports();

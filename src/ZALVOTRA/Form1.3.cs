@@ -308,8 +308,8 @@ namespace ZALVOTRA
                 // temp.txt is overwritten on every exit, using the same KEY^value line format.
                 // Times are written as "hh-mm-ss".
                 var writer = new StreamWriter(Application.StartupPath + "\\temp.txt", false);
-                writer.WriteLine("TESTTIME" + "^" + Counters.time_test.ToString("hh-mm-ss"));
-                writer.WriteLine("CODTIME" + "^" + Counters.time_codifiche.ToString("hh-mm-ss"));
+                writer.WriteLine("TESTTIME" + "^" + Counters.time_test.ToString(@"hh\-mm\-ss"));
+                writer.WriteLine("CODTIME" + "^" + Counters.time_codifiche.ToString(@"hh\-mm\-ss"));
                 writer.WriteLine("TEST" + "^" + Counters.numero_tests.ToString());
                 writer.WriteLine("COD" + "^" + Counters.numero_codifiche.ToString());
                 writer.WriteLine("TESTPOMPA" + "^" + Counters.test_pompe.ToString());

@@ -238,6 +238,7 @@ namespace ZALVOTRA
             this.menuItemExtra11.Click += new EventHandler(this.OnCtFormShown);
             this.menuItemExtra7.Click += new EventHandler(this.OnNewsViewToggled);
             this.loginMenuItem.Click += new EventHandler(this.RefreshCalibrationControls);
+            calibrationForm.button_close.Click += new EventHandler(this.SaveCalibration);
             this.menuItemExtra12.Click += new EventHandler(this.ShowBoardSettings);
             this.menuItemExtra13.Click += new EventHandler(this.OpenRawDataForm);
             this.menuItemExtra14.Click += new EventHandler(this.OnSetFaseCoderClick);

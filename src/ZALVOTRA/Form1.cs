@@ -352,7 +352,7 @@ namespace ZALVOTRA
 
 
         public static SOGLIOLE[] sogliola = new SOGLIOLE[30];
-        public static int[] riga_report = new int[6];
+        public static int[] riga_report = new int[9];
 
         public static string INDIRIZZO;
         public static string CITTA;
@@ -480,9 +480,10 @@ namespace ZALVOTRA
         //INIZIO VARIABILI STRUTTURATE DEI TEST
         public static DATIINIETTORE[] datiiniettore = new DATIINIETTORE[20];
         /// <summary>
-        /// Only 5 slots, 0..4, unlike the 20 of datiiniettore above.
+        /// Slot 0 (the loaded model) and the injector test's bench slots 1..6, as long as that
+        /// form's own per-slot arrays.
         /// </summary>
-        public static PILOTAGGIO_INJ[] pilotaggio_inj = new PILOTAGGIO_INJ[5];
+        public static PILOTAGGIO_INJ[] pilotaggio_inj = new PILOTAGGIO_INJ[9];
         public static PILOTAGGIO_INJ pilotaggio_denso = new PILOTAGGIO_INJ();
         /// <summary>
         /// Each step table holds 20 entries, 0..19, except test_densoext, which holds only 10. Any
@@ -497,15 +498,15 @@ namespace ZALVOTRA
         public static TEST_CALIBRATION[] test_calibration = new TEST_CALIBRATION[20];
 
         /// <summary>
-        /// Public const, so other assemblies copy the value 250 into their own code at build time
+        /// Public const, so other assemblies copy the value into their own code at build time
         /// and keep the old number until they are rebuilt. The two tables below are sized from it,
-        /// so changing it resizes both.
+        /// so changing it resizes both. It holds the 2120 test rows that the injector test clears
+        /// when it loads a parameter file (FormTestIniettore.LoadInjectorData).
         /// </summary>
-        public const int MAX_NUM_DATI_TEST = 250;
+        public const int MAX_NUM_DATI_TEST = 2120;
         /// <summary>
         /// Both tables take their second dimension from MAX_NUM_DATI_TEST, so the first index runs
-        /// 0..19 and the second 0..249. Each holds 20 × 250 = 5000 entries, allocated once when the
-        /// class is first used.
+        /// 0..19 and the second 0..2119, allocated once when the class is first used.
         /// </summary>
         public static DATITEST[,] datitest = new DATITEST[20, MAX_NUM_DATI_TEST];
         public static DATITEST[,] customdatitest = new DATITEST[20, MAX_NUM_DATI_TEST];

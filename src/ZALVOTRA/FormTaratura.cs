@@ -5,7 +5,8 @@ using System.Windows.Forms;
 namespace ZALVOTRA
 {
     // Machine set-up panel: Form1.RefreshCalibrationControls fills the controls from the settings
-    // and moves panel3 into its panel_main; the close button gives it back (Form1.chiudi_taratura).
+    // and moves panel3 into its panel_main; Form1 wires the OK button to its SaveCalibration, which
+    // stores the values and gives the panel back (Form1.chiudi_taratura).
     public class FormTaratura : Form
     {
         public Panel panel3;
@@ -19,16 +20,11 @@ namespace ZALVOTRA
         public RadioButton radio_denso_not, radio_denso_enc, radio_denso_prox, radio_abb, radio_keb, radio_deltat_100, radio_deltat_102;
         public CheckBox check_pump_internal_pressure, check_pip, checkBox_pump_back, checkBox_BE, checkBoxImpulsatore;
         public ComboBox comboBoxCom;
-        private Button button_close;
+        public Button button_close;
 
         public FormTaratura()
         {
             this.InitializeComponent();
-        }
-
-        private void button_close_Click(object sender, EventArgs e)
-        {
-            Form1.chiudi_taratura();
         }
 
         private void InitializeComponent()
@@ -131,7 +127,6 @@ namespace ZALVOTRA
             this.comboBoxCom = Add(this.panel3, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, "comboBoxCom", 830, 468, 120);
             this.button_close = Add(this.panel3, new Button { Text = "OK" }, "button_close", 950, 500, 100);
             this.button_close.Height = 32;
-            this.button_close.Click += new EventHandler(this.button_close_Click);
             this.panel3.Controls.Add(machine);
             this.panel3.Controls.Add(denso);
             this.panel3.Controls.Add(inverter);

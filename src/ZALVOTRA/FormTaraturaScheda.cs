@@ -6,7 +6,9 @@ namespace ZALVOTRA
 {
     // Pulser board settings panel: Form1.ShowBoardSettings moves panel3 into its panel_main; the
     // close button gives it back (Form1.chiudi_taraturascheda). numericUpDownCh is the piezo
-    // drive channel of current_boardSetting, the settings that the board code reads.
+    // drive channel: each time the panel moves it shows Form1.PiezoBoardChannel (the channel
+    // LoadSettings reads from the settings file), and a change goes to both that field and
+    // current_boardSetting, the settings that the board code reads.
     public class FormTaraturaScheda : Form
     {
         public static BoardSetting current_boardSetting = new BoardSetting();
@@ -23,7 +25,12 @@ namespace ZALVOTRA
 
         private void numericUpDownCh_ValueChanged(object sender, EventArgs e)
         {
-            current_boardSetting.piezo_channel = (byte) this.numericUpDownCh.Value;
+            current_boardSetting.piezo_channel = Form1.PiezoBoardChannel = (byte) this.numericUpDownCh.Value;
+        }
+
+        private void panel3_ParentChanged(object sender, EventArgs e)
+        {
+            this.numericUpDownCh.Value = Form1.PiezoBoardChannel;
         }
 
         private void button_close_Click(object sender, EventArgs e)
@@ -62,6 +69,7 @@ namespace ZALVOTRA
             this.panel3.Size = new Size(250, 86);
             this.ClientSize = new Size(254, 90);
             this.Controls.Add(this.panel3);
+            this.panel3.ParentChanged += new EventHandler(this.panel3_ParentChanged);
             this.Name = "FormTaraturaScheda";
             this.Text = "FormTaraturaScheda";
             this.panel3.ResumeLayout(false);

@@ -394,7 +394,7 @@ namespace ZALVOTRA
                     this.stato_test = new string[this.listView1.Items.Count];
                     for (int j = 0; j < this.listView1.Items.Count; j++)
                     {
-                        this.stato_test[j] = "Non Fatto";
+                        this.stato_test[j] = "ESEGUITO";
                         for (int k = 0; k < 7; k++)
                         {
                             this.RISULTATO_TEST[k, j] = 0f;

@@ -291,7 +291,8 @@ namespace ZALVOTRA
         }
         /// <summary>
         /// Rebuilds columns and rows from scratch. Rows follow the checked items of lists 1 to 6 in
-        /// that order, each with five cells. The first two lists get a blank label.
+        /// that order, each with five cells. The first cell is the slot number, which the test
+        /// start and GESTIONE_TESTS_INIETTORE read back as the injector to test.
         /// </summary>
         private void PopulateResultsView()
         {
@@ -308,7 +309,7 @@ namespace ZALVOTRA
             {
                 if (this.listBox_test1.GetItemChecked(i))
                 {
-                    this.listView1.Items.Add(" ");
+                    this.listView1.Items.Add("1");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add(this.listBox_test1.Items[i].ToString());
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
@@ -319,7 +320,7 @@ namespace ZALVOTRA
             {
                 if (this.listBox_test2.GetItemChecked(i))
                 {
-                    this.listView1.Items.Add(" ");
+                    this.listView1.Items.Add("2");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add(this.listBox_test2.Items[i].ToString());
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
@@ -330,7 +331,7 @@ namespace ZALVOTRA
             {
                 if (this.listBox_test3.GetItemChecked(i))
                 {
-                    this.listView1.Items.Add("MACHINE CHECKING");
+                    this.listView1.Items.Add("3");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add(this.listBox_test3.Items[i].ToString());
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
@@ -341,7 +342,7 @@ namespace ZALVOTRA
             {
                 if (this.listBox_test4.GetItemChecked(i))
                 {
-                    this.listView1.Items.Add("CHARACTERIZATION");
+                    this.listView1.Items.Add("4");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add(this.listBox_test4.Items[i].ToString());
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
@@ -353,7 +354,7 @@ namespace ZALVOTRA
             {
                 if (this.listBox_test5.GetItemChecked(i))
                 {
-                    this.listView1.Items.Add("RELIABILITY");
+                    this.listView1.Items.Add("5");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add(this.listBox_test5.Items[i].ToString());
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
@@ -364,7 +365,7 @@ namespace ZALVOTRA
             {
                 if (this.listBox_test6.GetItemChecked(i))
                 {
-                    this.listView1.Items.Add("PAT-GROUP");
+                    this.listView1.Items.Add("6");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add(this.listBox_test6.Items[i].ToString());
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");
                     this.listView1.Items[this.listView1.Items.Count - 1].SubItems.Add("NOT EXECUTED");

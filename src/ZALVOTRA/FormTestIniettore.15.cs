@@ -332,8 +332,9 @@ namespace ZALVOTRA
 
             #region trasferimento del coding_data dell'iniettore corrente
 
-            // With no pending row there is nothing to report or code.
-            if (TEST_NAME == "")
+            // While a row is still pending the run goes on; the last injector is coded and its
+            // report stored once no row is left.
+            if (TEST_NAME != "")
                 return;
             Form1.riga_report[INIETTORE_DA_TESTARE] = 0;
 

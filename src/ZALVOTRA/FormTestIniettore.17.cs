@@ -468,11 +468,12 @@ namespace ZALVOTRA
         }
 
         /// <summary>
-        /// Test TMLKOF: a leak-off measurement like INJLKOF, run by the same phases.
+        /// Test TMLKOF. Its routine is not in the repository: as with a test name the dispatcher
+        /// cannot read, the row stays as it is.
         /// </summary>
         private void RunInjectorTest4()
         {
-            RunInjectorTest2();
+            Form1.PrintLogError("TMLKOF: routine not in the repository");
         }
     }
 }

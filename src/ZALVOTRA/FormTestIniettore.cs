@@ -168,11 +168,11 @@ namespace ZALVOTRA
         public int CORREZIONE_OFFSET = 0;
         /// <summary>
         /// C3I correction step (RunInjectorTest(string)): first offset of P3_L, and the divisors
-        /// of the other points. Their values are not in the repository: one code unit, no scaling.
+        /// of the other points. Declared nowhere in the repository, and their values are not in it.
         /// </summary>
-        public int granularita = 1;
-        public float sncf_normale = 1f;
-        public float sncf_piezo = 1f;
+        public int granularita;
+        public float sncf_normale;
+        public float sncf_piezo;
         public int delphi_STEP_HOLDTIME_PLUS;
         public int delphi_STEP_HOLDTIME_MINUS;
         public int CORREZIONE_TEST1 = 0;

@@ -153,6 +153,10 @@ namespace ZALVOTRA
                     stringa = System.Windows.Forms.Application.StartupPath + "\\parametri\\" + Form1.datipompa.PulseFileName;
                     LoadTestDrive(s);
                     LoadPilotingData(stringa);
+                    // The DRV steps just read make the DRV test list, shown in its own window.
+                    Form1.DRVTestForm.caricaTEST_DRV();
+                    if (Form1.STEPS_TESTDRV_CONTINUITY + Form1.STEPS_TESTDRV_FUNCTIONALITYUP + Form1.STEPS_TESTDRV_FUNCTIONALITYDOWN > 0)
+                        Form1.DRVTestForm.Show();
                 }
                 StreamWriter sss;
                 // Passing false overwrites the file, so it only ever holds the most recent

@@ -255,7 +255,7 @@ namespace ZALVOTRA
 							resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[0].Text,
 							" ",
 							resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[1].Text,
-							resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[4].Text);
+							resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[2].Text);
 					}
 					break;
 					

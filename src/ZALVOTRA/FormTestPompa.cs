@@ -141,7 +141,7 @@ namespace ZALVOTRA
             {
                 foreach (string dir in Directory.GetDirectories(path_family))
                 {
-                    comboBoxPumpType.Items.Add(dir.Substring(path_family.Length));
+                    comboBoxPumpType.Items.Add(Path.GetFileName(dir));
                 }
                 if (comboBoxPumpType.Items.Count > 0)
                 {
@@ -423,10 +423,11 @@ namespace ZALVOTRA
             {
                 for (q = 0; q <= Form1.STEPS_TEST_AIRCLEANING - 1; q += 1)
                 {
-                    // Rows are numbered from 1. The calibration, low-speed, efficiency and
-                    // regulator labels put a literal "0" before the number, so step 10 reads "CalT
-                    // 010".
-                    resultsList.Items.Add(@"" + "AircT" + (q + 1), null);
+                    // Rows are numbered from 1 and named as GESTIONE_TESTS_POMPA dispatches them:
+                    // a ten-character kind, '_', the step. The calibration, low-speed, efficiency
+                    // and regulator names put a literal "0" before the step, so step 10 reads
+                    // "CALIBRATIN_010".
+                    resultsList.Items.Add(@"" + "CALIBMAXFL_" + (q + 1), null);
 
                     resultsList.Items[resultsList.Items.Count - 1].Checked = true;
 
@@ -444,7 +445,7 @@ namespace ZALVOTRA
                     // run.
                     for (q = 0; q <= Form1.STEPS_TEST_CALIBRATION - 1; q += 1)
                     {
-                        resultsList.Items.Add(@"" + "CalT 0" + (q + 1), null);
+                        resultsList.Items.Add(@"" + "CALIBRATIN_0" + (q + 1), null);
                         resultsList.Items[resultsList.Items.Count - 1].Checked = true;
 
                         resultsList.Items[resultsList.Items.Count - 1].SubItems.Add("-");
@@ -458,7 +459,7 @@ namespace ZALVOTRA
             {
                 for (q = 0; q <= Form1.STEPS_TEST_LOWSPEED - 1; q += 1)
                 {
-                    resultsList.Items.Add(@"" + "LStT 0" + (q + 1), null);
+                    resultsList.Items.Add(@"" + "CALIBFLOWD_0" + (q + 1), null);
 
                     resultsList.Items[resultsList.Items.Count - 1].SubItems.Add("-");
 
@@ -472,7 +473,7 @@ namespace ZALVOTRA
             {
                 for (q = 0; q <= Form1.STEPS_TEST_EFFICIENCY - 1; q += 1)
                 {
-                    resultsList.Items.Add(@"" + "EffT 0" + (q + 1), null);
+                    resultsList.Items.Add(@"" + "CALIBMODEF_0" + (q + 1), null);
 
                     resultsList.Items[resultsList.Items.Count - 1].SubItems.Add("-");
                     resultsList.Items[resultsList.Items.Count - 1].SubItems.Add("-");
@@ -484,7 +485,7 @@ namespace ZALVOTRA
             {
                 for (q = 0; q <= Form1.STEPS_TEST_REGULATOR - 1; q += 1)
                 {
-                    resultsList.Items.Add(@"" + "ReT 0" + (q + 1), null);
+                    resultsList.Items.Add(@"" + "CALIBRATIO_0" + (q + 1), null);
 
                     resultsList.Items[resultsList.Items.Count - 1].SubItems.Add("-");
                     resultsList.Items[resultsList.Items.Count - 1].SubItems.Add("-");

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using Microsoft.Win32;
 
 namespace ZALVOTRA
 {
@@ -52,29 +50,11 @@ namespace ZALVOTRA
         }
 
         /// <summary>
-        /// UTC date from the first NIST daytime server (port 13) that answers; the servers are the
-        /// ';'-separated names in the registry value NIST_SERVERS of HKCU\Software\DENSO. Without an
-        /// answer the result is 1/1/1980.
+        /// Date from the network time servers. The code names no server and there is no network here, so
+        /// the result is the failure value 1/1/1980 that LicenseValidator2.SaveActivation checks.
         /// </summary>
         public static DateTime GetFastestNISTDate()
         {
-            string servers = Convert.ToString(Registry.GetValue(@"HKEY_CURRENT_USER\Software\DENSO", "NIST_SERVERS", ""));
-            foreach (string server in servers.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                try
-                {
-                    using (TcpClient client = new TcpClient(server, 13))
-                    using (StreamReader reader = new StreamReader(client.GetStream()))
-                    {
-                        // "JJJJJ YY-MM-DD HH:MM:SS TT L H msADV UTC(NIST) *"
-                        string[] fields = reader.ReadToEnd().Trim().Split(' ');
-                        return DateTime.ParseExact(fields[1] + " " + fields[2], "yy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-                    }
-                }
-                catch (Exception)
-                {
-                }
-            }
             return new DateTime(1980, 1, 1);
         }
     }

@@ -1,7 +1,8 @@
 // Stand-in for Microsoft ReportViewer (Microsoft.Reporting.WinForms), a report renderer that can't
 // be had here and is not rebuilt. Only what src/ZALVOTRA/FormReports.cs calls. A plain control that
 // lists, on RefreshReport, which report it was given, its parameters and the rows of its data
-// sources; its Print button raises the Print event before printing that listing.
+// sources; its Print button raises the Print event before printing that listing (on a machine with no
+// printer the listing says so).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -109,7 +110,15 @@ namespace Microsoft.Reporting.WinForms
                 return;
             PrintDocument document = new PrintDocument();
             document.PrintPage += (s, p) => p.Graphics.DrawString(listing.Text, Font, Brushes.Black, p.MarginBounds);
-            document.Print();
+            try
+            {
+                document.Print();
+            }
+            catch (InvalidPrinterException ex)
+            {
+                // as the viewer's print dialog tells it: no printer, nothing printed
+                listing.AppendText(Environment.NewLine + ex.Message);
+            }
         }
     }
 }

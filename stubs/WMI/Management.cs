@@ -71,6 +71,8 @@ namespace System.Management
                 case "win32_networkadapterconfiguration":
                     foreach (var net in Directory.Exists("/sys/class/net") ? Directory.GetDirectories("/sys/class/net").OrderBy(n => n) : Enumerable.Empty<string>())
                     {
+                        // The loopback is no network adapter to WMI
+                        if (Path.GetFileName(net) == "lo") continue;
                         var mo = new ManagementObject();
                         mo["Name"] = mo["NetConnectionID"] = Path.GetFileName(net);
                         var mac = Read(Path.Combine(net, "address"));

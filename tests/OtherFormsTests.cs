@@ -1,0 +1,183 @@
+// The smaller forms (FormBack, FormYesNo, FormAutoK, FormDaticliente) and the custom test reader, behind the
+// licence gate (Bench.Main). Modal dialogs are answered from the test by a WinForms timer that clicks a button.
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using ZALVOTRA;
+
+public class OtherFormsTests
+{
+    public OtherFormsTests() { Bench.ShipData(); }
+
+    // Clicks the named button of the open form of type T once the modal loop shows it; a form still open on a
+    // later tick is closed by the timer (Forced), so a broken button fails the test instead of hanging it
+    sealed class Answer<T> : IDisposable where T : Form
+    {
+        readonly Timer timer = new Timer { Interval = 50 };
+        bool clicked;
+        public bool Forced;
+
+        public Answer(string button)
+        {
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (form == null) return;
+                if (clicked) { Forced = true; form.Close(); return; }
+                clicked = true;
+                Bench.Get<Button>(form, button).PerformClick();
+            };
+            timer.Start();
+        }
+
+        public void Dispose() { timer.Dispose(); }
+    }
+
+    [Fact]
+    public void TicketExpiredScreenBlinksTheCountdownAndClosesAtZero()
+    {
+        var main = Bench.Main;
+        Bench.Call(main, "LoadSettings");
+        Bench.Call(main, "AssignCommandNames");
+        var lingua = Form1.LINGUA; var simulatore = Form1.SIMULATORE; var tick5sec = Form1.tick5sec;
+        var back = new FormBack();
+        Bench.Set(main, "backForm", back);          // as its declaration creates it (the constructor is behind the gate)
+        try
+        {
+            Form1.SIMULATORE = false;               // the simulator's alarm reset stops at a hidden frame length
+            Form1.tick5sec = 0;                     // keeps the no-licence exit of the 8th tick away
+            Form1.TicketExpired = true;
+            Form1.timer_show_message = 2;
+            Form1.LINGUA = StringTable.cva(10734);  // the first language the screen knows, as the stand-in names it
+            back.Show();                            // as the end of start-up shows it (Form1.5.cs)
+            var message = Bench.Get<Label>(back, "lblMessage");
+            Assert.Equal(StringTable.cva(10258) + "2", message.Text);
+            Bench.Call(back, "tmrClosingForm_Tick", null, EventArgs.Empty);
+            Bench.Call(back, "tmrClosingForm_Tick", null, EventArgs.Empty);
+            Assert.Equal("", message.Text);
+            Bench.Call(main, "OnSecondTimerTick", null, EventArgs.Empty);
+            Assert.True(back.Visible);
+            Bench.Call(main, "OnSecondTimerTick", null, EventArgs.Empty);
+            Assert.True(back.IsDisposed);
+        }
+        finally
+        {
+            Form1.TicketExpired = false;
+            Form1.timer_show_message = Form1.TIMEOUT_MSG_TICKET;
+            Form1.LINGUA = lingua; Form1.SIMULATORE = simulatore; Form1.tick5sec = tick5sec;
+            back.Dispose();
+        }
+    }
+
+    [Fact]
+    public void StoppingAnInjectorTestAsksAndNoMarksItsRowsNotTested()
+    {
+        var main = Bench.Main;
+        Bench.Call(main, "AssignCommandNames");
+        var form = Form1.InjectorTestForm;
+        var list = Bench.Get<ListView>(form, "listView1");
+        var stato = form.stato_test; var oneshot = (string[])Form1.buffer_oneshot.Clone();
+        list.Items.Add(new ListViewItem(new[] { "1", "", "", "", "" }));
+        form.stato_test = new string[1];
+        Form1.TESTINCORSO_INIETTORE = true;
+        Form1.PREMUTO_YES = true;
+        try
+        {
+            using (var answer = new Answer<FormYesNo>("noBtn"))
+            {
+                Bench.Call(form, "ConfirmAndStopTest");
+                Assert.False(answer.Forced);
+            }
+            Assert.False(Form1.PREMUTO_YES);
+            Assert.False(Form1.TESTINCORSO_INIETTORE);
+            Assert.Equal("NOT TESTED", form.stato_test[0]);
+        }
+        finally
+        {
+            list.Items.Clear();
+            form.stato_test = stato;
+            oneshot.CopyTo(Form1.buffer_oneshot, 0);
+            Form1.TESTINCORSO_INIETTORE = false;
+        }
+    }
+
+    [Fact]
+    public void AutoKComputesKFromTheRealDistanceAndStoresIt()
+    {
+        var k = Form1.KRDS; var z = Form1.ZRDS; var counts = Form1.COUNTS_RDS;
+        var form = new FormAutoK();
+        try
+        {
+            Form1.COUNTS_RDS = "1250";
+            Form1.ZRDS = 1000;
+            Bench.Get<TextBox>(form, "textBoxAuto").Text = "150";
+            Bench.Call(form, "Calcola_K", null, EventArgs.Empty);        // "Ok"
+            Assert.Equal(0.6.ToString("F3"), Bench.Get<Label>(form, "LabelK").Text);
+            Bench.Call(form, "K_Ok", null, EventArgs.Empty);             // "Acquisisci K"
+            Assert.Equal(0.6f, Form1.KRDS);
+        }
+        finally { Form1.KRDS = k; Form1.ZRDS = z; Form1.COUNTS_RDS = counts; form.Dispose(); }
+    }
+
+    [Fact]
+    public void AutoKIgnoresAOneCharacterEntryAndKeepsK()
+    {
+        var k = Form1.KRDS; var counts = Form1.COUNTS_RDS;
+        var form = new FormAutoK();
+        try
+        {
+            Form1.COUNTS_RDS = "1250";
+            Bench.Get<TextBox>(form, "textBoxAuto").Text = "5";
+            Bench.Call(form, "Calcola_K", null, EventArgs.Empty);
+            Assert.Equal("", Bench.Get<Label>(form, "LabelK").Text);
+            Bench.Call(form, "K_Ok", null, EventArgs.Empty);
+            Assert.Equal(k, Form1.KRDS);
+        }
+        finally { Form1.KRDS = k; Form1.COUNTS_RDS = counts; form.Dispose(); }
+    }
+
+    // The INSERT into [InformazioniPompa] needs the Access engine (absent here): its error is swallowed, as written
+    [Fact]
+    public void CustomerDataDialogTakesTheDataAndClosesOnOk()
+    {
+        var main = Bench.Main;
+        var form = new FormDaticliente();
+        Bench.Get<TextBox>(form, "tbNome").Text = "Mario Rossi";
+        Bench.Get<TextBox>(form, "tbRagioneSociale").Text = "Officina Rossi";
+        Bench.Get<TextBox>(form, "tbPartitaIva").Text = "01234567890";
+        using (var answer = new Answer<FormDaticliente>("OKBTN"))
+        {
+            form.ShowDialog();                      // as FormReports opens it
+            Assert.False(answer.Forced);
+        }
+        form.Dispose();
+    }
+
+    // FormCreaTest can't be built (its designer stops at a hidden value) and writes elsewhere; this is the reader
+    [Fact]
+    public void CustomTestFileIsReadIntoTheCustomTests()
+    {
+        var main = Bench.Main;
+        var file = Path.GetTempFileName();
+        // key:value lines, keys as the stand-in of StringTable gives them (name, measurement, nominal flow, speed)
+        File.WriteAllLines(file, new[] { "42071: SINK 1", "42081: DIRECT", "42135: 12", "42157: 1500", "", "42071: SINK 2", "42157: 800" });
+        try
+        {
+            Bench.Call(Form1.InjectorTestForm, "ImportCustomTests", file);
+            Assert.Equal("SINK 1", Form1.customdatitest[0, 1].Name);
+            Assert.Equal("DIRECT", Form1.customdatitest[0, 1].Measurement);
+            Assert.Equal(12f, Form1.customdatitest[0, 1].NominalFlow);
+            Assert.Equal(1500, Form1.customdatitest[0, 1].MotorSpeed);
+            Assert.Equal("SINK 2", Form1.customdatitest[0, 2].Name);
+            Assert.Equal(800, Form1.customdatitest[0, 2].MotorSpeed);
+        }
+        finally
+        {
+            File.Delete(file);
+            Form1.customdatitest[0, 1] = default(Form1.DATITEST);
+            Form1.customdatitest[0, 2] = default(Form1.DATITEST);
+        }
+    }
+}
