@@ -167,6 +167,27 @@ public class PumpTests
     }
 
     [Fact]
+    public void TheStartIsRefusedWhileThePumpIsOff()
+    {
+        var pump = Pump;
+        var restore = Keep();
+        try
+        {
+            // Behind the licence gate: the licence flag as a valid licence leaves it
+            Form1.LICENZA_SCADUTA = false;
+            Form1.temperature_sensor_install = false;
+            Form1.MACHINE = "BENCH-TEST";   // as the shipped settings file gives it
+            Form1.TERMOREGOLAZIONE = false;
+            Form1.TESTINCORSO = false;
+            var messages = ClosingMessages(() => Bench.Call(pump, "StartPumpTestButtonClick", null, EventArgs.Empty));
+            Assert.Equal(new[] { "TEST CALIBRATION MUST BE EXECUTED BEFORE" }, messages);
+            Assert.False(Form1.TESTINCORSO);
+            Assert.NotEqual("TEST IN PROGRESS!!", Bench.Get<Button>(pump, "button_STARTTESTPOMPA").Text);
+        }
+        finally { restore(); }
+    }
+
+    [Fact]
     public void PlannedTestsRunThroughTheirPhasesToTheirResultRows()
     {
         var pump = Pump;
@@ -202,36 +223,42 @@ public class PumpTests
             Form1.TESTINCORSO = Form1.TESTINCORSO_POMPA = true;
             Form1.RICHIEDI_VELOCITA = Form1.pid_gia_attivato = false;
             Form1.QUANTOMANCA = 0;
+            Form1.StopRampPressure();
             pump.TESTPOMPA_DAESEGUIRE = pump.FASE_TEST = 0;
             pump.TESTS_DENSO_PROGRAMMATI = false;
             pump.stato_test = new[] { "DA ESEGUIRE", "DA ESEGUIRE" };
 
+            // The program's simulator mode: the board's readings are not taken, the main timer sets the
+            // pressure to the set one
+            Form1.SIMULATORE = true;
             var reportErrors = new List<string>();
             Action second = () =>
             {
-                // The bench holds the set pressure and gives a flow; the second timer counts down while the
-                // pressure ramp is idle and runs the ramp; the main timer calls the dispatcher.
-                Form1.PRESSIONE_ATTUALE = Form1.PRESSIONE_SETTATA;
+                // The bench gives a flow; the second timer counts down while the pressure ramp is idle and
+                // runs the ramp; the main timer sets the simulated pressure and calls the dispatcher.
                 Form1.FLUSSO_PUMP = 12.5f;
                 if (Form1.QUANTOMANCA > 0 && Form1.currPressureRamp.state == 0) Form1.QUANTOMANCA--;
                 Form1.RunRampPressure();
+                Form1.PRESSIONE_ATTUALE = Form1.PRESSIONE_SETTATA;
                 try { pump.GESTIONE_TESTS_POMPA(); }
                 catch (InvalidOperationException e) { reportErrors.Add(e.Message); }
             };
             Func<string[]> queued = () => Form1.buffer_oneshot.Where(c => c != "").ToArray();
 
-            for (int i = 0; i < 30 && Row(results, 0)[1] == "-"; i++) second();
+            // A phase that stops the run shows a message box: closed, and failing the test
+            Assert.Empty(ClosingMessages(() =>
+            {
+                for (int i = 0; i < 30 && Row(results, 0)[1] == "-"; i++) second();
+                for (int i = 0; i < 30 && Row(results, 1)[2] == "-"; i++) second();
+            }));
             Assert.Equal(new[] { "CALIBMAXFL_1", 12.5f.ToString("F1") + " l/h", "-" }, Row(results, 0));
             // The RPO current from the pump's table (0.5 -> 0.625), the speed, the pressure ramp
             Assert.Equal(new[] { Form1.comando.KOBOLD_MISURA_POMPA, Form1.comando.SET_EVF_OFF, Form1.comando.SET_CORRENTE_RPO + ":0.625",
                 Form1.comando.SET_TENSIONE_INVERTER + "|" + Form1.calcola_velocita(1000), Form1.comando.SET_START_MOTORE_KEB_LEFT,
                 Form1.comando.SET_IMPOSTA_PRESSIONE + "," + Form1.calcola_pressione(100) }, queued().Take(6));
-            // The row can't be stored in the report table (no Access engine here); the run goes on
-            Assert.Single(reportErrors);
-            Assert.Contains("OleDb", reportErrors[0]);
-
-            for (int i = 0; i < 30 && Row(results, 1)[2] == "-"; i++) second();
             Assert.Equal(new[] { "CALIBMODEF_01", 12.5f.ToString("0.00") + " l/min", "PASSED" }, Row(results, 1));
+            // Neither row can be stored in the report table (no Access engine here)
+            Assert.Equal(2, reportErrors.Count(e => e.Contains("OleDb")));
             Assert.Contains(Form1.comando.SET_CORRENTE_RPO + ":2", queued());
             // The flow chart is asked of the second timer, which plots it
             Assert.True(Form1.AGGIORNA_GRAFICO_POMPA);
