@@ -3,6 +3,8 @@
 // the process without a licence (no licence file ships); the tests build the window the way the program
 // does past that point: the Form base, then Form1's InitializeComponent, then the start-up steps a test needs.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -64,6 +66,25 @@ public static class Bench
         Set(form, "BoardDecimalFormat", new NumberFormatInfo { NumberDecimalSeparator = "." });
         Call(form, "InitializeComponent");
         return form;
+    }
+
+    // Runs the action while a timer hands each modal window to answer (by default it closes it): a dialog
+    // would otherwise block the test. Returns the windows seen.
+    public static List<Form> WithDialogs(Action action, Action<Form> answer = null)
+    {
+        var seen = new List<Form>();
+        var timer = new Timer { Interval = 150 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+            {
+                seen.Add(f);
+                if (answer != null) answer(f); else f.Close();
+            }
+        };
+        timer.Start();
+        try { action(); } finally { timer.Stop(); timer.Dispose(); }
+        return seen;
     }
 
     public static object Call(object target, string name, params object[] args)

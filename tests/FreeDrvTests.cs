@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Connections;
 using Xunit;
 using ZALVOTRA;
-using Timer = System.Windows.Forms.Timer;
 
 public class FreeDrvTests
 {
@@ -69,25 +68,6 @@ public class FreeDrvTests
         Clear();
     }
 
-    // Runs the action while a timer answers each modal dialog with `answer` (which closes it or not);
-    // returns the dialogs seen.
-    static List<Form> WithDialogs(Action action, Action<Form> answer = null)
-    {
-        var seen = new List<Form>();
-        var timer = new Timer { Interval = 150 };
-        timer.Tick += (s, e) =>
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-            {
-                seen.Add(f);
-                if (answer != null) answer(f); else f.Close();
-            }
-        };
-        timer.Start();
-        try { action(); } finally { timer.Stop(); timer.Dispose(); }
-        return seen;
-    }
-
     // One tick of the main timer. The tick counter is set so that this tick skips the coder polling with the
     // dashboard refresh (ticktick % 7) and the port scan (% 69), which belong to other jobs.
     static void Tick()
@@ -127,7 +107,7 @@ public class FreeDrvTests
 
             // START: the vacuum dialog, then the start sequence (the pulse it programs from the knobs read
             // through IntConstants.cvd(2) is too short with the stand-ins: its warning is closed too)
-            var dialogs = WithDialogs(() => Raise(Field<Button>(free, "TestEnableButton"), "OnClick", EventArgs.Empty));
+            var dialogs = Bench.WithDialogs(() => Raise(Field<Button>(free, "TestEnableButton"), "OnClick", EventArgs.Empty));
             var vacuum = dialogs.OfType<FormImpostaVacuum>().Single();
             Assert.StartsWith("Impostazione al wakeup : ", vacuum.label_default.Text);
             Assert.True(Form1.TESTINCORSO_FREEINJ);
@@ -169,7 +149,7 @@ public class FreeDrvTests
         {
             free.radio_inj1.Checked = true;
             Form1.TERMOREGOLAZIONE = false;
-            var dialogs = WithDialogs(() => Raise(Field<Button>(free, "TestEnableButton"), "OnClick", EventArgs.Empty));
+            var dialogs = Bench.WithDialogs(() => Raise(Field<Button>(free, "TestEnableButton"), "OnClick", EventArgs.Empty));
             Assert.Single(dialogs);
             Assert.False(Form1.TESTINCORSO);
             Assert.Empty(Queue());
@@ -189,7 +169,7 @@ public class FreeDrvTests
             Form1.TESTINCORSO = Form1.TESTINCORSO_FREEPUMP = true;
             var typed = new List<string>();
             var limits = new List<int>();
-            WithDialogs(() => Raise(Field<Button>(free, "buttonBarSet"), "OnClick", EventArgs.Empty), f =>
+            Bench.WithDialogs(() => Raise(Field<Button>(free, "buttonBarSet"), "OnClick", EventArgs.Empty), f =>
             {
                 var input = (FormInput)f;
                 limits.Add(input.max);

@@ -34,20 +34,8 @@ public class LicenceTests
     // The texts of the message boxes shown while action runs; each is closed as it comes up
     static List<string> Shown(Action action)
     {
-        var texts = new List<string>();
-        var timer = new System.Windows.Forms.Timer { Interval = 200 };
-        timer.Tick += (s, e) =>
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-            {
-                texts.Add(f.Text + "|" + string.Join("|", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))));
-                f.Close();
-            }
-        };
-        timer.Start();
-        try { action(); } finally { timer.Stop(); timer.Dispose(); }
-        return texts;
+        return Bench.WithDialogs(action).Select(f => f.Text + "|" + string.Join("|", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+            .Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f)))).ToList();
     }
 
     // A licence file as the licence maker writes it: the record's XML encrypted with the public key, in Base64

@@ -44,21 +44,11 @@ public class PumpTests
     // Runs action while a timer closes the message boxes it shows; returns their texts.
     static List<string> ClosingMessages(Action action)
     {
-        var texts = new List<string>();
-        var timer = new Timer { Interval = 200 };
-        timer.Tick += (s, e) =>
+        return Bench.WithDialogs(action).Select(f =>
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-            {
-                var field = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                texts.Add(field != null ? (string)field.GetValue(f) : f.Text);
-                f.Close();
-            }
-        };
-        timer.Start();
-        try { action(); }
-        finally { timer.Dispose(); }
-        return texts;
+            var field = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return field != null ? (string)field.GetValue(f) : f.Text;
+        }).ToList();
     }
 
     // The RPO tables are looked for at the AppDomain base directory + "defaultRPO_Tables\\": in the program
