@@ -76,15 +76,17 @@ public class FreeDrvTests
         Raise(main, "OnMainTimerTick", null, EventArgs.Empty);
     }
 
-    // Main timer ticks until the board's echo of a command they sent comes back into Form1.messaggio.
+    // Main timer ticks until the board's echo of a command they sent comes back: into Form1.messaggio, or into
+    // the link's answer slots where AnswerReady also keeps it (later answers overwrite messaggio at once).
     static bool Echoed(Func<string, bool> isCommand)
     {
+        var link = Field<Ethernet_Communication>(main, "communication");
+        Func<string, bool> echo = m => m != null && m.Length > 1 && isCommand(m.Substring(0, m.Length - 1));
         Form1.messaggio = "";
         for (int i = 0; i < 300; i++)
         {
             if (i % 30 == 0) Tick();
-            string m = Form1.messaggio;
-            if (m.Length > 1 && isCommand(m.Substring(0, m.Length - 1))) return true;
+            if (echo(Form1.messaggio) || link.dati_comando_oneshot.Concat(link.dati_comando_ciclico).Any(c => echo(c.rx))) return true;
             Thread.Sleep(10);
         }
         return false;

@@ -281,6 +281,7 @@ public class InjectorTests : IDisposable
         finally
         {
             main.BoardConnection.Disconnect();
+            Bench.Set(main, "communication", null);
             if (saved != null) File.WriteAllBytes(db, saved); else File.Delete(db);
         }
     }

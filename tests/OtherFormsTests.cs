@@ -77,9 +77,14 @@ public class OtherFormsTests
         var main = Bench.Main;
         Bench.Call(main, "AssignCommandNames");
         var form = Form1.InjectorTestForm;
-        var list = Bench.Get<ListView>(form, "listView1");
         var stato = form.stato_test; var oneshot = (string[])Form1.buffer_oneshot.Clone();
-        list.Items.Add(new ListViewItem(new[] { "1", "", "", "", "" }));
+        // One row, built as the program builds it from the checked tests of slot 1 (its test timer rebuilds
+        // the rows from them while no test runs, e.g. while the question is open)
+        var tests1 = Bench.Get<CheckedListBox>(form, "listBox_test1");
+        var saved1 = tests1.Items.Cast<object>().Select((item, i) => Tuple.Create(item, tests1.GetItemChecked(i))).ToArray();
+        tests1.Items.Clear();
+        tests1.Items.Add("TEST", true);
+        Bench.Call(form, "PopulateResultsView");
         form.stato_test = new string[1];
         Form1.TESTINCORSO_INIETTORE = true;
         Form1.PREMUTO_YES = true;
@@ -96,7 +101,9 @@ public class OtherFormsTests
         }
         finally
         {
-            list.Items.Clear();
+            tests1.Items.Clear();
+            foreach (var item in saved1) tests1.Items.Add(item.Item1, item.Item2);
+            Bench.Call(form, "PopulateResultsView");
             form.stato_test = stato;
             oneshot.CopyTo(Form1.buffer_oneshot, 0);
             Form1.TESTINCORSO_INIETTORE = false;
