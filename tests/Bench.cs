@@ -9,6 +9,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Xunit;
@@ -20,6 +21,11 @@ public static class Bench
 {
     const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
     static object main;
+
+    // Mono's WinForms opens the display, closes it and opens it again. Xvfb resets when its last client leaves
+    // and then may refuse the second opening; a connection held for the whole run keeps the server up.
+    [DllImport("libX11")] static extern IntPtr XOpenDisplay(IntPtr name);
+    static Bench() { XOpenDisplay(IntPtr.Zero); }
 
     // The test host's StartupPath is the SDK's test host folder, not this one: the shipped files go there too.
     public static void ShipData()
