@@ -28,24 +28,14 @@ public class MenusTests
 
     Control PanelMain { get { return Bench.Get<Panel>(main, "panel_main"); } }
 
-    // Runs a call that opens a modal window; a timer hands the window to answer (which closes it) and the
-    // test gets back the window's title and text (null when no modal window opened).
+    // Runs a call that opens a modal window, which answer closes; the test gets back the window's title and text
+    // (null when no modal window opened).
     static string Modal(Action call, Action<Form> answer)
     {
-        string seen = null;
-        var timer = new Timer { Interval = 200 };
-        timer.Tick += (s, e) =>
-        {
-            var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-            if (form == null) return;
-            timer.Stop();
-            var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            seen = form.Text + "|" + (text != null ? text.GetValue(form) : string.Join("|", form.Controls.Cast<Control>().Select(c => c.Text)));
-            answer(form);
-        };
-        timer.Start();
-        try { call(); } finally { timer.Stop(); }
-        return seen;
+        var form = Bench.WithDialogs(call, answer).FirstOrDefault();
+        if (form == null) return null;
+        var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+        return form.Text + "|" + (text != null ? text.GetValue(form) : string.Join("|", form.Controls.Cast<Control>().Select(c => c.Text)));
     }
 
     // Puts back the named static fields of Form1 after the test

@@ -1,6 +1,7 @@
 // The smaller forms (FormBack, FormYesNo, FormAutoK, FormDaticliente) and the custom test reader, behind the
 // licence gate (Bench.Main). Modal dialogs are answered from the test by a WinForms timer that clicks a button.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -11,28 +12,12 @@ public class OtherFormsTests
 {
     public OtherFormsTests() { Bench.ShipData(); }
 
-    // Clicks the named button of the open form of type T once the modal loop shows it; a form still open on a
-    // later tick is closed by the timer (Forced), so a broken button fails the test instead of hanging it
-    sealed class Answer<T> : IDisposable where T : Form
+    // Clicks the named button of each modal window the call opens; a window still open at the next tick is closed
+    // and seen again, so a broken button fails the test instead of hanging it
+    static List<Form> Clicking(string button, Action call)
     {
-        readonly Timer timer = new Timer { Interval = 50 };
-        bool clicked;
-        public bool Forced;
-
-        public Answer(string button)
-        {
-            timer.Tick += (s, e) =>
-            {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (form == null) return;
-                if (clicked) { Forced = true; form.Close(); return; }
-                clicked = true;
-                Bench.Get<Button>(form, button).PerformClick();
-            };
-            timer.Start();
-        }
-
-        public void Dispose() { timer.Dispose(); }
+        var clicked = new HashSet<Form>();
+        return Bench.WithDialogs(call, f => { if (clicked.Add(f)) Bench.Get<Button>(f, button).PerformClick(); else f.Close(); });
     }
 
     [Fact]
@@ -90,11 +75,7 @@ public class OtherFormsTests
         Form1.PREMUTO_YES = true;
         try
         {
-            using (var answer = new Answer<FormYesNo>("noBtn"))
-            {
-                Bench.Call(form, "ConfirmAndStopTest");
-                Assert.False(answer.Forced);
-            }
+            Assert.IsType<FormYesNo>(Assert.Single(Clicking("noBtn", () => Bench.Call(form, "ConfirmAndStopTest"))));
             Assert.False(Form1.PREMUTO_YES);
             Assert.False(Form1.TESTINCORSO_INIETTORE);
             Assert.Equal("NOT TESTED", form.stato_test[0]);
@@ -154,11 +135,7 @@ public class OtherFormsTests
         Bench.Get<TextBox>(form, "tbNome").Text = "Mario Rossi";
         Bench.Get<TextBox>(form, "tbRagioneSociale").Text = "Officina Rossi";
         Bench.Get<TextBox>(form, "tbPartitaIva").Text = "01234567890";
-        using (var answer = new Answer<FormDaticliente>("OKBTN"))
-        {
-            form.ShowDialog();                      // as FormReports opens it
-            Assert.False(answer.Forced);
-        }
+        Assert.Same(form, Assert.Single(Clicking("OKBTN", () => form.ShowDialog())));   // as FormReports opens it
         form.Dispose();
     }
 
