@@ -38,8 +38,8 @@ public class FreeDrvTests
 
     static List<string> Queue() { return Form1.buffer_oneshot.Take(39).Where(s => !string.IsNullOrEmpty(s)).ToList(); }
 
-    // The program's own start-up steps, and the plain idle state of the flags whose initial values are hidden
-    // (ConstantTable.cvd(2) != 0 is true with the stand-ins).
+    // The program's own start-up steps, and the bench at rest whatever another job left: no test running, the
+    // pump chosen and switched on.
     static void Start()
     {
         main = Bench.Main;

@@ -32,12 +32,13 @@ public class InjectorTests : IDisposable
         main = Bench.Main;
         form = Form1.InjectorTestForm;
         lastSlotsThere = File.Exists(lastSlots);
-        // A bench at rest. With the hidden-value stand-ins these flags start true (ConstantTable.cvd(2) != 0).
+        // A bench at rest, whatever another test left: no test running, no alarm.
         foreach (var flag in typeof(Form1).GetFields(All).Where(f => f.IsStatic && f.FieldType == typeof(bool) && f.Name.StartsWith("TESTINCORSO")))
             Set(flag.Name, false);
         foreach (var flag in new[] { "RICHIEDI_VELOCITA", "TESTCOOLING_INCORSO", "QRCODER_CONNESSO", "programma_bloccato_per_allarme", "LICENZA_SCADUTA", "STATO_F4" })
             Set(flag, false);
-        Set("HW_LL_BRD", false);                           // the main board on its link (datos/calibracion.dat: MAIN)
+        Set("TERMOREGOLAZIONE", true);                     // F1 pressed: pump and thermoregulation on
+        Set("POMPA_SELEZIONATA", true);                    // a pump chosen in F2 (its files are ciphered here)
         Set("T1_ATTUALE", (double)Form1.MIN_TEMP_TEST);    // oil warm enough to start
         var pump = Form1.datipompa;                        // the bench pump's profile comes from the hidden machine model
         pump.PumpDirection = "CLOCKWISE";
@@ -238,6 +239,13 @@ public class InjectorTests : IDisposable
         int before = reports().Count;
         Bench.Call(main, "LoadSettings");
         Bench.Call(main, "Connect");
+        // The simulator takes the rail pressure as set: the board's reading commands are hidden values
+        var simulator = Bench.Get<ToolStripMenuItem>(main, "SimulatorMenuItem");
+        Set("SIMULATORE", false);
+        Set("ALLARMI_BLOCCANTI", Form1.ALLARMI_BLOCCANTI);
+        simulator.Enabled = true;
+        simulator.Checked = false;
+        simulator.PerformClick();
         try
         {
             Recipe();
@@ -280,6 +288,7 @@ public class InjectorTests : IDisposable
         }
         finally
         {
+            simulator.Checked = false;
             main.BoardConnection.Disconnect();
             Bench.Set(main, "communication", null);
             if (saved != null) File.WriteAllBytes(db, saved); else File.Delete(db);

@@ -69,12 +69,10 @@ public class MainWindowTests : IDisposable
     }
 
     // The board link as the constructor opens it when the calibration names the MAIN board (the shipped one
-    // does): HW_LL_BRD is left unset there, but its initial value is a hidden one (true here), so it is cleared.
-    // Commands are logged as with the LOG box of the board communications panel ticked.
+    // does). Commands are logged as with the LOG box of the board communications panel ticked.
     Form1 Linked()
     {
         var main = Bench.Main;
-        Form1.HW_LL_BRD = false;
         Bench.Call(main, "Connect");
         linked = true;
         Form1.fboard.loggacomandi = true;
@@ -103,8 +101,8 @@ public class MainWindowTests : IDisposable
     static void MainTick() => Bench.Call(Control<System.Windows.Forms.Timer>("refreshTimer"), "OnTick", EventArgs.Empty);
     static void SecondTick() => Bench.Call(Bench.Main, "OnSecondTimerTick", Control<System.Windows.Forms.Timer>("timer1sec"), EventArgs.Empty);
 
-    // What a main tick does besides the job under test, with flags whose initial values are hidden ones (true
-    // here): start the pump, add or remove the DRV cyclic commands, switch the vacuum off, step a test.
+    // What a main tick does besides the job under test, with flags that the start-up or another job may have
+    // left set: start the pump, add or remove the DRV cyclic commands, switch the vacuum off, step a test.
     static void QuietTick()
     {
         Form1.accendi_pompa = Form1.aggiungi_comandi_drv = Form1.rimuovi_comandi_drv = Form1.disattiva_vacuum = false;

@@ -130,12 +130,6 @@ namespace ZALVOTRA
 
         public static string PAYOFF = StringTable.cva(79378);
 
-        /// <summary>
-        /// The table returns an int, and comparing it with zero makes any non-zero entry true.
-        /// Flags built from the same entry start with equal values, and so do those built from
-        /// cvd(4).
-        /// </summary>
-        public static bool INVALID_PAR = ConstantTable.cvd(2) != 0;
 
         public static string OLD_OPERAZIONE_CORRENTE = "";
 
@@ -147,9 +141,7 @@ namespace ZALVOTRA
 
         public static int MAX_BAR = ConstantTable.cvd(780);
 
-        public static bool rimuove_ACK = ConstantTable.cvd(2) != 0;
 
-        public static bool azzera_tempo_risposta = ConstantTable.cvd(4) != 0;
 
         public static bool verifica_chiusura = ConstantTable.cvd(2) != 0;
 
@@ -166,7 +158,6 @@ namespace ZALVOTRA
 
         public static string INTESTAZIONE = "";
 
-        public static bool partenza_pid = ConstantTable.cvd(2) != 0;
 
         public static string MACHINE = StringTable.cva(79536);
 
@@ -190,39 +181,27 @@ namespace ZALVOTRA
 
         public static string LOGIN = StringTable.cva(79362);
 
-        public static bool cambiauser = ConstantTable.cvd(2) != 0;
 
-        public static bool SIMULATORE = ConstantTable.cvd(2) != 0;
 
         public static bool SIMULATORE_INJ = ConstantTable.cvd(2) != 0;
 
-        public static bool BLOCCA_CODIFICA = ConstantTable.cvd(2) != 0;
 
-        public static bool velocizza_test = ConstantTable.cvd(2) != 0;
 
         public static int ReadCycleBase = ConstantTable.cvd(2);
 
         public static bool LOGGA_PORTATE = ConstantTable.cvd(2) != 0;
 
-        public static bool forza_stato_vacuum_on = ConstantTable.cvd(2) != 0;
 
-        public static bool forza_stato_vacuum_off = ConstantTable.cvd(2) != 0;
 
-        public static bool disattiva_vacuum = ConstantTable.cvd(2) != 0;
 
-        public static bool RICHIEDI_VELOCITA = ConstantTable.cvd(2) != 0;
 
         public static bool RICHIEDI_PRESSIONE = ConstantTable.cvd(2) != 0;
 
         public static bool F1_DISABLED = ConstantTable.cvd(2) != 0;
 
-        public static bool F2_DISABLED = ConstantTable.cvd(2) != 0;
 
-        public static bool F3_DISABLED = ConstantTable.cvd(2) != 0;
 
-        public static bool F4_DISABLED = ConstantTable.cvd(2) != 0;
 
-        public static bool F5_DISABLED = ConstantTable.cvd(2) != 0;
 
         public static bool F6_DISABLED = ConstantTable.cvd(2) != 0;
 
@@ -232,13 +211,9 @@ namespace ZALVOTRA
 
         public static int ticktick = ConstantTable.cvd(2);
 
-        public static bool SENSORE_PRESSIONE_POMPA_INTERNA = ConstantTable.cvd(2) != 0;
 
-        public static bool SENSORE_PRESSIONE_POMPA_INPUT = ConstantTable.cvd(2) != 0;
 
-        public static bool visualizza_sensore_pompa_interna = ConstantTable.cvd(2) != 0;
 
-        public static bool visualizza_sensore_pompa_input = ConstantTable.cvd(2) != 0;
 
         public static float KP_TP = ConstantTable.dfi(118);
 
@@ -250,25 +225,17 @@ namespace ZALVOTRA
 
         public static FormSplashScreen fss = new FormSplashScreen();
 
-        public static bool PUMP_BACKFLOW = ConstantTable.cvd(2) != 0;
 
-        public static bool DELTAT_CLASSICO = ConstantTable.cvd(4) != 0;
 
-        public static bool TESTCOOLING_INCORSO = ConstantTable.cvd(2) != 0;
 
         public static int TEMPO_RISPOSTA_RILEVATO = ConstantTable.cvd(2);
 
         public static int OFFSET_TEMPO_RISPOSTA = ConstantTable.cvd(17);
 
-        public static bool ANSWER_CONNESSO = ConstantTable.cvd(2) != 0;
 
-        public static bool QRCODER_CONNESSO = ConstantTable.cvd(2) != 0;
 
-        public static bool IICCODER_CONNESSO = ConstantTable.cvd(2) != 0;
 
-        public static bool LICENZA_IIC_OK = ConstantTable.cvd(2) != 0;
 
-        public static bool porta_coder_exist = ConstantTable.cvd(2) != 0;
 
         public static float KDivisor = ConstantTable.dfi(120);
 
@@ -314,7 +281,6 @@ namespace ZALVOTRA
 
         public static str_PressureRamp currPressureRamp = default(str_PressureRamp);
 
-        public static bool temperature_sensor_install = ConstantTable.cvd(4) != 0;
 
 
 
@@ -328,17 +294,12 @@ namespace ZALVOTRA
 
         public static bool blocca_invio_release = ConstantTable.cvd(2) != 0;
 
-        public static bool memorizza_codice_c3i = ConstantTable.cvd(2) != 0;
 
         public static int iniettore_C3I = ConstantTable.cvd(4);
 
-        public static bool vialibera_coder = ConstantTable.cvd(4) != 0;
 
-        public static bool invia_comando_coder = ConstantTable.cvd(2) != 0;
 
-        public static bool intercetta_risposta = ConstantTable.cvd(2) != 0;
 
-        public static bool CODER_LICENZA_ERRATA = ConstantTable.cvd(2) != 0;
 
         public static string fase_coder = "";
 
@@ -348,7 +309,6 @@ namespace ZALVOTRA
 
         public static int TRIGGER2_DA_INVIARE = ConstantTable.cvd(736);
 
-        public static bool visualizza_tempo_risposta = ConstantTable.cvd(2) != 0;
 
         public static int bytes_attesi = ConstantTable.cvd(2);
 
@@ -358,13 +318,9 @@ namespace ZALVOTRA
 
         public static int secondi_in_allarme_pressostato = ConstantTable.cvd(2);
 
-        public static bool pid_gia_attivato = ConstantTable.cvd(2) != 0;
 
-        public static bool DENSO_EXT_ABSENT = ConstantTable.cvd(2) != 0;
 
-        public static bool DENSO_EXT_ENCODER = ConstantTable.cvd(2) != 0;
 
-        public static bool DENSO_EXT_PROXIMITY = ConstantTable.cvd(2) != 0;
 
         /// <summary>
         /// Null until assigned elsewhere. A null format provider makes formatting and parsing use
@@ -376,7 +332,6 @@ namespace ZALVOTRA
 
         public static string SEPARATORE_DECIMALE = StringTable.cva(79823);
 
-        public static bool CODITEC_SENSOR = ConstantTable.cvd(4) != 0;
 
         public static float TEMPO_RISPOSTA = ConstantTable.dfi(8);
 
@@ -384,9 +339,7 @@ namespace ZALVOTRA
 
         public static float TEMPERATURA_RICIRCOLO = ConstantTable.dfi(8);
 
-        public static bool NUOVA_VERSIONE = ConstantTable.cvd(2) != 0;
 
-        public static bool NUOVA_VERSIONE_PARAMETRI = ConstantTable.cvd(2) != 0;
 
         public static short INTERNET_VER = (short)ConstantTable.cvd(2);
 
@@ -394,7 +347,6 @@ namespace ZALVOTRA
 
         public static string NUOVA_VERSIONE_PARAMETRI_SUL_SITO = "";
 
-        public static bool PREMUTO_YES = ConstantTable.cvd(2) != 0;
 
         public static bool PREMUTO_NO = ConstantTable.cvd(2) != 0;
 
@@ -406,7 +358,6 @@ namespace ZALVOTRA
 
         public static int COOLING_PULSETIME = ConstantTable.cvd(1073);
 
-        public static bool simula_cooling = ConstantTable.cvd(2) != 0;
 
         public static SlotTable delphicoding = new SlotTable();
 
@@ -419,9 +370,7 @@ namespace ZALVOTRA
 
         public static int VERSIONE_LICENZA = ConstantTable.cvd(2);
 
-        public static bool LICENZA_NON_TROVATA = ConstantTable.cvd(2) != 0;
 
-        public static bool LICENZA_INVALIDA = ConstantTable.cvd(2) != 0;
 
         public static string LICENZA_CODER = "";
 
@@ -437,43 +386,25 @@ namespace ZALVOTRA
 
         public static int LICENZA_MAX_INIETTORI_UTILIZZABILI = ConstantTable.cvd(23);
 
-        public static bool ABILITA_HPP_SHARP = ConstantTable.cvd(2) != 0;
 
-        public static bool LICENZA_SCADUTA = ConstantTable.cvd(2) != 0;
 
-        public static bool LICENZA_PAGAMENTO_SCADUTA = ConstantTable.cvd(2) != 0;
 
-        public static bool ERRORE_DATA_SISTEMA = ConstantTable.cvd(2) != 0;
 
-        public static bool ERRORE_ULTIMA_VERSIONE = ConstantTable.cvd(2) != 0;
 
-        public static bool scheda_risponde = ConstantTable.cvd(2) != 0;
 
         public static int comunicazioni_fallite = ConstantTable.cvd(2);
 
-        public static bool aggiungi_comandi_drv = ConstantTable.cvd(2) != 0;
 
-        public static bool rimuovi_comandi_drv = ConstantTable.cvd(2) != 0;
 
-        public static bool accendi_pompa = ConstantTable.cvd(2) != 0;
 
-        public static bool TESTINCORSO = ConstantTable.cvd(2) != 0;
 
-        public static bool TESTINCORSO_POMPA = ConstantTable.cvd(2) != 0;
 
-        public static bool TESTINCORSO_INIETTORE = ConstantTable.cvd(2) != 0;
 
-        public static bool TESTINCORSO_DRV = ConstantTable.cvd(2) != 0;
 
-        public static bool TESTINCORSO_CODIFICABOSCH = ConstantTable.cvd(2) != 0;
 
-        public static bool TESTINCORSO_CODIFICADELPHI = ConstantTable.cvd(2) != 0;
 
-        public static bool TESTINCORSO_CODIFICADENSO = ConstantTable.cvd(2) != 0;
 
-        public static bool TESTINCORSO_FREEINJ = ConstantTable.cvd(2) != 0;
 
-        public static bool TESTINCORSO_FREEPUMP = ConstantTable.cvd(2) != 0;
 
         /// <summary>
         /// string.Concat inserts no path separator, so any separator between StartupPath and the
@@ -481,11 +412,8 @@ namespace ZALVOTRA
         /// </summary>
         public static string urlscheda = string.Concat(Application.StartupPath, StringTable.cva(79549));
 
-        public static bool setta_vacuum_off = ConstantTable.cvd(2) != 0;
 
-        public static bool setta_vacuum_on = ConstantTable.cvd(2) != 0;
 
-        public static bool POMPA_SELEZIONATA = ConstantTable.cvd(2) != 0;
 
         public static int QUANTOMANCA = ConstantTable.cvd(2);
 
@@ -514,19 +442,13 @@ namespace ZALVOTRA
 
 
 
-        public static bool INTERNET = ConstantTable.cvd(2) != 0;
 
-        public static bool ALLARMI_BLOCCANTI = ConstantTable.cvd(4) != 0;
 
-        public static bool allarme_settato = ConstantTable.cvd(2) != 0;
 
-        public static bool allarme_ok = ConstantTable.cvd(4) != 0;
 
-        public static bool richiesta_blocco = ConstantTable.cvd(2) != 0;
 
         public static bool visualizza_comunicazioni = ConstantTable.cvd(2) != 0;
 
-        public static bool programma_bloccato_per_allarme = ConstantTable.cvd(2) != 0;
 
         public static string INVERTER_UTILIZZATO = StringTable.cva(79825);
 
@@ -581,9 +503,7 @@ namespace ZALVOTRA
 
         public static string EMAIL = "";
 
-        public static bool AGGIORNA_GRAFICO_POMPA = ConstantTable.cvd(2) != 0;
 
-        public static bool AGGIORNA_GRAFICO_INIETTORE = ConstantTable.cvd(2) != 0;
 
         public static float KRDS = ConstantTable.dfi(121);
 
@@ -642,14 +562,11 @@ namespace ZALVOTRA
 
         // Valori NUOVA SCHEDA
 
-        public static bool invia_comando_oneshot = ConstantTable.cvd(2) != 0;
 
         public static string comando_oneshot_dainviare = "";
 
 
-        public static bool memorizza_risposta_oneshot = ConstantTable.cvd(2) != 0;
 
-        public static bool TERMOREGOLAZIONE = ConstantTable.cvd(2) != 0;
 
         // Parametri test produzione
         public static float FLUSSO_INJ = ConstantTable.dfi(8);
@@ -657,25 +574,15 @@ namespace ZALVOTRA
         public static float FLUSSO_BACKFLOW_PUMP = ConstantTable.dfi(8);
         public static string messaggio = "";
 
-        public static bool STATO_F1 = ConstantTable.cvd(2) != 0;
 
-        public static bool STATO_F2 = ConstantTable.cvd(2) != 0;
 
-        public static bool STATO_F3 = ConstantTable.cvd(2) != 0;
 
-        public static bool STATO_F4 = ConstantTable.cvd(2) != 0;
 
-        public static bool STATO_F5 = ConstantTable.cvd(2) != 0;
 
-        public static bool STATO_F6 = ConstantTable.cvd(2) != 0;
 
-        public static bool STATO_F7 = ConstantTable.cvd(2) != 0;
 
-        public static bool STATO_F8 = ConstantTable.cvd(2) != 0;
 
-        public static bool STATO_F9 = ConstantTable.cvd(2) != 0;
 
-        public static bool ripristinavideo = ConstantTable.cvd(2) != 0;
 
 
         /// <summary>
@@ -800,15 +707,12 @@ namespace ZALVOTRA
 
         public static string IsaLetter = "";
 
-        public static bool Piezoboard_ok = ConstantTable.cvd(2) != 0;
 
-        public static bool HW_LL_BRD = ConstantTable.cvd(2) != 0;
 
 
 
         public static int number_of_channel = ConstantTable.cvd(8);
 
-        public static bool workerBusy = ConstantTable.cvd(2) != 0;
 
         public static byte info_cr = (byte)ConstantTable.cvd(2);
 

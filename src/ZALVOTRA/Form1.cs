@@ -42,6 +42,7 @@ namespace ZALVOTRA
 
         //VARIABILI DI FORM1
         public static string VERSIONE_FIRMWARE_SERIALE;
+        public static bool INVALID_PAR;
 
 
 
@@ -54,6 +55,8 @@ namespace ZALVOTRA
         /// </summary>
         public StreamWriter sw_service;
 
+        public static bool rimuove_ACK; //variabile di supporto per rimuovere ack all'inizio della ricezione della risposta, in modo da non tenere conto dell'ack quando stimo il tempo di risposta utilizzando il bit di start e stop (e quindi non uso l'ACK al calcolo del tempo di risposta)
+        public static bool azzera_tempo_risposta; //variabile di supporto per avere il tempo di risposta pulito dall'ack
 
         //VARIABILI DI FORM1
 
@@ -77,6 +80,7 @@ namespace ZALVOTRA
         /// </summary>
         public static DateTime DATA_START_SOFTWARE = DateTime.Now;
 
+        public static bool partenza_pid; //variabile di continuo test senza premere continuamente yes
 
         //configurazione macchina
 
@@ -87,13 +91,25 @@ namespace ZALVOTRA
         //release inizializzazioni
 
         //UTENZA
+        public static bool cambiauser;
 
         //SIMULATORE
+        public static bool SIMULATORE;
+        public static bool BLOCCA_CODIFICA;
+        public static bool velocizza_test;
 
         //variabile logging portate
+        public static bool forza_stato_vacuum_on;
+        public static bool forza_stato_vacuum_off;
+        public static bool disattiva_vacuum; //variabile di memorizzazione presenza pompa, serve per disattivare il vacuum in assenza della pompa
 
 
 
+        public static bool RICHIEDI_VELOCITA;
+        public static bool F2_DISABLED;
+        public static bool F3_DISABLED;
+        public static bool F4_DISABLED;
+        public static bool F5_DISABLED;
 
 
 
@@ -103,6 +119,10 @@ namespace ZALVOTRA
 
 
         //VARIABILI SENSORI - TEMP E PRESSIONE POMPA
+        public static bool SENSORE_PRESSIONE_POMPA_INTERNA;
+        public static bool SENSORE_PRESSIONE_POMPA_INPUT;
+        public static bool visualizza_sensore_pompa_interna;
+        public static bool visualizza_sensore_pompa_input;
         public static double PRESSIONE_INTERNA_POMPA;
         public static double PRESSIONE_INPUT_POMPA;
 
@@ -110,6 +130,8 @@ namespace ZALVOTRA
 
         //VARIABILI SENSORI - TEMP E PRESSIONE POMPA
 
+        public static bool PUMP_BACKFLOW;
+        public static bool DELTAT_CLASSICO;
 
         /// <summary>
         /// Raw byte readings, so each one stays within 0..255.
@@ -117,6 +139,7 @@ namespace ZALVOTRA
         public byte RAW_t1;
         public byte RAW_t2;
 
+        public static bool TESTCOOLING_INCORSO;
 
 
         //Variabili test di cooling
@@ -128,9 +151,14 @@ namespace ZALVOTRA
 
 
         //Variabili per conoscere le linee di comunicazione in uso
+        public static bool ANSWER_CONNESSO;
+        public static bool QRCODER_CONNESSO;
+        public static bool IICCODER_CONNESSO;
+        public static bool LICENZA_IIC_OK;
         public static string iic_code;
         public static string IIC_CODER_VERSION;
         public static string IIC_SERIAL_NUMBER;
+        public static bool porta_coder_exist;
         //Variabili per conoscere le linee di comunicazione in uso
 
 
@@ -158,6 +186,7 @@ namespace ZALVOTRA
 
 
         //VARIABILI Directly Temperature form
+        public static bool temperature_sensor_install;
         //VARIABILI Directly Temperature form
 
 
@@ -177,18 +206,24 @@ namespace ZALVOTRA
 
 
 
+        public static bool memorizza_codice_c3i;
 
         /// <summary>
         /// Fixed at 100 ints, indexes 0..99, all starting at 0.
         /// </summary>
         public static int[] buffer_tempo_risposta = new int[100];
 
+        public static bool vialibera_coder;
+        public static bool invia_comando_coder;
+        public static bool intercetta_risposta;
+        public static bool CODER_LICENZA_ERRATA;
 
 
 
 
 
 
+        public static bool visualizza_tempo_risposta;
 
 
 
@@ -201,13 +236,20 @@ namespace ZALVOTRA
 
         public int tick10;
 
+        public static bool pid_gia_attivato;
 
+        public static bool DENSO_EXT_ABSENT;
+        public static bool DENSO_EXT_ENCODER;
+        public static bool DENSO_EXT_PROXIMITY;
 
         public static System.Globalization.DateTimeFormatInfo nd;
+        public static bool CODITEC_SENSOR;
         public float SAMPLE_TEMPO_RISPOSTA;
 
 
         //versionamento software
+        public static bool NUOVA_VERSIONE;
+        public static bool NUOVA_VERSIONE_PARAMETRI;
 
 
         public static DateTime INTERNET_PAR;
@@ -219,8 +261,10 @@ namespace ZALVOTRA
         public System.Globalization.NumberFormatInfo BoardDecimalFormat = new System.Globalization.NumberFormatInfo();
 
 
+        public static bool PREMUTO_YES;
 
 
+        public static bool simula_cooling;
 
 
 
@@ -238,7 +282,9 @@ namespace ZALVOTRA
 
 
 
+        public static bool LICENZA_NON_TROVATA;
 
+        public static bool LICENZA_INVALIDA;
 
         //variabili per aggiunta coder fuori test
 
@@ -264,9 +310,14 @@ namespace ZALVOTRA
         public static short ULTIMA_VERSIONE;
 
 
+        public static bool ABILITA_HPP_SHARP;
+        public static bool LICENZA_SCADUTA;
+        public static bool LICENZA_PAGAMENTO_SCADUTA;
 
 
 
+        public static bool ERRORE_DATA_SISTEMA;
+        public static bool ERRORE_ULTIMA_VERSIONE;
 
 
 
@@ -285,15 +336,31 @@ namespace ZALVOTRA
 
         public string stringa_da_visualizzare;
 
+        public static bool scheda_risponde;
 
 
 
+        public static bool aggiungi_comandi_drv; //variabile driver_aggiunte
+        public static bool rimuovi_comandi_drv; //variabile driver_rimozione
+        public static bool accendi_pompa; //variabile accensione pompa per i testdrv_funzionalità
 
+        public static bool TESTINCORSO;
+        public static bool TESTINCORSO_POMPA;
+        public static bool TESTINCORSO_INIETTORE;
+        public static bool TESTINCORSO_DRV;
+        public static bool TESTINCORSO_CODIFICABOSCH;
+        public static bool TESTINCORSO_CODIFICADELPHI;
+        public static bool TESTINCORSO_CODIFICADENSO;
+        public static bool TESTINCORSO_FREEINJ;
+        public static bool TESTINCORSO_FREEPUMP;
 
 
 
         //inizializzare variabili di stato per la pallina VACUUM led virtuale
+        public static bool setta_vacuum_off;
+        public static bool setta_vacuum_on;
 
+        public static bool POMPA_SELEZIONATA; //variabile che controlla che sia stata selezionata la pompa
 
         public static int PRESSIONE_POMPA_ATTUALE;
 
@@ -316,10 +383,16 @@ namespace ZALVOTRA
         public static double[] ultimopresalim_pompa = new double[10];
 
 
+        public static bool INTERNET;
 
+        public static bool ALLARMI_BLOCCANTI;
 
+        public static bool allarme_settato;
+        public static bool allarme_ok;
+        public static bool richiesta_blocco;
 
         //variabile mostra allarme generico
+        public static bool programma_bloccato_per_allarme;
 
 
         //Variabile tabella data-test
@@ -367,6 +440,8 @@ namespace ZALVOTRA
 
 
 
+        public static bool AGGIORNA_GRAFICO_POMPA;
+        public static bool AGGIORNA_GRAFICO_INIETTORE;
 
 
 
@@ -377,6 +452,7 @@ namespace ZALVOTRA
         public int attesa_visualizzazione_oneshot;
 
         public bool vialibera;
+        public static bool invia_comando_oneshot;
 
         /// <summary>
         /// 255 slots, indexes 0..254. Unset entries are null, not empty strings.
@@ -386,6 +462,8 @@ namespace ZALVOTRA
         public static int numero_com_oneshot_ricevuta;
         public static int numero_com_ciclico_ricevuta;
         public static string tipo_com; //variabile per lettura oneshot da F3 o F4
+        public static bool memorizza_risposta_oneshot;
+        public static bool TERMOREGOLAZIONE;
 
 
 
@@ -417,6 +495,15 @@ namespace ZALVOTRA
         public int original_X;
         public int original_Y;
 
+        public static bool STATO_F1;
+        public static bool STATO_F2;
+        public static bool STATO_F3;
+        public static bool STATO_F4;
+        public static bool STATO_F5;
+        public static bool STATO_F6;
+        public static bool STATO_F7;
+        public static bool STATO_F8;
+        public static bool STATO_F9;
 
 
 
@@ -426,6 +513,7 @@ namespace ZALVOTRA
         public bool DUESECONDI_PASSATI;
 
 
+        public static bool ripristinavideo;
 
         /// <summary>
         /// 7 entries, 0..6, null until they are set.
@@ -524,10 +612,12 @@ namespace ZALVOTRA
 
         public static string pump_rpo_value;
         public static string pump_rpo_value_off;
+        public static bool Piezoboard_ok;
 
         public static DateTime DataTicket;
         public static DateTime DataScadenzaTicket;
 
+        public static bool HW_LL_BRD;
 
         public Calibration curr_calib;
 
@@ -560,6 +650,7 @@ namespace ZALVOTRA
         /// is still busy throws InvalidOperationException.
         /// </summary>
         static BackgroundWorker backgroundWorker;
+        static bool workerBusy;
 
 
         byte infoByte;
