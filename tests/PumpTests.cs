@@ -207,7 +207,7 @@ public class PumpTests
             Assert.Equal(new[] { "CALIBMODEF_01", "-", "-" }, Row(results, 1));
 
             // What the start-up sets (the number format) and what the start sets past its checks: the start
-            // itself stops at the licence flag, then at the report table of the Access database.
+            // itself stops at the report table of the Access database (cancella_report), before its rows are marked.
             Form1.NumberFormat = (NumberFormatInfo)CultureInfo.InvariantCulture.NumberFormat.Clone();
             for (int i = 0; i < Form1.buffer_oneshot.Length; i++) Form1.buffer_oneshot[i] = "";
             Form1.TESTINCORSO = Form1.TESTINCORSO_POMPA = true;
