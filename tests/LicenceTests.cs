@@ -256,6 +256,14 @@ public class LicenceTests
             Assert.Equal(n, Port.BytesToRead);
             Bench.Call(Bench.Main, "OnSerialDataReceived", null, null);
         }
+
+        // The test's own word to the coder stand-in: its next licence answer says "not expired"
+        public void Valid()
+        {
+            Port.Write("VALID");
+            for (int i = 0; i < 60 && Port.BytesToRead < 2; i++) Thread.Sleep(50);
+            Assert.Equal("OK", Port.ReadExisting());
+        }
     }
 
     [Fact]
@@ -298,10 +306,49 @@ public class LicenceTests
         finally { Form1.SN_LIC_IIC_CODER = sn; Form1.DATA_LICENZA_IIC = date; Form1.Realdatetime = now; }
     }
 
+    // The start's date with the network time failing (as it always does here) against the IIC coder licence date
+    [Theory]
+    [InlineData(-1, false)]
+    [InlineData(1, true)]
+    public void IicCoderLicenceDateIsCheckedAgainstTheStartsDate(int days, bool accepted)
+    {
+        string sn = Form1.SN_LIC_IIC_CODER;
+        DateTime date = Form1.DATA_LICENZA_IIC, now = Form1.Realdatetime;
+        using (var link = new CoderLink(iic: true))
+        try
+        {
+            Form1.Realdatetime = (DateTime)Bench.Call(typeof(Form1), "ReadRealDate");
+            Form1.DATA_LICENZA_IIC = DateTime.Now.AddDays(days);
+            Form1.SN_LIC_IIC_CODER = "264";
+            Form1.LICENZA_IIC_OK = !accepted;
+            var texts = Shown(() => link.Ask(new byte[] { 1 }, 8));
+            Assert.Equal(accepted, Form1.LICENZA_IIC_OK);
+            Assert.Equal(accepted, !texts.Any(t => t.Contains("licenza scaduta")));
+        }
+        finally { Form1.SN_LIC_IIC_CODER = sn; Form1.DATA_LICENZA_IIC = date; Form1.Realdatetime = now; }
+    }
+
+    // One IIC coding of injector 4: the request to the coder, its licence answer, the code stored
+    static void IicCoding(CoderLink link)
+    {
+        var main = Bench.Main;
+        Bench.Set(main, "iicNodeId", (byte)0);
+        Form1.fase_coder = StringVault.GetString(61969);
+        Bench.Call(main, "ProcessIicCode");
+        Bench.Call(main, "ProcessIicCode");
+        Assert.Equal(StringVault.GetString(61985), Form1.fase_coder);
+        // The program sends the request from offset cvd(2) (a hidden value); here it goes whole
+        link.Ask(Form1.Conn_C3I.Buffers.ael, 8);
+        Assert.True(Form1.result_iic);
+        Bench.Call(main, "ProcessIicCode");
+        Assert.Equal("", Form1.fase_coder);
+        Assert.EndsWith("0302FF000000", Form1.datiiniettore[4].CODICE);
+        Assert.Equal(Form1.datiiniettore[4].CODICE.ToUpper(), Form1.InjectorTestForm.label_newcode.Text);
+    }
+
     [Fact]
     public void IicCodingStoresTheCodeTheCoderConfirms()
     {
-        var main = Bench.Main;
         var codec = new FrameCodec();
         codec.ApplyCode(3, "");
         codec.jh(1, 10f, 11.0, 0.5f);
@@ -309,18 +356,10 @@ public class LicenceTests
         codec.LoadTable(4);
         using (var link = new CoderLink(iic: true))
         {
-            Bench.Set(main, "iicNodeId", (byte)0);
-            Form1.fase_coder = StringVault.GetString(61969);
-            Bench.Call(main, "ProcessIicCode");
-            Bench.Call(main, "ProcessIicCode");
-            Assert.Equal(StringVault.GetString(61985), Form1.fase_coder);
-            // The program sends the request from offset cvd(2) (a hidden value); here it goes whole
-            link.Ask(Form1.Conn_C3I.Buffers.ael, 8);
-            Assert.True(Form1.result_iic);
-            Bench.Call(main, "ProcessIicCode");
-            Assert.Equal("", Form1.fase_coder);
-            Assert.EndsWith("0302FF000000", Form1.datiiniettore[4].CODICE);
-            Assert.Equal(Form1.datiiniettore[4].CODICE.ToUpper(), Form1.InjectorTestForm.label_newcode.Text);
+            // The coder's own answer: its licence has expired, which the program reports
+            Assert.Contains(Shown(() => IicCoding(link)), t => t.Contains("licenza scaduta"));
+            link.Valid();
+            Assert.Empty(Shown(() => IicCoding(link)));
         }
     }
 

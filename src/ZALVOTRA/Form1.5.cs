@@ -171,12 +171,9 @@ namespace ZALVOTRA
                 a += "Please make a board calibration !";
                 System.Environment.Exit(1);
             }
-            // A result in year 2000 is taken as a failed network time read, and the local clock is
-            // used instead. The QR expiry check uses this time, while the C3i check uses the local
+            // The QR and coder expiry checks use this time, while the C3i check uses the local
             // DateTime.Today.
-            Realdatetime = Util.GetFastestNISTDate();
-            if (Realdatetime.Year == 2000)
-                Realdatetime = System.DateTime.Now;
+            Realdatetime = ReadRealDate();
             PrintLog(a);
 
 
@@ -446,6 +443,18 @@ namespace ZALVOTRA
 
             fnews.panel1.Parent = this.panel_main;
             fnews.panel1.BringToFront();
+        }
+
+        /// <summary>
+        /// The network time. A result in 1980, the value GetFastestNISTDate gives when the read
+        /// fails, is taken as a failed read, and the local clock is used instead.
+        /// </summary>
+        static DateTime ReadRealDate()
+        {
+            DateTime date = Util.GetFastestNISTDate();
+            if (date.Year == 1980)
+                date = System.DateTime.Now;
+            return date;
         }
 
         private void SaveSystemInfo(object a, DoWorkEventArgs b)
