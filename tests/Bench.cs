@@ -37,6 +37,8 @@ public static class Bench
             var target = Application.StartupPath + Path.GetFileName(entry);
             if (Directory.Exists(entry)) Copy(entry, target); else File.Copy(entry, target, true);
         }
+        // The report database is named from |DataDirectory|, the program's folder: here the AppDomain's, this one
+        File.Copy(Path.Combine(data, "program", "db_report.accdb"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "db_report.accdb"), true);
     }
 
     static void Copy(string from, string to)

@@ -1,8 +1,9 @@
 // The injector test (F4, FormTestIniettore) as Form1 joins it, behind the licence gate (Bench.Main), with
 // the sample injector src/Data/program/{Defaults,PARFOLDER}/DENSO/SAMPLE1.parx and the device stand-ins
-// running. The Access database (OleDb) can't open here: the steps that reach it (cancella_report_singolo
-// when a slot is taken, cancella_reports at the start, SaveTestRecord after a measure, FormReports.refresh)
-// throw, and the tests go on from there as the program does once WinForms has shown the exception.
+// running. The test's own report database has a hidden connection string (StringVault 23457), which the
+// database stand-in refuses as malformed: the steps that reach it (cancella_report_singolo when a slot is
+// taken, cancella_reports at the start, SaveTestRecord after a measure) throw, and the tests go on from there
+// as the program does once WinForms has shown the exception.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -108,11 +109,11 @@ public class InjectorTests : IDisposable
     void Install(int slot)
     {
         Load("SAMPLE1.parx");
-        // The slot is taken up to cancella_report_singolo, the Access step
-        Assert.Throws<InvalidOperationException>(() => Bench.Call(form, "HandleInjectorSlot" + slot + "Click", null, null));
+        // The slot is taken up to cancella_report_singolo, the report database step
+        Assert.Throws<ArgumentException>(() => Bench.Call(form, "HandleInjectorSlot" + slot + "Click", null, null));
     }
 
-    // Slot 1 with its leak-off test as the only row. The program builds a slot's list after the Access step,
+    // Slot 1 with its leak-off test as the only row. The program builds a slot's list after the database step,
     // from the test names in da_cercare (StringVault 23341...) and name prefixes that are hidden strings, so
     // here the test puts the sample's leak-off test in the list itself and ticks only that.
     void Recipe()
@@ -193,7 +194,7 @@ public class InjectorTests : IDisposable
     {
         Load("SAMPLE1.parx");
         Set("LICENZA_SCADUTA", true);   // its list of injectors (Form1.injectorList) lacks the sample
-        // The refusal ends in the reports view's refresh, an Access step
+        // The refusal ends in the reports view's refresh
         Record.Exception(() => Bench.Call(form, "HandleInjectorSlot2Click", null, null));
         Assert.False(form.INIETTORE_INSTALLATO[2]);
         Assert.DoesNotContain("SAMPLE1", form.label_inj2.Text);
@@ -220,7 +221,7 @@ public class InjectorTests : IDisposable
     public void StopAnsweredNoEndsTheRunAndLeavesItsRowsNotTested()
     {
         Recipe();
-        Assert.Throws<InvalidOperationException>(() => Start());   // the start's reset is an Access step
+        Assert.Throws<ArgumentException>(() => Start());   // the start's reset is a report database step
         Assert.True(Form1.TESTINCORSO_INIETTORE);
         answerYes = false;
         Start();   // "STOP": FormYesNo asks whether to start again
@@ -251,15 +252,15 @@ public class InjectorTests : IDisposable
             Recipe();
             typed = "SN-0001";
             Bench.Call(form, "OpenSerialInput4", null, null);   // slot 1's serial button
-            Assert.Throws<InvalidOperationException>(() => Start());
+            Assert.Throws<ArgumentException>(() => Start());
             answerYes = true;
-            Start();   // "STOP", then Yes: the run starts again, past the Access step
+            Start();   // "STOP", then Yes: the run starts again, past the database step
             Assert.True(Form1.TESTINCORSO);
             // Form1's main timer drives the phases; the simulator's countdown there stops at IntConstants.cvd(2),
             // the last seconds are the one-second timer's (not run here: its alarm check loops on hidden values)
             for (int tick = 0; tick < 400 && Form1.TESTINCORSO; tick++)
             {
-                Record.Exception(() => Bench.Call(main, "OnMainTimerTick", null, null));   // Access and dashboard errors
+                Record.Exception(() => Bench.Call(main, "OnMainTimerTick", null, null));   // database and dashboard errors
                 if (tick % 8 == 7 && Form1.QUANTOMANCA > 0)
                     Form1.QUANTOMANCA--;
             }
@@ -304,7 +305,7 @@ public class InjectorTests : IDisposable
         File.WriteAllLines(file, new[] { "38590OSAMPLE1.parx", "38600O38618" });
         try
         {
-            Assert.Throws<InvalidOperationException>(() => Bench.Call(form, "OnTestStateChanged", null, null));
+            Assert.Throws<ArgumentException>(() => Bench.Call(form, "OnTestStateChanged", null, null));
         }
         finally
         {

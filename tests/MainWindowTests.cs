@@ -240,9 +240,7 @@ public class MainWindowTests : IDisposable
         Form1.STATO_F3 = Form1.STATO_F4 = Form1.STATO_F6 = Form1.STATO_F7 = Form1.STATO_F8 = false;
         foreach (var key in keys)
         {
-            // F8 reloads the reports once its panel is shown: that reads the Access database, which fails here
-            var reload = Record.Exception(() => Click(Box(key.Item1)));
-            Assert.True(key.Item1 == "F8ButtonBox" ? reload is InvalidOperationException : reload == null, key.Item1 + ": " + reload);
+            Click(Box(key.Item1));
             Assert.Same(host, key.Item2.Parent);
 
             Click(Box(key.Item1));

@@ -126,7 +126,8 @@ public class OtherFormsTests
         finally { Form1.KRDS = k; Form1.COUNTS_RDS = counts; form.Dispose(); }
     }
 
-    // The INSERT into [InformazioniPompa] needs the Access engine (absent here): its error is swallowed, as written
+    // The INSERT into [InformazioniPompa] goes to the pump test's report database, whose connection string is a
+    // hidden value: its error is swallowed, as written
     [Fact]
     public void CustomerDataDialogTakesTheDataAndClosesOnOk()
     {

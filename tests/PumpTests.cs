@@ -207,7 +207,7 @@ public class PumpTests
             Assert.Equal(new[] { "CALIBMODEF_01", "-", "-" }, Row(results, 1));
 
             // What the start-up sets (the number format) and what the start sets past its checks: the start
-            // itself stops at the report table of the Access database (cancella_report), before its rows are marked.
+            // itself stops at its report database (cancella_report), before its rows are marked.
             Form1.NumberFormat = (NumberFormatInfo)CultureInfo.InvariantCulture.NumberFormat.Clone();
             for (int i = 0; i < Form1.buffer_oneshot.Length; i++) Form1.buffer_oneshot[i] = "";
             Form1.TESTINCORSO = Form1.TESTINCORSO_POMPA = true;
@@ -231,7 +231,7 @@ public class PumpTests
                 Form1.RunRampPressure();
                 Form1.PRESSIONE_ATTUALE = Form1.PRESSIONE_SETTATA;
                 try { pump.GESTIONE_TESTS_POMPA(); }
-                catch (InvalidOperationException e) { reportErrors.Add(e.Message); }
+                catch (ArgumentException e) { reportErrors.Add(e.Message); }
             };
             Func<string[]> queued = () => Form1.buffer_oneshot.Where(c => c != "").ToArray();
 
@@ -247,8 +247,8 @@ public class PumpTests
                 Form1.comando.SET_TENSIONE_INVERTER + "|" + Form1.calcola_velocita(1000), Form1.comando.SET_START_MOTORE_KEB_LEFT,
                 Form1.comando.SET_IMPOSTA_PRESSIONE + "," + Form1.calcola_pressione(100) }, queued().Take(6));
             Assert.Equal(new[] { "CALIBMODEF_01", 12.5f.ToString("0.00") + " l/min", "PASSED" }, Row(results, 1));
-            // Neither row can be stored in the report table (no Access engine here)
-            Assert.Equal(2, reportErrors.Count(e => e.Contains("OleDb")));
+            // Neither row can be stored in the report table (its connection string is a hidden value)
+            Assert.Equal(2, reportErrors.Count(e => e.Contains("initialization string")));
             Assert.Contains(Form1.comando.SET_CORRENTE_RPO + ":2", queued());
             // The flow chart is asked of the second timer, which plots it
             Assert.True(Form1.AGGIORNA_GRAFICO_POMPA);

@@ -1,6 +1,8 @@
-// Reports (step 10): the report store (StoreData over the db4o stand-in, in the file the code names) as the
-// injector test and the start-up fill it, and the F8 reports panel, which reads the Access report database.
+// Reports: the report store (StoreData over the db4o stand-in, in the file the code names) as the injector
+// test and the start-up fill it, and the F8 reports panel, which reads the report database.
 using System;
+using System.Collections;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -113,9 +115,23 @@ public class ReportsTests : IDisposable
         Assert.False(File.Exists(StoreData.path_db));
     }
 
-    // The reports panel reads db_report.accdb (OleDb), which the Access engine's absence keeps closed here
+    // SQL run on the shipped report database (db_report.accdb, shipped anew for each test) through the program's database stand-in, with the
+    // connection string of the program's settings
+    static void RunOnReportDatabase(string sql, params object[] values)
+    {
+        var program = typeof(Form1).Assembly;
+        object settings = Bench.Get<object>(program.GetType("ZALVOTRA.Properties.Settings"), "Default");
+        object db = Activator.CreateInstance(program.GetType("System.Data.OleDb.OleDbConnection"), Bench.Get<string>(settings, "db_reportConnectionString"));
+        Bench.Call(db, "Open");
+        object command = Activator.CreateInstance(program.GetType("System.Data.OleDb.OleDbCommand"), sql, db);
+        foreach (var value in values)
+            Bench.Call(Bench.Get<object>(command, "Parameters"), "AddWithValue", "value", value);
+        Bench.Call(command, "ExecuteNonQuery");
+        Bench.Call(db, "Close");
+    }
+
     [Fact]
-    public void F8ShowsTheReportsPanelAndItsJobsStopAtTheAccessReportDatabase()
+    public void F8ListsTheRowsOfTheReportDatabase()
     {
         var main = Bench.Main;
         var reports = Form1.ReportsForm;
@@ -123,13 +139,18 @@ public class ReportsTests : IDisposable
         Form1.STATO_F8 = false;
         try
         {
-            var opened = Assert.Throws<InvalidOperationException>(() => Bench.Call(main, "HandleF8Event", null, EventArgs.Empty));
-            Assert.Contains("db_report.accdb", opened.Message);
-            Assert.Same(Bench.Get<Panel>(main, "panel_main"), reports.panel_main.Parent);
-            foreach (var viewer in new[] { "reportViewer1", "reportViewer2" })
-                Assert.True(File.Exists(Bench.Get<Microsoft.Reporting.WinForms.ReportViewer>(reports, viewer).LocalReport.ReportPath));
+            RunOnReportDatabase("INSERT INTO [test_iniettori] VALUES (?)", 101L);
+            RunOnReportDatabase("INSERT INTO [test_iniettori] VALUES (?)", 102L);
+            Bench.Call(main, "HandleF8Event", null, EventArgs.Empty);
 
-            Assert.Throws<InvalidOperationException>(() => Bench.Call(reports, "button_delete_Click", null, EventArgs.Empty));
+            Assert.Same(Bench.Get<Panel>(main, "panel_main"), reports.panel_main.Parent);
+            var tables = Bench.Get<db_reportDataSet>(reports, "db_reportDataSet");
+            Assert.Equal(new[] { 101L, 102L }, tables.test_iniettori.Rows.Cast<DataRow>().Select(r => (long)r["id"]));
+            Assert.Empty(tables.test_pompe.Rows);
+            // What the injector report's viewer is handed as its DataSet1
+            var viewer = Bench.Get<Microsoft.Reporting.WinForms.ReportViewer>(reports, "reportViewer2");
+            var rows = (IEnumerable)viewer.LocalReport.DataSources.Single(d => d.Name == "DataSet1").Value;
+            Assert.Equal(new object[] { 101L, 102L }, rows.Cast<DataRowView>().Select(r => r["id"]));
         }
         finally
         {

@@ -1,27 +1,48 @@
 // Stand-in for the OleDb classes of System.Data over the Access database engine (ACE provider), which this
-// machine lacks: Mono's own OleDb throws NotImplementedException even from a connection's finalizer, which
-// ends the program. Only the members the program calls. A connection is made and closed as usual; opening
-// it fails as it does on a machine without the provider, and a command on a connection that is not open
-// fails as ADO.NET's do, so the program's own error paths run.
+// machine lacks (Mono's own OleDb throws NotImplementedException even from a connection's finalizer, which
+// ends the program). Only the members the program calls, handed on to SQLite (Mono.Data.Sqlite, over
+// libsqlite3): the connection string's Data Source names the database file (|DataDirectory| is the program's
+// folder), which must exist; commands run as written, their "?" parameters taken in the order added. A
+// connection string without a Data Source fails to open as a malformed one does in ADO.NET, and a command on
+// a connection that is not open fails as ADO.NET's do, so the program's own error paths run.
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
+using System.IO;
+using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
     public class OleDbConnection : IDisposable
     {
+        internal SqliteConnection Database;
+
         public OleDbConnection(string connectionString) { ConnectionString = connectionString; }
 
         public string ConnectionString { get; set; }
 
-        public ConnectionState State { get; private set; }
+        public ConnectionState State { get { return Database == null ? ConnectionState.Closed : Database.State; } }
 
         public void Open()
         {
-            throw new InvalidOperationException("The OleDb provider of \"" + ConnectionString + "\" is not registered on the local machine.");
+            DbConnectionStringBuilder settings = new DbConnectionStringBuilder { ConnectionString = ConnectionString };
+            object source;
+            if (!settings.TryGetValue("Data Source", out source))
+                throw new ArgumentException("Format of the initialization string does not conform to specification: no Data Source.");
+            string file = source.ToString().Replace('\\', '/');
+            if (file.StartsWith("|DataDirectory|"))
+                file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file.Substring("|DataDirectory|".Length).TrimStart('/'));
+            Close();
+            Database = new SqliteConnection("Data Source=" + file + ";FailIfMissing=True");
+            Database.Open();
         }
 
-        public void Close() { State = ConnectionState.Closed; }
+        public void Close()
+        {
+            if (Database != null)
+                Database.Dispose();
+            Database = null;
+        }
 
         public void Dispose() { Close(); }
     }
@@ -45,14 +66,23 @@ namespace System.Data.OleDb
         {
             if (Connection == null || Connection.State != ConnectionState.Open)
                 throw new InvalidOperationException("ExecuteNonQuery requires an open and available Connection.");
-            return 0;
+            using (SqliteCommand command = Command())
+                return command.ExecuteNonQuery();
         }
 
         public IDataReader ExecuteReader()
         {
             if (Connection == null || Connection.State != ConnectionState.Open)
                 throw new InvalidOperationException("ExecuteReader requires an open and available Connection.");
-            return new DataTable().CreateDataReader();
+            return Command().ExecuteReader();
+        }
+
+        SqliteCommand Command()
+        {
+            SqliteCommand command = new SqliteCommand(CommandText, Connection.Database);
+            foreach (KeyValuePair<string, object> parameter in Parameters)
+                command.Parameters.Add(new SqliteParameter { Value = parameter.Value });
+            return command;
         }
 
         public void Dispose() { }
