@@ -1,6 +1,6 @@
 // The injector test (F4, FormTestIniettore) as Form1 joins it, behind the licence gate (Bench.Main), with
 // the sample injector src/Data/program/{Defaults,PARFOLDER}/DENSO/SAMPLE1.parx and the device stand-ins
-// running. The test's own report database has a hidden connection string (StringVault 23457), which the
+// running. The injector test's report database has a hidden connection string (StringVault 23457), which the
 // database stand-in refuses as malformed: the steps that reach it (cancella_report_singolo when a slot is
 // taken, cancella_reports at the start, SaveTestRecord after a measure) throw, and the tests go on from there
 // as the program does once WinForms has shown the exception.
@@ -250,6 +250,9 @@ public class InjectorTests : IDisposable
         try
         {
             Recipe();
+            // The flow reading as the start leaves it (the board's reading commands are hidden values): 8, outside
+            // the sample's leak-off band of 40 +/- 5
+            Set("FLUSSO_INJ", ConstantTable.dfi(8));
             typed = "SN-0001";
             Bench.Call(form, "OpenSerialInput4", null, null);   // slot 1's serial button
             Assert.Throws<ArgumentException>(() => Start());
@@ -266,8 +269,8 @@ public class InjectorTests : IDisposable
             }
             Assert.False(Form1.TESTINCORSO);
             Assert.Equal("OK", form.stato_test[0]);
-            string verdict = form.listView1.Items[0].SubItems[3].Text;
-            Assert.Contains(verdict, new[] { "Passed", "Not_Passed" });
+            Assert.Equal(8f.ToString("f2"), form.listView1.Items[0].SubItems[2].Text);
+            Assert.Equal("Not_Passed", form.listView1.Items[0].SubItems[3].Text);
 
             // The board stand-in answered the run's commands on the link
             var link = main.BoardConnection;
@@ -284,8 +287,8 @@ public class InjectorTests : IDisposable
             Assert.Equal("SN-0001", get("injSN"));
             Assert.Equal((byte)1, get("position"));
             Assert.Equal(500, ((int[])get("pressure"))[0]);
-            Assert.Equal(verdict, ((string[])get("result"))[0]);
-            Assert.Equal(verdict == "Passed" ? "GOOD" : "BAD", get("inj_result"));
+            Assert.Equal("Not_Passed", ((string[])get("result"))[0]);
+            Assert.Equal("BAD", get("inj_result"));
         }
         finally
         {

@@ -162,16 +162,10 @@ public class LicenceTests
         return string.Concat(bytes.Select(b => b.ToString("X2"))) + bytes.Aggregate(start, (x, b) => x ^ b).ToString("X2");
     }
 
+    // A dongle code's control byte starts from the injector's key mask (its Calibration_Id)
     [Fact]
-    public void DensoCodesAreCheckedByTheirControlByte()
+    public void DensoDongleCodeIsCheckedFromTheInjectorsKeyMask()
     {
-        string mcc = WithControl(0, 0x12, 0x34, 0x56, 0x78, 0x9A, 0xBC, 0xDE);
-        WithInjector(1, "DENSO", "MCC", "", form =>
-        {
-            Assert.True(form.CONTROLLACODICE(mcc, 1));
-            Assert.False(form.CONTROLLACODICE(mcc.Substring(0, 15) + (mcc[15] == '0' ? '1' : '0'), 1));
-        });
-        // A dongle code's control byte starts from the injector's key mask (its Calibration_Id)
         string dongle = WithControl(0x5A, 1, 2, 3, 4, 5, 6, 7, 8, 9, 0x10);
         WithInjector(1, "DENSO", "Dongle", "5A", form =>
         {

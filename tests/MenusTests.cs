@@ -1,4 +1,4 @@
-// The main window's menu items and panels (issue 7), clicked on the window built behind the licence gate
+// The main window's menu items and panels, clicked on the window built behind the licence gate
 // (Bench.Main). Modal windows (the login form, the information boxes) are answered by a timer. Form1's state is
 // static and shared: every test puts back what it changes.
 using System;
@@ -360,6 +360,8 @@ public class MenusTests
         browser.Close();
     }
 
+    // Opening the manual is an attempt to start a viewer on it, which Mono here can't do (it throws): with a viewer
+    // named acrord32 running, the manual items make none
     [Fact]
     public void ManualIsNotOpenedAgainWhileAViewerRuns()
     {
@@ -374,10 +376,13 @@ public class MenusTests
             System.Threading.Thread.Sleep(300);
             Click("menuItemExtra15");
             Click("menuItemExtra20");
+            viewer.Kill();
+            viewer.WaitForExit();
+            Assert.Throws<System.ComponentModel.Win32Exception>(() => Click("menuItemExtra15"));
         }
         finally
         {
-            viewer.Kill();
+            if (!viewer.HasExited) viewer.Kill();
             File.Delete(manual);
             Directory.Delete(dir, true);
         }

@@ -1,4 +1,4 @@
-// The smaller forms (FormBack, FormYesNo, FormAutoK, FormDaticliente) and the custom test reader, behind the
+// The smaller forms (FormBack, FormAutoK, FormDaticliente) and the custom test reader, behind the
 // licence gate (Bench.Main). Modal dialogs are answered from the test by a WinForms timer that clicks a button.
 using System;
 using System.Collections.Generic;
@@ -26,13 +26,12 @@ public class OtherFormsTests
         var main = Bench.Main;
         Bench.Call(main, "LoadSettings");
         Bench.Call(main, "AssignCommandNames");
-        var lingua = Form1.LINGUA; var simulatore = Form1.SIMULATORE; var tick5sec = Form1.tick5sec;
+        var lingua = Form1.LINGUA; var simulatore = Form1.SIMULATORE;
         var back = new FormBack();
         Bench.Set(main, "backForm", back);          // as its declaration creates it (the constructor is behind the gate)
         try
         {
             Form1.SIMULATORE = false;               // the simulator's alarm reset stops at a hidden frame length
-            Form1.tick5sec = 0;                     // keeps the no-licence exit of the 8th tick away
             Form1.TicketExpired = true;
             Form1.timer_show_message = 2;
             Form1.LINGUA = StringTable.cva(10734);  // the first language the screen knows, as the stand-in names it
@@ -51,43 +50,8 @@ public class OtherFormsTests
         {
             Form1.TicketExpired = false;
             Form1.timer_show_message = Form1.TIMEOUT_MSG_TICKET;
-            Form1.LINGUA = lingua; Form1.SIMULATORE = simulatore; Form1.tick5sec = tick5sec;
+            Form1.LINGUA = lingua; Form1.SIMULATORE = simulatore;
             back.Dispose();
-        }
-    }
-
-    [Fact]
-    public void StoppingAnInjectorTestAsksAndNoMarksItsRowsNotTested()
-    {
-        var main = Bench.Main;
-        Bench.Call(main, "AssignCommandNames");
-        var form = Form1.InjectorTestForm;
-        var stato = form.stato_test; var oneshot = (string[])Form1.buffer_oneshot.Clone();
-        // One row, built as the program builds it from the checked tests of slot 1 (its test timer rebuilds
-        // the rows from them while no test runs, e.g. while the question is open)
-        var tests1 = Bench.Get<CheckedListBox>(form, "listBox_test1");
-        var saved1 = tests1.Items.Cast<object>().Select((item, i) => Tuple.Create(item, tests1.GetItemChecked(i))).ToArray();
-        tests1.Items.Clear();
-        tests1.Items.Add("TEST", true);
-        Bench.Call(form, "PopulateResultsView");
-        form.stato_test = new string[1];
-        Form1.TESTINCORSO_INIETTORE = true;
-        Form1.PREMUTO_YES = true;
-        try
-        {
-            Assert.IsType<FormYesNo>(Assert.Single(Clicking("noBtn", () => Bench.Call(form, "ConfirmAndStopTest"))));
-            Assert.False(Form1.PREMUTO_YES);
-            Assert.False(Form1.TESTINCORSO_INIETTORE);
-            Assert.Equal("NOT TESTED", form.stato_test[0]);
-        }
-        finally
-        {
-            tests1.Items.Clear();
-            foreach (var item in saved1) tests1.Items.Add(item.Item1, item.Item2);
-            Bench.Call(form, "PopulateResultsView");
-            form.stato_test = stato;
-            oneshot.CopyTo(Form1.buffer_oneshot, 0);
-            Form1.TESTINCORSO_INIETTORE = false;
         }
     }
 

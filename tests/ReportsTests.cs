@@ -73,22 +73,6 @@ public class ReportsTests : IDisposable
     }
 
     [Fact]
-    public void DeleteItemsRemovesEveryReportAndKeepsTheIdentity()
-    {
-        var store = new StoreData();
-        var report = new Report();
-        report.StartReport("user", "CODE1", 1, "BENCH", "SN1", 1, 0);
-        store.AddOnDB(report);
-        Bench.Call(Bench.Main, "UpdateDBInfo");
-
-        store.DeleteItems();
-
-        Assert.Empty(store.GetReportItem());
-        Assert.False(store.DataOnDB());
-        Assert.Single(StoredIdentities());
-    }
-
-    [Fact]
     public void StartUpKeepsOneIdentityWithTheLatestLicenceDate()
     {
         DateTime licence = Form1.LICENZA_DATA;

@@ -1,4 +1,4 @@
-// Support classes of step 1, through the program's own classes: calibration table, purge of old files,
+// Support classes, through the program's own classes: calibration table, purge of old files,
 // folder size, compression and the file logger.
 using System;
 using System.IO;

@@ -1,5 +1,5 @@
 // Stand-in for named values whose table is not in the repository; they are not decoded.
-// Each named string member holds its own name (shared/CONVENTIONS.md, "Hidden values").
+// Each named string member holds its own name (README, "Hidden values").
 public static class Costanti
 {
     public static readonly string BOSCH = nameof(BOSCH);

@@ -1,5 +1,5 @@
 // Stand-in for named values whose table is not in the repository; they are not decoded.
-// Each named string member holds its own name (shared/CONVENTIONS.md, "Hidden values").
+// Each named string member holds its own name (README, "Hidden values").
 // The numeric members have no name to hold: they hold 1, the neutral factor, not the hidden value.
 public static class Declaration
 {

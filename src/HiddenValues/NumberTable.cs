@@ -1,5 +1,5 @@
 // Stand-in for a lookup table that is not in the repository; its values are not decoded.
-// Every lookup returns its own key (shared/CONVENTIONS.md, "Hidden values").
+// Every lookup returns its own key (README, "Hidden values").
 public static class NumberTable
 {
     public static int GetValue(int key) { return key; }

@@ -1,5 +1,5 @@
 // Stand-in for a named value whose table is not in the repository; it is not decoded.
-// The named string member holds its own name (shared/CONVENTIONS.md, "Hidden values").
+// The named string member holds its own name (README, "Hidden values").
 namespace ZALVOTRA
 {
     public static class TorteviaBC
