@@ -99,8 +99,9 @@ public class ReportsTests : IDisposable
         Assert.False(File.Exists(StoreData.path_db));
     }
 
-    // SQL run on the shipped report database (db_report.accdb, shipped anew for each test) through the program's database stand-in, with the
-    // connection string of the program's settings
+    // SQL run on the shipped report database (db_report.accdb, shipped anew for each test) through the program's
+    // database stand-in, with the connection string of the program's settings. Reached by reflection: its types
+    // share their names with System.Data's, and the settings class is internal.
     static void RunOnReportDatabase(string sql, params object[] values)
     {
         var program = typeof(Form1).Assembly;
