@@ -164,7 +164,19 @@ namespace Connections
             {
                 // answerReceived and receivedLength are written here and read by SendLoop on the
                 // other thread. They are reset at the start of each cycle.
-                receivedLength = receiveSocket.ReceiveFrom(receiveBuffer, ref ipep);
+                try
+                {
+                    receivedLength = receiveSocket.ReceiveFrom(receiveBuffer, ref ipep);
+                }
+                catch (SocketException)
+                {
+                    // The socket was closed by Disconnect.
+                    return;
+                }
+                catch (ObjectDisposedException)
+                {
+                    return;
+                }
                 answerReceived = true;
             }
         }
