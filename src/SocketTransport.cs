@@ -31,17 +31,10 @@ internal class SocketTransport
 
     public void StartListening()
     {
-        try
-        {
-            socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            socket.Bind(new IPEndPoint(IPAddress.Any, localPort));
-            // Any failure in create, bind or listen is swallowed, so callers cannot tell whether
-            // listening started.
-            socket.Listen(backlog);
-        }
-        catch (Exception)
-        {
-        }
+        socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        socket.Bind(new IPEndPoint(IPAddress.Any, localPort));
+        // Any failure in create, bind or listen is passed on to the caller.
+        socket.Listen(backlog);
     }
 
     public bool TryBind()
