@@ -918,35 +918,35 @@ namespace ZALVOTRA
         {
             get
             {
-                return Form1.datatest[InjectorIndex, 21].nometest;
+                return Form1.datatest[InjectorIndex, 20].nometest;
             }
         }
         public string inj1_20_valorinominali
         {
             get
             {
-                return Form1.datatest[InjectorIndex, 21].valori_nominali;
+                return Form1.datatest[InjectorIndex, 20].valori_nominali;
             }
         }
         public string inj1_20_valoritest
         {
             get
             {
-                return Form1.datatest[InjectorIndex, 21].valori_test;
+                return Form1.datatest[InjectorIndex, 20].valori_test;
             }
         }
         public string inj1_20_esito
         {
             get
             {
-                return Form1.datatest[InjectorIndex, 21].esito;
+                return Form1.datatest[InjectorIndex, 20].esito;
             }
         }
         public string inj1_20_codifica
         {
             get
             {
-                return Form1.datatest[InjectorIndex, 21].codifica;
+                return Form1.datatest[InjectorIndex, 20].codifica;
             }
         }
 
