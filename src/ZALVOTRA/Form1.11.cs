@@ -149,6 +149,10 @@ namespace ZALVOTRA
 
 		private void ParseFrameHeader(string frame)
 		{
+			if (frame.Length < ConstantTable.GetValue(5))
+			{
+				return;
+			}
 			frame.Substring(0, ConstantTable.GetValue(5));
 		}
 
