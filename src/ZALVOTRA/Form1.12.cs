@@ -258,6 +258,10 @@ namespace ZALVOTRA
                     Conn_C3I.IsLocked = IntConstants.cvd(2) != 0;
                     captionLabel40.Text = StringVault.GetString(62322);
                     vialibera_coder = IntConstants.cvd(4) != 0;
+                    if (serialPort.IsOpen)
+                    {
+                        serialPort.Close();
+                    }
                     serialPort.PortName = StringVault.GetString(62315);
                     invia_comando_coder = IntConstants.cvd(2) != 0;
                     CODER_LICENZA_ERRATA = IntConstants.cvd(2) != 0;
