@@ -26,10 +26,10 @@ namespace ZALVOTRA
 
             #region Componi il frame
 
-            // Frame[3] takes the quotient by 101 and Frame[4] the remainder by 128; for example
+            // Frame[3] takes the quotient by 128 and Frame[4] the remainder by 128; for example
             // pwm2 = 300 gives Frame[3] = 2 and Frame[4] = 44. Both are cast to byte, so a
-            // quotient above 255 (pwm2 of 25856 or more) wraps.
-            Conn_C3I.Buffers.Frame[3] = (byte)(pwm2 / 101);
+            // quotient above 255 (pwm2 of 32768 or more) wraps.
+            Conn_C3I.Buffers.Frame[3] = (byte)(pwm2 / 128);
             Conn_C3I.Buffers.Frame[4] = (byte)(pwm2 % 128);
             // Frame[5] is zeroed first so its old contents don't enter the checksum computed over
             // the same bytes.
