@@ -420,25 +420,31 @@ namespace ZALVOTRA
 		private void ExecuteLoggedQuery(string field1, string field2, string field3, string field4, string field5)
 		{
 			this.dbConnection.Open();
-			string text = StringVault.GetString(73993);
-			text = string.Concat(new string[]
+			try
 			{
-				text,
-				Form1.EscapeSqlText(field1),
-				"', '",
-				Form1.EscapeSqlText(field2),
-				"', '",
-				Form1.EscapeSqlText(field3),
-				"', '",
-				Form1.EscapeSqlText(field4),
-				"', '",
-				Form1.EscapeSqlText(field5),
-				"', '"
-			});
-			// Only the time of day is written, in the current culture's short format.
-			text = text + DateTime.Now.ToShortTimeString() + "') ";
-			new OleDbCommand(text, this.dbConnection).ExecuteNonQuery();
-			this.dbConnection.Close();
+				string text = StringVault.GetString(73993);
+				text = string.Concat(new string[]
+				{
+					text,
+					Form1.EscapeSqlText(field1),
+					"', '",
+					Form1.EscapeSqlText(field2),
+					"', '",
+					Form1.EscapeSqlText(field3),
+					"', '",
+					Form1.EscapeSqlText(field4),
+					"', '",
+					Form1.EscapeSqlText(field5),
+					"', '"
+				});
+				// Only the time of day is written, in the current culture's short format.
+				text = text + DateTime.Now.ToShortTimeString() + "') ";
+				new OleDbCommand(text, this.dbConnection).ExecuteNonQuery();
+			}
+			finally
+			{
+				this.dbConnection.Close();
+			}
 		}
 
 		private static string EscapeSqlText(string value)
