@@ -162,7 +162,7 @@ namespace ZALVOTRA
                 messaggio = s;
                 if (s.Length > 4)
                 {
-                    if (s.Substring(2, 4) != "WAIT")
+                    if (s.Length < 6 || s.Substring(2, 4) != "WAIT")
                     {
                         // Num % 10 folds every command number into one-shot slots 0 to 9, so Num 3
                         // and Num 23 share slot 3 and the later answer overwrites the earlier one.
