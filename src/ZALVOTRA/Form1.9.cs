@@ -31,20 +31,20 @@ namespace ZALVOTRA
                 indicatorPicture19.Visible = resistenza_attiva;
             }
 
-            // MessageBox.Show is modal, so STOP_MACCHINA runs only once the operator closes the
-            // message.
+            // STOP_MACCHINA runs before the modal message is shown, so the stop does not wait
+            // for the operator.
             if (PRESSIONE_SETTATA > MAX_BAR)
             {
-                MessageBox.Show("Pressure>" + MAX_BAR.ToString() + " bar");
                 STOP_MACCHINA();
+                MessageBox.Show("Pressure>" + MAX_BAR.ToString() + " bar");
             }
             // The reading is turned into text, its last character is dropped and ".00" is appended
-            // before parsing with the current culture. A reading whose text is "1234" becomes
+            // before parsing with the invariant culture. A reading whose text is "1234" becomes
             // "123.00".
             string PAS = Convert.ToString(PRESSIONE_ATTUALE);
             PAS = PAS.Substring(0, PAS.Length - 1);
             PAS += ".00";
-            double p = Convert.ToDouble(PAS);
+            double p = Convert.ToDouble(PAS, System.Globalization.CultureInfo.InvariantCulture);
             // With no test running, readings under 2.5 are shown as zero. During a test every
             // reading is shown.
             if (!TESTINCORSO && p < 2.5)
@@ -151,7 +151,7 @@ namespace ZALVOTRA
                         captionLabel42.Text = "-,- °C";
                     }
                 }
-            if (MACHINE.ToUpper() == "BOOST" || MACHINE.ToUpper() == "BENCH" || MACHINE.ToUpper() == "BENCH-EVOLUTION")
+            if (MACHINE.ToUpper() == "BOOST" || MACHINE.ToUpper() == "BENCH")
             {
                 if (Math.Abs(T3_ATTUALE - T1_ATTUALE) < 0.1)
                 {
@@ -263,7 +263,7 @@ namespace ZALVOTRA
             formrawdata.label_counts_p1.Text = COUNTS_P1;
             formrawdata.label_counts_p2.Text = RawPumpPressureText;
 
-            if (MACHINE.ToUpper().Substring(0, 6) == "PCR")
+            if (MACHINE.ToUpper().StartsWith("PCR"))
             {
                 allarme.EMERGENZA = false;
                 allarme.INVERTER1 = false;
@@ -426,7 +426,7 @@ namespace ZALVOTRA
             // PCR-EVOLUTION never updates the EMERGENZA lamp in this method.
             if (MACHINE.ToUpper() != "PCR-EVOLUTION")
             {
-                if (MACHINE.ToUpper().Substring(0, 6) != "PCR")
+                if (!MACHINE.ToUpper().StartsWith("PCR"))
                 {
                     if (allarme.EMERGENZA == true)
                     {
@@ -593,7 +593,7 @@ namespace ZALVOTRA
                     }
                 }
 
-                if (MACHINE.ToUpper().Substring(0, 6) != "PCR")
+                if (!MACHINE.ToUpper().StartsWith("PCR"))
                 {
                     if (allarme.INVERTER2 == true)
                     {
@@ -636,7 +636,7 @@ namespace ZALVOTRA
 
             if (MACHINE.ToUpper() != "PCR-EVOLUTION")
             {
-                if (MACHINE.ToUpper().Substring(0, 6) != "PCR")
+                if (!MACHINE.ToUpper().StartsWith("PCR"))
                 {
                     if (allarme.OILMIN == true)
                     {

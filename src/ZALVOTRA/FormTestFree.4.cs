@@ -218,7 +218,7 @@ namespace ZALVOTRA
                 }
             }
             // Thermoregulation is required unless the machine name starts with REMAP2.
-            if (!Form1.TERMOREGOLAZIONE && !(Form1.MACHINE.ToUpper().Substring(0, 6) == "REMAP2"))
+            if (!Form1.TERMOREGOLAZIONE && !Form1.MACHINE.ToUpper().StartsWith("REMAP2"))
             {
                 MessageBox.Show(Strings.NoTermoregulationMessage);
                 return;
@@ -299,7 +299,7 @@ namespace ZALVOTRA
         {
             // Unlike StartTest, the pump test always needs a selected pump and always shows the
             // vacuum dialog.
-            if (!Form1.TERMOREGOLAZIONE && !(Form1.MACHINE.ToUpper().Substring(0, 6) == "REMAP2"))
+            if (!Form1.TERMOREGOLAZIONE && !Form1.MACHINE.ToUpper().StartsWith("REMAP2"))
             {
                 MessageBox.Show(Strings.NoTermoregulationMessage);
                 return;

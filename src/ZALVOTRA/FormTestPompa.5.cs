@@ -71,9 +71,8 @@ namespace ZALVOTRA
             // SE LA MACCHINA NON E' NUOVA
             if (Form1.TERMOREGOLAZIONE == false)
             {
-                // MACHINE must be at least six characters or Substring throws. Machines whose name
-                // starts with "DENSO-" skip the thermoregulation requirement.
-                if (Form1.MACHINE.ToUpper().Substring(0, 6) != "DENSO-")
+                // Machines whose name starts with "DENSO-" skip the thermoregulation requirement.
+                if (!Form1.MACHINE.ToUpper().StartsWith("DENSO-"))
                 {
                     switch (Form1.LINGUA)
                     {
