@@ -169,18 +169,18 @@ writer.WriteLine(StringTable.cva(60337));
 writer.WriteLine(StringTable.cva(60362) + INVERTER_UTILIZZATO);
 writer.WriteLine(StringTable.cva(60391) + KF_INJ.ToString());
 writer.WriteLine(StringTable.cva(60197) + KF_PUMP.ToString());
-writer.WriteLine(StringTable.cva(60287) + KSPEED.ToString());
+writer.WriteLine(StringTable.cva(60287) + KSPEED.ToString(BoardDecimalFormat));
 writer.WriteLine(StringTable.cva(60401) + ZRDS.ToString());
-writer.WriteLine(StringTable.cva(60297) + KRDS.ToString());
+writer.WriteLine(StringTable.cva(60297) + KRDS.ToString(BoardDecimalFormat));
 writer.WriteLine(StringTable.cva(60312) + ZTEMP.ToString());
-writer.WriteLine(StringTable.cva(60305) + KTEMP.ToString());
+writer.WriteLine(StringTable.cva(60305) + KTEMP.ToString(BoardDecimalFormat));
 writer.WriteLine(StringTable.cva(60257) + ZT2.ToString());
-writer.WriteLine(StringTable.cva(60328) + KT2.ToString());
+writer.WriteLine(StringTable.cva(60328) + KT2.ToString(BoardDecimalFormat));
 writer.WriteLine(StringTable.cva(60323) + ZT3.ToString());
-writer.WriteLine(StringTable.cva(60237) + KT3.ToString());
+writer.WriteLine(StringTable.cva(60237) + KT3.ToString(BoardDecimalFormat));
 writer.WriteLine(StringTable.cva(60262) + DEFAULT_GRADI.ToString());
 writer.WriteLine(StringTable.cva(60218) + MIN_TEMP_TEST.ToString());
-writer.WriteLine(StringTable.cva(60242) + datipompa.I_RegulatorCurrentForInjTests.ToString());
+writer.WriteLine(StringTable.cva(60242) + datipompa.I_RegulatorCurrentForInjTests.ToString(BoardDecimalFormat));
 // The sensor entry is written only for this one machine type.
 if (MACHINE.ToUpper() == StringTable.cva(60354)) {
 if (CODITEC_SENSOR) {
@@ -194,20 +194,20 @@ writer.WriteLine(StringTable.cva(59960));
 } else {
 writer.WriteLine(StringTable.cva(60000));
 }
-writer.WriteLine(StringTable.cva(60041) + KP_TP.ToString());
+writer.WriteLine(StringTable.cva(60041) + KP_TP.ToString(BoardDecimalFormat));
 writer.WriteLine(StringTable.cva(60048) + ZP_TP.ToString());
 if (SENSORE_PRESSIONE_POMPA_INPUT) {
 writer.WriteLine(StringTable.cva(60059));
 } else {
 writer.WriteLine(StringTable.cva(60094));
 }
-writer.WriteLine(StringTable.cva(60130) + KP_IP.ToString());
-writer.WriteLine(StringTable.cva(62756) + IP_IP.ToString());
+writer.WriteLine(StringTable.cva(60130) + KP_IP.ToString(BoardDecimalFormat));
+writer.WriteLine(StringTable.cva(62756) + IP_IP.ToString(BoardDecimalFormat));
 writer.WriteLine(StringTable.cva(62742) + SOGLIA_RAFFREDDAMENTO_LO.ToString());
 writer.WriteLine(StringTable.cva(60149) + SOGLIA_RAFFREDDAMENTO_HI.ToString());
 writer.WriteLine(StringTable.cva(62776) + COOLING_PRESSURE.ToString());
 writer.WriteLine(StringTable.cva(62723) + COOLING_PULSETIME.ToString());
-writer.WriteLine(StringTable.cva(60141) + KDivisor.ToString());
+writer.WriteLine(StringTable.cva(60141) + KDivisor.ToString(BoardDecimalFormat));
 writer.WriteLine(StringTable.cva(62796) + MAX_SPEED.ToString());
 writer.WriteLine(StringTable.cva(62767) + MAX_BAR.ToString());
 if (DELTAT_CLASSICO) {
