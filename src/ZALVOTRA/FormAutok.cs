@@ -38,6 +38,8 @@ namespace ZALVOTRA
                     a = double.Parse(Form1.COUNTS_RDS, this.BoardDecimalFormat);
                     // Centimetres per count above the zero reading: 150 cm with a reading of 1250
                     // and ZRDS 1000 gives 150 / 250 = 0.6, shown as "0.600".
+                    if (a == (double) Form1.ZRDS)
+                        return;
                     this.Result = (double) numericUpDown / (a - (double) Form1.ZRDS);
                     this.LabelK.Text = this.Result.ToString("F3");
                     return;
