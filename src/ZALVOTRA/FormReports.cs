@@ -211,7 +211,7 @@ public class FormReports : Form
             this.button_clienti.TabIndex = 123;
             this.button_clienti.Text = "CUSTOMERS";
             this.button_clienti.UseVisualStyleBackColor = true;
-            this.button_clienti.Click += new System.EventHandler(this.button_delete_clienti_Click);
+            this.button_clienti.Click += new System.EventHandler(this.button_clienti_Click);
             // 
             // reportViewer1
             // 
@@ -731,7 +731,7 @@ public class FormReports : Form
         }
 
         /// <summary>
-        /// Wired to the CUSTOMERS button on the injector tab. Refreshes after the modal dialog
+        /// Wired to the CUSTOMERS buttons on the injector and pump tabs. Refreshes after the modal dialog
         /// closes so that any change made there is shown.
         /// </summary>
         private void button_clienti_Click(object sender, EventArgs e)
@@ -857,7 +857,7 @@ public class FormReports : Form
         }
 
         /// <summary>
-        /// Wired to the CUSTOMERS button on the pump tab. It opens FormDaticliente with the
+        /// Not wired to any control in this form. It opens FormDaticliente with the
         /// pump-report delete question in the current language. Any language not listed falls back
         /// to English. The dialog's answer is not read here; the reports are refreshed once it
         /// closes.
