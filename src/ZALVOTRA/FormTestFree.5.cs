@@ -164,7 +164,8 @@ namespace ZALVOTRA
 				return;
 			}
 			// This proximity-sensor sequence runs after the encoder sequence when both flags are
-			// set. posizione_pid is not reset between the two, so its value carries over.
+			// set. posizione_pid is reset between the two, so its value does not carry over.
+			posizione_pid = IntConstants.GetInt(2);
 			Form1.aggiungicomando_oneshot(StringVault.GetString(18824));
 			Form1.aggiungicomando_oneshot(StringVault.GetString(18776) + Form1.PumpTestForm.denso_piloting_string1);
 			if (!Form1.bench_evolution)
