@@ -588,12 +588,12 @@ namespace ZALVOTRA
 		}
 
 		/// <summary>
-		/// Raises the rail pressure by one step. The cap is Form1.MAX_BAR, not the scale maximum
-		/// set by SetLimitsDevice.
+		/// Raises the rail pressure by one step. The cap is SpeedLimit, the scale maximum set by
+		/// SetLimitsDevice.
 		/// </summary>
 		private void IncreaseRailBar(object sender, global::System.EventArgs e)
 		{
-			if (gaugerailbar.CircularGauges[0].Knobs[0].Value + ConstantTable.dfj(1) <= (double)Form1.MAX_BAR)
+			if (gaugerailbar.CircularGauges[0].Knobs[0].Value + ConstantTable.dfj(1) <= (double)SpeedLimit)
 			{
 				gaugerailbar.CircularGauges[0].Knobs[0].Value += ConstantTable.dfj(1);
 			}
