@@ -353,20 +353,20 @@ namespace ZALVOTRA
                         if (data_points.Length > 3)
                             ProcessCodeAssignment(CODIFICA_INJ[INIETTORE_DA_TESTARE], (byte)INIETTORE_DA_TESTARE);
                         else
-                            if (Form1.datiiniettore[OLD_INIETTORE_DA_TESTARE].CodeType == "4 Point")
-                                ApplyInjectorTiming(OLD_INIETTORE_DA_TESTARE);
+                            if (Form1.datiiniettore[INIETTORE_DA_TESTARE].CodeType == "4 Point")
+                                ApplyInjectorTiming(INIETTORE_DA_TESTARE);
                             else
                             {
                                 int response_time_teorico = TEMPO_RISPOSTA_ORIGINALE[INIETTORE_DA_TESTARE];
-                                if ((Form1.datiiniettore[INIETTORE_DA_TESTARE].ResponseTime > 0) && (TEMPO_RISPOSTA_RILEVATO[OLD_INIETTORE_DA_TESTARE] > 70))
+                                if ((Form1.datiiniettore[INIETTORE_DA_TESTARE].ResponseTime > 0) && (TEMPO_RISPOSTA_RILEVATO[INIETTORE_DA_TESTARE] > 70))
                                     response_time_teorico = TEMPO_RISPOSTA_RILEVATO[INIETTORE_DA_TESTARE] - Form1.datiiniettore[INIETTORE_DA_TESTARE].ResponseTime;
 
-                                Form1.PrintLog("TEMPO DI RISPOSTA TOTALE:" + TEMPO_RISPOSTA_RILEVATO[OLD_INIETTORE_DA_TESTARE]);
-                                Form1.PrintLog("LATENZA IDRAULICA REALE:" + Form1.datiiniettore[OLD_INIETTORE_DA_TESTARE].ResponseTime);
+                                Form1.PrintLog("TEMPO DI RISPOSTA TOTALE:" + TEMPO_RISPOSTA_RILEVATO[INIETTORE_DA_TESTARE]);
+                                Form1.PrintLog("LATENZA IDRAULICA REALE:" + Form1.datiiniettore[INIETTORE_DA_TESTARE].ResponseTime);
                                 if (FormTaraturaScheda.current_boardSetting.disable_c2i_RT == true)
-                                    TRASFERIMENTO_CODING_DATA_SIEMENS_DA_C2I(OLD_INIETTORE_DA_TESTARE, 0);
+                                    TRASFERIMENTO_CODING_DATA_SIEMENS_DA_C2I(INIETTORE_DA_TESTARE, 0);
                                 else
-                                    TRASFERIMENTO_CODING_DATA_SIEMENS_DA_C2I(OLD_INIETTORE_DA_TESTARE, response_time_teorico);
+                                    TRASFERIMENTO_CODING_DATA_SIEMENS_DA_C2I(INIETTORE_DA_TESTARE, response_time_teorico);
                             }
                         break;
 

@@ -260,7 +260,7 @@ namespace ZALVOTRA
 			{
 				Form1.visualizza_tempo_risposta = true;
 				Form1.svuota_buffer_tempo_di_risposta();
-				TEMPO_RISPOSTA_RILEVATO[INIETTORE_DA_TESTARE] = Form1.datiiniettore[OLD_INIETTORE_DA_TESTARE].ResponseTime;
+				TEMPO_RISPOSTA_RILEVATO[INIETTORE_DA_TESTARE] = Form1.datiiniettore[INIETTORE_DA_TESTARE].ResponseTime;
 			}
 		}
 
