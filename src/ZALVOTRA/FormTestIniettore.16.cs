@@ -238,13 +238,13 @@ namespace ZALVOTRA
                         {
                             Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].FlowDivisor = IntConstants.dfi(9);
                         }
-                        Form1.TEST_FLOWDIVISOR = IntConstants.dfi(36) / Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].InjectionRate;
                         // A zero rate is replaced before it is published as the current rate and
                         // sent to the hardware.
                         if (Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].InjectionRate == 0)
                         {
                             Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].InjectionRate = IntConstants.cvd(24);
                         }
+                        Form1.TEST_FLOWDIVISOR = IntConstants.dfi(36) / Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].InjectionRate;
                         Form1.INJECTIONRATE_ATTUALE = Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].InjectionRate;
                         chart1.Visible = IntConstants.cvd(2) != 0;
                         Form1.AGGIORNA_GRAFICO_INIETTORE = IntConstants.cvd(2) != 0;
@@ -339,7 +339,7 @@ namespace ZALVOTRA
                         if (Form1.impulsatore && Form1.PiezoBoardChannel == INIETTORE_DA_TESTARE)
                         {
                             if (Form1.datiiniettore[INIETTORE_DA_TESTARE].InjectorType == StringVault.GetString(45610)
-                                && Form1.datiiniettore[IntConstants.cvd(2)].Manufacturer.ToUpper() == StringVault.GetString(45616)
+                                && Form1.datiiniettore[INIETTORE_DA_TESTARE].Manufacturer.ToUpper() == StringVault.GetString(45616)
                                 && Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].Pulser_HV != -1)
                             {
                                 int voltage = Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].Pulser_HV;
