@@ -295,7 +295,7 @@ namespace ZALVOTRA
                     // The cast keeps only the low 8 bits. A length of 300 becomes 44.
                     byte numero_punti = (byte)data_points.Length;
                     currentReport = new Report();
-                    currentReport.StartReport(Form1.MATRICOLA_SCHEDA, Form1.datiiniettore[0].InjectorCode, (byte)INIETTORE_DA_TESTARE, Form1.SERIAL, Form1.datiiniettore[INIETTORE_DA_TESTARE].SN, numero_punti, 0);
+                    currentReport.StartReport(Form1.MATRICOLA_SCHEDA, Form1.datiiniettore[INIETTORE_DA_TESTARE].InjectorCode, (byte)INIETTORE_DA_TESTARE, Form1.SERIAL, Form1.datiiniettore[INIETTORE_DA_TESTARE].SN, numero_punti, 0);
                     // Reset so that failures counted in phase 5 belong only to this run.
                     currentReport.final_result = 0;
 
