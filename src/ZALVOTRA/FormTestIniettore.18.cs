@@ -106,12 +106,12 @@ namespace ZALVOTRA
                     if( Form1.MACHINE.ToUpper() == "RANGER")
                     {
                         // Without the sensor there is no pressure to wait for. The reading is
-                        // copied from the setpoint and the jump goes straight to phase 5, so
-                        // phases 3 and 4 do not run on this path.
+                        // copied from the setpoint and the jump goes straight to phase 3, so
+                        // the pulse is still sent and the measurement still starts.
                         if( !Form1.CODITEC_SENSOR)
                         {
                             Form1.PRESSIONE_ATTUALE = Form1.PRESSIONE_SETTATA;
-                            FASE_TEST = 5;
+                            FASE_TEST = 3;
                             break;
                         }
                     }
