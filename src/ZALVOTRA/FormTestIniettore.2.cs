@@ -22,10 +22,14 @@ namespace ZALVOTRA
             {
                 g = Application.StartupPath + @"\Defaults\" + g;
                 InjectorListBox.Items.Clear();
+                if (!Directory.Exists(g))
+                {
+                    textBox_inj.Clear();
+                    return;
+                }
                 int o = g.Length;
                 int n;
                 estensione = "*.inj";
-                // Directory.GetFiles throws if no folder exists for this code.
                 string[] di = Directory.GetFiles(g, estensione);
                 foreach (string f in di)
                 {
@@ -56,7 +60,7 @@ namespace ZALVOTRA
                     }
                     if (carica_virt == true)
                     {
-                        if (x.Substring(x.Length - 1, 1) == ".inj")
+                        if (x.EndsWith("vinj", StringComparison.OrdinalIgnoreCase))
                             InjectorListBox.Items.Add(x.Substring(o + 1, n));
                     }
                 }
@@ -90,6 +94,9 @@ namespace ZALVOTRA
                 string[] di2 = Directory.GetFiles(g, estensione);
                 foreach (string f2 in di2)
                 {
+                    string ext = Path.GetExtension(f2).ToLowerInvariant();
+                    if (ext == ".inj" || ext == ".vindinj" || ext == ".xml" || f2.EndsWith("vinj", StringComparison.OrdinalIgnoreCase))
+                        continue;
                     n = f2.Length - o - 1;
                     InjectorListBox.Items.Add(f2.Substring(o + 1, n));
 
