@@ -250,6 +250,8 @@ namespace ZALVOTRA
                 catch (Exception ex_set)
                 {
                     Form1.PrintLog("<- WARNING::SetData: " + ex_set.Message);
+                    CODING_IMPOSSIBLE[a] = true;
+                    NEW_IMA[a] = Form1.lang["error"]["parser"];
 
                 }
                 if (CODING_IMPOSSIBLE[a] == false)
