@@ -133,7 +133,7 @@ namespace ZALVOTRA
 					{
 						flag = false;
 					}
-					else if (this.CORREZIONE_ATTUALE < 0)
+					else if (this.CORREZIONE_OFFSET < 0)
 					{
 						this.CORREZIONE_OFFSET = Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection;
 						this.CORREZIONE_OFFSET *= -1;
