@@ -266,9 +266,8 @@ namespace ZALVOTRA
 				fields = line.Split(separator);
 				key = null;
 				value = null;
-				// An empty line leaves key null. A non-empty line with no colon throws
-				// IndexOutOfRangeException on fields[1].
-				if (line.Length > 0)
+				// An empty line, or a line with no colon, leaves key null.
+				if (fields.Length > 1)
 				{
 					// The key is not trimmed, so a space before the colon stops it from matching.
 					key = fields[0];
