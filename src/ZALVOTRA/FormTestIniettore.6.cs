@@ -32,11 +32,13 @@ namespace ZALVOTRA
             Form1.INVALID_PAR = false;
             try
             {
-                FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
-                memoryStream = new MemoryStream();
-                // The decrypted text is written into memoryStream, and the reader parses that
-                // in-memory copy.
-                cipher.RewriteTextEntry(file, memoryStream);
+                using (FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read))
+                {
+                    memoryStream = new MemoryStream();
+                    // The decrypted text is written into memoryStream, and the reader parses that
+                    // in-memory copy.
+                    cipher.RewriteTextEntry(file, memoryStream);
+                }
                 reader = new StreamReader(memoryStream);
                 string line;
                 string[] fields;
