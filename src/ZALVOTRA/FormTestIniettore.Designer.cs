@@ -539,7 +539,7 @@ namespace ZALVOTRA
                         }
                         else
                         {
-                            if (this.CORREZIONE_ATTUALE < 0)
+                            if (this.CORREZIONE_OFFSET < 0)
                             {
                                 this.CORREZIONE_OFFSET = Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].MaxCorrection;
                                 this.CORREZIONE_OFFSET = this.CORREZIONE_OFFSET * -1;
