@@ -278,12 +278,12 @@ namespace ZALVOTRA
                 };
                 // The input may use either ',' or '.' as the decimal mark. Both are normalised to
                 // '.' and parsed with a fixed provider, so "12,5" and "12.5" both give 12.5.
-                double v = Convert.ToSingle(in_RPOvalue.Replace(',', '.'), provider);
+                double v = Convert.ToDouble(in_RPOvalue.Replace(',', '.'), provider);
                 v = calibrationTable.Execute(v);
+                v = System.Math.Round(v, 5);
                 // Convert.ToString follows the current culture, so the comma is swapped back to
                 // give a dot-decimal string.
                 string text = Convert.ToString(v).Replace(',', '.');
-                v = System.Math.Round(v, 5);
                 result = text;
                 Form1.PrintLog("Changing RPO to " + text);
             }
