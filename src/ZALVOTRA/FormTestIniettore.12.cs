@@ -252,8 +252,9 @@ namespace ZALVOTRA
             // The tolerance is reloaded on every press, even when the start is refused below.
             this.StrokeTolerance = FormTaraturaScheda.current_boardSetting.Kobolt_tollerance;
             string str;
-            // The temperature limit applies only when a sensor is installed.
-            if (Form1.T1_ATTUALE < Form1.MIN_TEMP_TEST && Form1.temperature_sensor_install)
+            // The temperature limit applies only when a sensor is installed, and not to the stop of a
+            // running test.
+            if (Form1.T1_ATTUALE < Form1.MIN_TEMP_TEST && Form1.temperature_sensor_install && !Form1.TESTINCORSO_INIETTORE)
             {
                 string message;
                 switch (Form1.LINGUA)

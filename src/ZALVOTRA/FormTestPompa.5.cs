@@ -43,7 +43,7 @@ namespace ZALVOTRA
             }
 
             // SE IL LOCALE E' SOTTO LA TEMPERATURA MINIMA
-            if (Form1.T1_ATTUALE < Form1.MIN_TEMP_TEST && Form1.temperature_sensor_install == true)
+            if (Form1.T1_ATTUALE < Form1.MIN_TEMP_TEST && Form1.temperature_sensor_install == true && Form1.TESTINCORSO == false)
             {
                 switch (Form1.LINGUA)
                 {
