@@ -21,24 +21,22 @@ namespace ZALVOTRA
 				Form1.PrintLog(StringVault.GetString(66794) + Form1.datipompa.Model + StringVault.GetString(66809) + Form1.log_operazione);
 				resultsList.Items[TESTPOMPA_DAESEGUIRE].BackColor = Color.LightGreen;
 				// The label shows a ranged flow, a single flow limit or a minimum pressure. A flow
-				// limit below the dfi(8) threshold counts as not set. When a limit equals the
-				// threshold outside the first test, no case matches and the label keeps its
-				// previous text.
+				// limit below the dfi(8) threshold counts as not set.
 				if (Form1.datipompa.estensione == StringVault.GetString(66811))
 				{
 					label_nominal.Text = StringVault.GetString(66814) + Form1.test_lowspeed[SUBTEST].MinPressure + StringVault.GetString(67331);
 				}
-				else if (Form1.test_lowspeed[SUBTEST].MinFlow >= IntConstants.dfi(8) && Form1.test_lowspeed[SUBTEST].MaxFlow > IntConstants.dfi(8))
+				else if (Form1.test_lowspeed[SUBTEST].MinFlow >= IntConstants.dfi(8) && Form1.test_lowspeed[SUBTEST].MaxFlow >= IntConstants.dfi(8))
 				{
 					label_nominal.Text = Form1.test_lowspeed[SUBTEST].MinFlow.ToString(StringVault.GetString(67334)) + StringVault.GetString(67340) + Form1.test_lowspeed[SUBTEST].MaxFlow.ToString(StringVault.GetString(67334)) + StringVault.GetString(67344);
 				}
 				else
 				{
-					if (Form1.test_lowspeed[SUBTEST].MinFlow < IntConstants.dfi(8) && Form1.test_lowspeed[SUBTEST].MaxFlow > IntConstants.dfi(8))
+					if (Form1.test_lowspeed[SUBTEST].MinFlow < IntConstants.dfi(8) && Form1.test_lowspeed[SUBTEST].MaxFlow >= IntConstants.dfi(8))
 					{
 						label_nominal.Text = StringVault.GetString(67353) + Form1.test_lowspeed[SUBTEST].MaxFlow.ToString(StringVault.GetString(67334));
 					}
-					if (Form1.test_lowspeed[SUBTEST].MinFlow > IntConstants.dfi(8) && Form1.test_lowspeed[SUBTEST].MaxFlow < IntConstants.dfi(8))
+					if (Form1.test_lowspeed[SUBTEST].MinFlow >= IntConstants.dfi(8) && Form1.test_lowspeed[SUBTEST].MaxFlow < IntConstants.dfi(8))
 					{
 						label_nominal.Text = StringVault.GetString(67355) + Form1.test_lowspeed[SUBTEST].MinFlow.ToString(StringVault.GetString(67334));
 					}
@@ -231,12 +229,11 @@ namespace ZALVOTRA
 				SaveReportEntry(StringVault.GetString(67548), StringVault.GetString(67559) + Form1.test_lowspeed[SUBTEST].MinPressure, resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[IntConstants.cvd(4)].Text, resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[IntConstants.cvd(1)].Text);
 			}
 			// Flow limits below the threshold are skipped, giving one-sided checks. When both are
-			// below it, the pump is judged on pressure instead. These ifs are exclusive, but
-			// MaxFlow equal to the threshold with MinFlow set matches none of them, so no result
-			// is written.
+			// below it, the pump is judged on pressure instead. These ifs are exclusive and
+			// together cover every combination of limits.
 			if (Form1.datipompa.estensione == StringVault.GetString(67563))
 			{
-				if (Form1.test_lowspeed[SUBTEST].MinFlow >= IntConstants.dfi(8) && Form1.test_lowspeed[SUBTEST].MaxFlow > IntConstants.dfi(8))
+				if (Form1.test_lowspeed[SUBTEST].MinFlow >= IntConstants.dfi(8) && Form1.test_lowspeed[SUBTEST].MaxFlow >= IntConstants.dfi(8))
 				{
 					resultsList.Items[TESTPOMPA_DAESEGUIRE].SubItems[IntConstants.cvd(4)].Text = Form1.FLUSSO_PUMP.ToString(StringVault.GetString(67334)) + StringVault.GetString(67344);
 					if (Form1.FLUSSO_PUMP >= Form1.test_lowspeed[SUBTEST].MinFlow && Form1.FLUSSO_PUMP <= Form1.test_lowspeed[SUBTEST].MaxFlow)
