@@ -59,7 +59,8 @@ namespace ZALVOTRA
             if ((int)cs != ConstantTable.cvd(4)) return;
 
             int i = ConstantTable.cvd(10);
-            if (ans.Length == i) return;
+            int need = i + Math.Max(Math.Max(Math.Max(ConstantTable.cvd(4), ConstantTable.cvd(1)), Math.Max(ConstantTable.cvd(5), ConstantTable.cvd(6))), Math.Max(0, ConstantTable.cvd(7) + 1));
+            if (ans.Length <= need) return;
             if (ans[i] != ConstantTable.cvd(188)) return;
             // Combines two bytes into one value, the byte at the first offset weighted by the
             // multiplier.
