@@ -62,6 +62,18 @@ public class LinksTests
     }
 
     [Fact]
+    public void OneShotCommandsGoOnPastTheFrameCountersWrap()
+    {
+        var member = new Member();
+        var link = new Ethernet_Communication("127.0.0.2", BoardPort);
+        // 128 commands bring the frame counter round to 0 before the first is sent
+        for (int i = 0; i < 128; i++) link.SetOnRequestCommand("SETPOINT=" + i, member);
+        link.Connect();
+        try { Assert.Equal(Tuple.Create(ConnectionStatus.OK, (byte)0, "SETPOINT=0"), member.Next()); }
+        finally { link.Disconnect(); }
+    }
+
+    [Fact]
     public void AnswerWithWrongChecksumIsAnError()
     {
         using (var board = FakeBoard(BoardPort + 1))

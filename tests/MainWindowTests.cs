@@ -291,8 +291,14 @@ public class MainWindowTests : IDisposable
         Assert.Equal(Form1.T1_ATTUALE, Control<Dundas.Gauges.WinControl.GaugeContainer>("gaugeDial3").NumericIndicators[0].Value);
         Assert.Equal(Form1.FLUSSO_PUMP, Control<Dundas.Gauges.WinControl.GaugeContainer>("gaugeDial1").NumericIndicators[0].Value);
         Assert.Equal(500, Control<Dundas.Gauges.WinControl.GaugeContainer>("gaugeRAIL").CircularGauges[0].Pointers[1].Value);
+        // The rail reading is shown without its last digit, read with a decimal point in any culture
+        Assert.Equal(50, Control<Dundas.Gauges.WinControl.GaugeContainer>("gaugeRAIL").CircularGauges[0].Pointers[0].Value);
         // UpdateDashboard goes on to the alarm lamps through fad, null here (its designer stops at hidden values)
         Assert.IsType<NullReferenceException>(stop);
+        // So it does on a bench whose name is shorter than "PCR-EV"
+        Form1.MACHINE = "BENCH";
+        Form1.ticktick = IntConstants.cvd(7) - IntConstants.cvd(4);
+        Assert.IsType<NullReferenceException>(Record.Exception(MainTick));
     }
 
     // A reading as the link hands it over: the command, eight raw counts, the input word (hex), each closed by

@@ -259,6 +259,7 @@ public class MenusTests
             Assert.Equal("5020", setup.textBox_port.Text);
             setup.textBox_sn.Text = "test-0002";
             setup.textBox_zrds.Text = "7";
+            setup.textBox_krds.Text = "0.5";
             Bench.Call(setup.button_close, "OnClick", EventArgs.Empty);
             Assert.Same(setup, setup.panel3.Parent);
             Assert.Equal("test-0002", Form1.SERIAL);
@@ -269,6 +270,8 @@ public class MenusTests
             Assert.Contains(StringTable.cva(60409) + "TEST-0002", lines);
             Assert.Contains(StringTable.cva(59907) + "127.0.0.2", lines);
             Assert.Contains(StringTable.cva(60401) + "7", lines);
+            // A fraction is written with the point that LoadSettings reads, whatever the culture
+            Assert.Contains(StringTable.cva(60297) + "0.5", lines);
         }
         finally { restore(); setup.panel3.Parent = setup; }
     }
