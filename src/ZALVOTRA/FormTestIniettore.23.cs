@@ -268,76 +268,76 @@ namespace ZALVOTRA
 		/// Stores the current correction in the slot that matches the segment, from 1 to 15. If no
 		/// segment matches, nothing is stored.
 		/// </summary>
-		private void StoreCorrection(string s2)
+		private void StoreCorrection(string segment)
 		{
-			s2 = ExtractSegment(s2);
-			if (s2 == StringTable.cva(36086))
+			segment = ExtractSegment(segment);
+			if (segment == StringTable.cva(36086))
 			{
 				correzione[INIETTORE_DA_TESTARE, 1] = CORREZIONE_ATTUALE;
 			}
-			else if (s2 == StringTable.cva(36090))
+			else if (segment == StringTable.cva(36090))
 			{
 				correzione[INIETTORE_DA_TESTARE, 2] = CORREZIONE_ATTUALE;
 			}
-			else if (s2 == StringTable.cva(36094))
+			else if (segment == StringTable.cva(36094))
 			{
 				correzione[INIETTORE_DA_TESTARE, 3] = CORREZIONE_ATTUALE;
 			}
-			else if (s2 == StringTable.cva(36610))
+			else if (segment == StringTable.cva(36610))
 			{
 				correzione[INIETTORE_DA_TESTARE, 4] = CORREZIONE_ATTUALE;
 				// PUNTI_DENSO is set only at slots 4, 6, 8 and 10–15; other slots leave it
 				// unchanged.
 				PUNTI_DENSO = 4;
 			}
-			else if (s2 == StringTable.cva(36614))
+			else if (segment == StringTable.cva(36614))
 			{
 				correzione[INIETTORE_DA_TESTARE, 5] = CORREZIONE_ATTUALE;
 			}
-			else if (s2 == StringTable.cva(36618))
+			else if (segment == StringTable.cva(36618))
 			{
 				correzione[INIETTORE_DA_TESTARE, 6] = CORREZIONE_ATTUALE;
 				PUNTI_DENSO = 6;
 			}
-			else if (s2 == StringTable.cva(36622))
+			else if (segment == StringTable.cva(36622))
 			{
 				correzione[INIETTORE_DA_TESTARE, 7] = CORREZIONE_ATTUALE;
 			}
-			else if (s2 == StringTable.cva(36626))
+			else if (segment == StringTable.cva(36626))
 			{
 				correzione[INIETTORE_DA_TESTARE, 8] = CORREZIONE_ATTUALE;
 				PUNTI_DENSO = 8;
 			}
-			else if (s2 == StringTable.cva(36630))
+			else if (segment == StringTable.cva(36630))
 			{
 				correzione[INIETTORE_DA_TESTARE, 9] = CORREZIONE_ATTUALE;
 			}
-			else if (s2 == StringTable.cva(36634))
+			else if (segment == StringTable.cva(36634))
 			{
 				correzione[INIETTORE_DA_TESTARE, 10] = CORREZIONE_ATTUALE;
 				PUNTI_DENSO = 10;
 			}
-			else if (s2 == StringTable.cva(36638))
+			else if (segment == StringTable.cva(36638))
 			{
 				correzione[INIETTORE_DA_TESTARE, 11] = CORREZIONE_ATTUALE;
 				PUNTI_DENSO = 11;
 			}
-			else if (s2 == StringTable.cva(36642))
+			else if (segment == StringTable.cva(36642))
 			{
 				correzione[INIETTORE_DA_TESTARE, 12] = CORREZIONE_ATTUALE;
 				PUNTI_DENSO = 12;
 			}
-			else if (s2 == StringTable.cva(36646))
+			else if (segment == StringTable.cva(36646))
 			{
 				correzione[INIETTORE_DA_TESTARE, 13] = CORREZIONE_ATTUALE;
 				PUNTI_DENSO = 13;
 			}
-			else if (s2 == StringTable.cva(36650))
+			else if (segment == StringTable.cva(36650))
 			{
 				correzione[INIETTORE_DA_TESTARE, 14] = CORREZIONE_ATTUALE;
 				PUNTI_DENSO = 14;
 			}
-			else if (s2 == StringTable.cva(36654))
+			else if (segment == StringTable.cva(36654))
 			{
 				correzione[INIETTORE_DA_TESTARE, 15] = CORREZIONE_ATTUALE;
 				PUNTI_DENSO = 15;

@@ -6,11 +6,11 @@ namespace ZALVOTRA
 {
 	public partial class FormTestIniettore : Form
 	{
-		private bool TryAdjustCorrection(string a)
+		private bool TryAdjustCorrection(string segment)
 		{
-			bool flag = true;
-			float num2 = IntConstants.dfi(8);
-			a = this.ExtractSegment(a);
+			bool continua = true;
+			float correctionLimit = IntConstants.dfi(8);
+			segment = this.ExtractSegment(segment);
 			// The first step takes its limit from the class table. Below the range it picks the
 			// positive table and above it the negative one. A result inside the range changes
 			// nothing here.
@@ -19,81 +19,81 @@ namespace ZALVOTRA
 				if (this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE] < this.ottimalemin)
 				{
 					this.animazione_correzione = StringVault.GetString(34900);
-					if (a == StringVault.GetString(34916))
+					if (segment == StringVault.GetString(34916))
 					{
-						num2 = this.delphi_p1_positivo;
+						correctionLimit = this.delphi_p1_positivo;
 					}
-					else if (a == StringVault.GetString(34920))
+					else if (segment == StringVault.GetString(34920))
 					{
-						num2 = this.delphi_p2_positivo;
+						correctionLimit = this.delphi_p2_positivo;
 					}
-					else if (a == StringVault.GetString(34924))
+					else if (segment == StringVault.GetString(34924))
 					{
-						num2 = this.delphi_p3_positivo;
+						correctionLimit = this.delphi_p3_positivo;
 					}
-					else if (a == StringVault.GetString(34928))
+					else if (segment == StringVault.GetString(34928))
 					{
-						num2 = this.delphi_p4_positivo;
+						correctionLimit = this.delphi_p4_positivo;
 					}
-					else if (a == StringVault.GetString(34932))
+					else if (segment == StringVault.GetString(34932))
 					{
-						num2 = this.delphi_p5_positivo;
+						correctionLimit = this.delphi_p5_positivo;
 					}
-					else if (a == StringVault.GetString(34936))
+					else if (segment == StringVault.GetString(34936))
 					{
-						num2 = this.delphi_p6_positivo;
+						correctionLimit = this.delphi_p6_positivo;
 					}
-					else if (a == StringVault.GetString(34940))
+					else if (segment == StringVault.GetString(34940))
 					{
-						num2 = this.delphi_p7_positivo;
+						correctionLimit = this.delphi_p7_positivo;
 					}
-					else if (a == StringVault.GetString(34944))
+					else if (segment == StringVault.GetString(34944))
 					{
-						num2 = this.delphi_p8_positivo;
+						correctionLimit = this.delphi_p8_positivo;
 					}
 					// Later steps compare against this truncated value.
-					Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection = (int)num2;
+					Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection = (int)correctionLimit;
 					// Rounds up before any sign is applied, so a quotient of 12.3 becomes 13 and
 					// the first step never falls short of the limit's share.
-					this.CORREZIONE_OFFSET = (int)Math.Ceiling((double)(num2 / IntConstants.dfi(34)));
+					this.CORREZIONE_OFFSET = (int)Math.Ceiling((double)(correctionLimit / IntConstants.dfi(34)));
 				}
 				if (this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE] > this.ottimalemax)
 				{
 					this.animazione_correzione = StringVault.GetString(34948);
-					if (a == StringVault.GetString(34916))
+					if (segment == StringVault.GetString(34916))
 					{
-						num2 = this.delphi_p1_negativo;
+						correctionLimit = this.delphi_p1_negativo;
 					}
-					else if (a == StringVault.GetString(34920))
+					else if (segment == StringVault.GetString(34920))
 					{
-						num2 = this.delphi_p2_negativo;
+						correctionLimit = this.delphi_p2_negativo;
 					}
-					else if (a == StringVault.GetString(34924))
+					else if (segment == StringVault.GetString(34924))
 					{
-						num2 = this.delphi_p3_negativo;
+						correctionLimit = this.delphi_p3_negativo;
 					}
-					else if (a == StringVault.GetString(34928))
+					else if (segment == StringVault.GetString(34928))
 					{
-						num2 = this.delphi_p4_negativo;
+						correctionLimit = this.delphi_p4_negativo;
 					}
-					else if (a == StringVault.GetString(34932))
+					else if (segment == StringVault.GetString(34932))
 					{
-						num2 = this.delphi_p5_negativo;
+						correctionLimit = this.delphi_p5_negativo;
 					}
-					else if (a == StringVault.GetString(34936))
+					else if (segment == StringVault.GetString(34936))
 					{
-						num2 = this.delphi_p6_negativo;
+						correctionLimit = this.delphi_p6_negativo;
 					}
-					else if (a == StringVault.GetString(34940))
+					else if (segment == StringVault.GetString(34940))
 					{
-						num2 = this.delphi_p7_negativo;
+						correctionLimit = this.delphi_p7_negativo;
 					}
-					else if (a == StringVault.GetString(34944))
+					else if (segment == StringVault.GetString(34944))
 					{
-						num2 = this.delphi_p8_negativo;
+						correctionLimit = this.delphi_p8_negativo;
 					}
-					Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection = (int)num2;
-					this.CORREZIONE_OFFSET = (int)Math.Ceiling((double)(num2 / IntConstants.dfi(34)));
+					Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection = (int)correctionLimit;
+					this.CORREZIONE_OFFSET = (int)Math.Ceiling((double)(correctionLimit / IntConstants.dfi(34)));
 					// The sign is flipped after rounding, so the negative side rounds away from
 					// zero too: 12.3 becomes 13, then -13.
 					this.CORREZIONE_OFFSET *= -1;
@@ -103,35 +103,35 @@ namespace ZALVOTRA
 			{
 				// Interpolates from the table entries at STEP_ATTUALE - 1 and STEP_ATTUALE, so
 				// STEP_ATTUALE must be at least 1 and within both arrays.
-				double num6 = FlowCalculator.qf((double)Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].NominalFlow, (double)this.limitValues[this.STEP_ATTUALE - 1], (double)this.limitValues[this.STEP_ATTUALE], (double)this.flowTable[this.STEP_ATTUALE - 1], (double)this.flowTable[this.STEP_ATTUALE]);
+				double interpolatedOffset = FlowCalculator.qf((double)Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].NominalFlow, (double)this.limitValues[this.STEP_ATTUALE - 1], (double)this.limitValues[this.STEP_ATTUALE], (double)this.flowTable[this.STEP_ATTUALE - 1], (double)this.flowTable[this.STEP_ATTUALE]);
 				// Math.Ceiling rounds a negative interpolation toward zero, so -4.2 becomes -4
 				// while 4.2 becomes 5.
-				this.CORREZIONE_OFFSET = (int)Math.Ceiling(num6);
+				this.CORREZIONE_OFFSET = (int)Math.Ceiling(interpolatedOffset);
 				Form1.PrintLogReserved(StringVault.GetString(34967) + Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].NominalFlow.ToString() + StringVault.GetString(34895) + this.limitValues[this.STEP_ATTUALE - 1].ToString() + StringVault.GetString(34895) + this.limitValues[this.STEP_ATTUALE].ToString() + StringVault.GetString(34895) + this.flowTable[this.STEP_ATTUALE - 1].ToString() + StringVault.GetString(34895) + this.flowTable[this.STEP_ATTUALE].ToString() + StringVault.GetString(34974) + this.CORREZIONE_OFFSET.ToString());
-				int num4;
-				int num7;
+				int offsetMagnitude;
+				int currentMagnitude;
 				// Both values are made positive for a downward correction, so the limit checks
 				// below compare magnitudes only.
 				if (this.CORREZIONE_OFFSET >= 0)
 				{
-					num4 = this.CORREZIONE_OFFSET;
-					num7 = this.CORREZIONE_ATTUALE;
+					offsetMagnitude = this.CORREZIONE_OFFSET;
+					currentMagnitude = this.CORREZIONE_ATTUALE;
 				}
 				else
 				{
-					num4 = this.CORREZIONE_OFFSET * -1;
-					num7 = this.CORREZIONE_ATTUALE * -1;
+					offsetMagnitude = this.CORREZIONE_OFFSET * -1;
+					currentMagnitude = this.CORREZIONE_ATTUALE * -1;
 				}
-				if (num4 > Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection || this.STEP_ATTUALE >= 8)
+				if (offsetMagnitude > Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection || this.STEP_ATTUALE >= 8)
 				{
 					// Reaching step 8 ends the test even when the offset is within the limit.
 					if (this.STEP_ATTUALE >= 8)
 					{
-						flag = false;
+						continua = false;
 					}
-					else if (num7 == Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection)
+					else if (currentMagnitude == Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection)
 					{
-						flag = false;
+						continua = false;
 					}
 					else if (this.CORREZIONE_OFFSET < 0)
 					{
@@ -144,13 +144,13 @@ namespace ZALVOTRA
 					}
 				}
 			}
-			if (flag)
+			if (continua)
 			{
 				// The step advances only on success, so the next call interpolates one table entry
 				// further on.
 				this.STEP_ATTUALE++;
 				this.stato_test[this.INDICE_TEST] = StringVault.GetString(34982);
-				Form1.PrintLogReserved(StringVault.GetString(34994) + a + StringVault.GetString(35021) + this.CORREZIONE_OFFSET.ToString());
+				Form1.PrintLogReserved(StringVault.GetString(34994) + segment + StringVault.GetString(35021) + this.CORREZIONE_OFFSET.ToString());
 				// CORREZIONE_ATTUALE follows the offset only while the result is outside the
 				// optimal range.
 				if (this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE] < this.ottimalemin)
@@ -164,7 +164,7 @@ namespace ZALVOTRA
 					this.CORREZIONE_ATTUALE = this.CORREZIONE_OFFSET;
 					this.animazione_correzione = StringVault.GetString(34948);
 				}
-				return flag;
+				return continua;
 			}
 			// The limit is reached. The row is marked as not codable, the record is saved and the
 			// test stops.
@@ -176,39 +176,39 @@ namespace ZALVOTRA
 			this.listView1.Items[this.INDICE_TEST].SubItems[2].Text = this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].ToString(StringVault.GetString(35591));
 			Form1.PrintLog(StringVault.GetString(35599) + this.listView1.Items[this.INDICE_TEST].SubItems[2].Text);
 			this.SaveTestRecord(this.listView1.Items[this.INDICE_TEST].SubItems[1].Text, this.sogliamin.ToString(StringVault.GetString(35591)) + StringVault.GetString(35595) + this.sogliamax.ToString(StringVault.GetString(35591)), this.portate_rilevate, StringVault.GetString(35063), Form1.datatest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].codifica);
-			this.StoreCorrection(a);
+			this.StoreCorrection(segment);
 			// Reset so the next run starts again from the first step.
 			this.STEP_ATTUALE = 0;
 			RAGGIUNTO_LIMITE_CODIFICA_PIEZO = false;
 			this.procedi_col_test = false;
-			return flag;
+			return continua;
 		}
 
 		/// <summary>
 		/// Unlike TryAdjustCorrection, the first step reuses the stored MaxCorrection. An offset
 		/// over the limit is never clamped and ends the test.
 		/// </summary>
-		private bool EvaluateCorrectionStep(string a)
+		private bool EvaluateCorrectionStep(string segment)
 		{
-			bool flag = true;
-			string text2;
+			bool continua = true;
+			string testLabel;
 			// The label includes Info only when it is non-empty.
 			if (Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].Info != "")
 			{
-				text2 = this.listView1.Items[this.INDICE_TEST].SubItems[1].Text + StringVault.GetString(35620) + Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].Info + StringVault.GetString(35625) + Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].SettedPressure.ToString() + StringVault.GetString(35628);
+				testLabel = this.listView1.Items[this.INDICE_TEST].SubItems[1].Text + StringVault.GetString(35620) + Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].Info + StringVault.GetString(35625) + Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].SettedPressure.ToString() + StringVault.GetString(35628);
 			}
 			else
 			{
-				text2 = this.listView1.Items[this.INDICE_TEST].SubItems[1].Text + StringVault.GetString(35635) + Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].SettedPressure.ToString() + StringVault.GetString(35628);
+				testLabel = this.listView1.Items[this.INDICE_TEST].SubItems[1].Text + StringVault.GetString(35635) + Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].SettedPressure.ToString() + StringVault.GetString(35628);
 			}
 			if (this.STEP_ATTUALE == 0)
 			{
-				bool flag2 = false;
+				bool lowResult = false;
 				// For very low results the first step is scaled down. Integer division truncates
 				// toward zero, so -13 / 6 gives -2 and 13 / 2 gives 6.
 				if (this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE] < IntConstants.dfi(35))
 				{
-					flag2 = true;
+					lowResult = true;
 				}
 				// Only a result above the range gives a negative start. Any other result,
 				// including one inside the range, starts positive.
@@ -222,14 +222,14 @@ namespace ZALVOTRA
 				}
 				if (this.CORREZIONE_OFFSET < 0)
 				{
-					if (flag2)
+					if (lowResult)
 					{
 						this.CORREZIONE_OFFSET /= 6;
 					}
 				}
 				else
 				{
-					if (flag2)
+					if (lowResult)
 					{
 						this.CORREZIONE_OFFSET /= 2;
 					}
@@ -237,28 +237,28 @@ namespace ZALVOTRA
 			}
 			else
 			{
-				double num3 = FlowCalculator.qf((double)Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].NominalFlow, (double)this.limitValues[this.STEP_ATTUALE - 1], (double)this.limitValues[this.STEP_ATTUALE], (double)this.flowTable[this.STEP_ATTUALE - 1], (double)this.flowTable[this.STEP_ATTUALE]);
-				this.CORREZIONE_OFFSET = (int)Math.Ceiling(num3);
+				double interpolatedOffset = FlowCalculator.qf((double)Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].NominalFlow, (double)this.limitValues[this.STEP_ATTUALE - 1], (double)this.limitValues[this.STEP_ATTUALE], (double)this.flowTable[this.STEP_ATTUALE - 1], (double)this.flowTable[this.STEP_ATTUALE]);
+				this.CORREZIONE_OFFSET = (int)Math.Ceiling(interpolatedOffset);
 				Form1.PrintLogReserved(StringVault.GetString(35639) + Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].NominalFlow.ToString() + StringVault.GetString(35646) + this.limitValues[this.STEP_ATTUALE - 1].ToString() + StringVault.GetString(35646) + this.limitValues[this.STEP_ATTUALE].ToString() + StringVault.GetString(35646) + this.flowTable[this.STEP_ATTUALE - 1].ToString() + StringVault.GetString(35646) + this.flowTable[this.STEP_ATTUALE].ToString() + StringVault.GetString(35648) + this.CORREZIONE_OFFSET.ToString());
-				int num5;
+				int offsetMagnitude;
 				if (this.CORREZIONE_OFFSET >= 0)
 				{
-					num5 = this.CORREZIONE_OFFSET;
+					offsetMagnitude = this.CORREZIONE_OFFSET;
 				}
 				else
 				{
-					num5 = this.CORREZIONE_OFFSET * -1;
+					offsetMagnitude = this.CORREZIONE_OFFSET * -1;
 				}
-				if (num5 > Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection || this.STEP_ATTUALE >= 8)
+				if (offsetMagnitude > Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection || this.STEP_ATTUALE >= 8)
 				{
-					flag = false;
+					continua = false;
 				}
 			}
-			if (flag)
+			if (continua)
 			{
 				this.STEP_ATTUALE++;
 				this.stato_test[this.INDICE_TEST] = StringVault.GetString(35672);
-				Form1.PrintLogReserved(StringVault.GetString(35684) + a + StringVault.GetString(35713) + this.CORREZIONE_OFFSET.ToString());
+				Form1.PrintLogReserved(StringVault.GetString(35684) + segment + StringVault.GetString(35713) + this.CORREZIONE_OFFSET.ToString());
 				if (this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE] < this.ottimalemin)
 				{
 					this.CORREZIONE_ATTUALE = this.CORREZIONE_OFFSET;
@@ -270,7 +270,7 @@ namespace ZALVOTRA
 					this.CORREZIONE_ATTUALE = this.CORREZIONE_OFFSET;
 					this.animazione_correzione = StringVault.GetString(35718);
 				}
-				return flag;
+				return continua;
 			}
 			// The flag picks the column text and is cleared here, so it does not carry over to the
 			// next test.
@@ -288,11 +288,11 @@ namespace ZALVOTRA
 			this.listView1.Items[this.INDICE_TEST].BackColor = Color.LightSkyBlue;
 			this.listView1.Items[this.INDICE_TEST].SubItems[2].Text = this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].ToString(StringVault.GetString(35761));
 			Form1.PrintLog(StringVault.GetString(35765) + this.listView1.Items[this.INDICE_TEST].SubItems[2].Text);
-			this.SaveTestRecord(text2, this.sogliamin.ToString(StringVault.GetString(35761)) + StringVault.GetString(35635) + this.sogliamax.ToString(StringVault.GetString(35761)), this.portate_rilevate, StringVault.GetString(35745), Form1.datatest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].codifica);
-			this.StoreCorrection(a);
+			this.SaveTestRecord(testLabel, this.sogliamin.ToString(StringVault.GetString(35761)) + StringVault.GetString(35635) + this.sogliamax.ToString(StringVault.GetString(35761)), this.portate_rilevate, StringVault.GetString(35745), Form1.datatest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].codifica);
+			this.StoreCorrection(segment);
 			this.STEP_ATTUALE = 0;
 			this.procedi_col_test = false;
-			return flag;
+			return continua;
 		}
 	}
 }

@@ -319,12 +319,12 @@ namespace ZALVOTRA
             this.Text = "FormTestIniettore";
         }
 
-        private bool RunInjectorTest(string a) {
+        private bool RunInjectorTest(string segment) {
             float c3i_dirigiTemp = 0;
             bool continua = true;
             bool codificaSpeciale = false;
 
-            a = ExtractSegment(a);
+            segment = ExtractSegment(segment);
 
             // ---- Aggiusta Codifica ----
             if (this.STEP_ATTUALE == 0)
@@ -335,7 +335,7 @@ namespace ZALVOTRA
                     if (this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE] < this.ottimalemin)
                     {
                         this.animazione_correzione = "+";
-                        switch (a)
+                        switch (segment)
                         {
 
                             case "P1_I":
@@ -392,13 +392,13 @@ namespace ZALVOTRA
                         if (codificaSpeciale)
                         {
 
-                            if (a == "P3_L")
+                            if (segment == "P3_L")
                             {
                                 this.CORREZIONE_OFFSET = this.granularita;// aggiorno il valore da sommare alla codifica
                             }
                             else
                             {
-                                if (a == "P9_R")
+                                if (segment == "P9_R")
                                 {
 
                                     this.CORREZIONE_OFFSET = (int)Math.Ceiling(c3i_dirigiTemp / sncf_normale);// 
@@ -417,7 +417,7 @@ namespace ZALVOTRA
                     if (this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE] > this.ottimalemax)
                     {
                         this.animazione_correzione = "-";
-                        switch (a)
+                        switch (segment)
                         {
 
                             case "P1_I":
@@ -473,13 +473,13 @@ namespace ZALVOTRA
                         Form1.datitest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].MaxCorrection = (int)c3i_dirigiTemp;
                         if (codificaSpeciale)
                         {
-                            if (a == "P3_L")
+                            if (segment == "P3_L")
                             {
                                 this.CORREZIONE_OFFSET = this.granularita;// aggiorno il valore da sommare alla codifica
                             }
                             else
                             {
-                                if (a == "P9_R")
+                                if (segment == "P9_R")
                                 {
                                     this.CORREZIONE_OFFSET = (int)Math.Ceiling(c3i_dirigiTemp / sncf_normale);// 
                                 }
@@ -509,31 +509,31 @@ namespace ZALVOTRA
                 }
                 else
                 {
-                    double temp1 = FlowCalculator.qf(Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].NominalFlow, limitValues[this.STEP_ATTUALE - 1], limitValues[this.STEP_ATTUALE], flowTable[this.STEP_ATTUALE - 1], flowTable[this.STEP_ATTUALE]);
+                    double interpolatedOffset = FlowCalculator.qf(Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].NominalFlow, limitValues[this.STEP_ATTUALE - 1], limitValues[this.STEP_ATTUALE], flowTable[this.STEP_ATTUALE - 1], flowTable[this.STEP_ATTUALE]);
 
-                    this.CORREZIONE_OFFSET = (int)(Math.Ceiling(temp1));
+                    this.CORREZIONE_OFFSET = (int)(Math.Ceiling(interpolatedOffset));
 
                     Form1.PrintLogReserved("Flow: " + Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].NominalFlow + " " + limitValues[this.STEP_ATTUALE - 1] + " " + limitValues[this.STEP_ATTUALE] + " " + flowTable[this.STEP_ATTUALE - 1] + " " + flowTable[this.STEP_ATTUALE] + " Calculated CoderCorrection: " + this.CORREZIONE_OFFSET);
                 }
                 //De-allargamento
-                int boh = 0;
-                int boh2 = 0;
+                int offsetMagnitude = 0;
+                int currentMagnitude = 0;
                 if (this.CORREZIONE_OFFSET < 0)
                 {
-                    boh = this.CORREZIONE_OFFSET * -1;
-                    boh2 = this.CORREZIONE_ATTUALE * -1;
+                    offsetMagnitude = this.CORREZIONE_OFFSET * -1;
+                    currentMagnitude = this.CORREZIONE_ATTUALE * -1;
                 }
                 else
                 {
-                    boh = this.CORREZIONE_OFFSET;
-                    boh2 = this.CORREZIONE_ATTUALE;
+                    offsetMagnitude = this.CORREZIONE_OFFSET;
+                    currentMagnitude = this.CORREZIONE_ATTUALE;
                 }
-                if (boh > Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].MaxCorrection || this.STEP_ATTUALE >= 8)
+                if (offsetMagnitude > Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].MaxCorrection || this.STEP_ATTUALE >= 8)
                 {
                     if (this.STEP_ATTUALE >= 8) continua = false; // Termina il test se ci vogliono più di 8 step
                     else
                     {
-                        if (boh2 == Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].MaxCorrection)
+                        if (currentMagnitude == Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].MaxCorrection)
                         {
                             continua = false;
                         }
@@ -559,7 +559,7 @@ namespace ZALVOTRA
                 this.stato_test[this.INDICE_TEST] = "Running";
 
                 // ---- Total Correction ----
-                Form1.PrintLogReserved("Coding" + a + " Correction: " + this.CORREZIONE_OFFSET.ToString());
+                Form1.PrintLogReserved("Coding" + segment + " Correction: " + this.CORREZIONE_OFFSET.ToString());
                 if (this.RISULTATO_TEST[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE] < this.ottimalemin)
                 {
                     this.CORREZIONE_ATTUALE = this.CORREZIONE_OFFSET;
@@ -585,7 +585,7 @@ namespace ZALVOTRA
             SaveTestRecord((listView1.Items[this.INDICE_TEST].SubItems[1].Text),
                 (this.sogliamin.ToString("N2") + " - " + this.sogliamax.ToString("N2")),
                 this.portate_rilevate, "Failed", Form1.datatest[this.INIETTORE_DA_TESTARE, this.TEST_DA_ESEGUIRE].codifica);
-            StoreCorrection(a);
+            StoreCorrection(segment);
             this.STEP_ATTUALE = 0;
             RAGGIUNTO_LIMITE_CODIFICA_PIEZO = false;
             this.procedi_col_test = false;
