@@ -26,21 +26,21 @@ namespace ZALVOTRA
 
         private void Calcola_K(object sender, EventArgs e)
         {
-            double a = 0.0;
-            int numericUpDown = 0;
+            double counts = 0.0;
+            int distance = 0;
             try
             {
                 // Single-character entries are ignored. Non-numeric text or values outside the
                 // Int16 range throw and are swallowed, leaving Result and LabelK unchanged.
                 if (this.textBoxAuto.Text.Length > 1)
                 {
-                    numericUpDown = Convert.ToInt16(this.textBoxAuto.Text);
-                    a = double.Parse(Form1.COUNTS_RDS, this.BoardDecimalFormat);
+                    distance = Convert.ToInt16(this.textBoxAuto.Text);
+                    counts = double.Parse(Form1.COUNTS_RDS, this.BoardDecimalFormat);
                     // Centimetres per count above the zero reading: 150 cm with a reading of 1250
                     // and ZRDS 1000 gives 150 / 250 = 0.6, shown as "0.600".
-                    if (a == (double) Form1.ZRDS)
+                    if (counts == Form1.ZRDS)
                         return;
-                    this.Result = (double) numericUpDown / (a - (double) Form1.ZRDS);
+                    this.Result = distance / (counts - Form1.ZRDS);
                     this.LabelK.Text = this.Result.ToString("F3");
                     return;
                 }
@@ -54,7 +54,7 @@ namespace ZALVOTRA
         private void K_Ok(object sender, EventArgs e)
         {
             // Only a positive factor replaces KRDS; otherwise the stored one is kept.
-            if ((double) this.Result > 0.0)
+            if (this.Result > 0.0)
                 Form1.KRDS = (float) this.Result;
             this.Close();
         }

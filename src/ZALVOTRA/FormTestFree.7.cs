@@ -290,7 +290,7 @@ namespace ZALVOTRA
         }
 
         /// <summary>
-        /// Rail pressure setpoint, with SpeedLimit as the upper limit. Only accepted values go to
+        /// Rail pressure setpoint, with maxRailBar as the upper limit. Only accepted values go to
         /// SetPressure.
         /// </summary>
         private void EditRailPressureSetpoint(object sender, EventArgs e)
@@ -298,8 +298,8 @@ namespace ZALVOTRA
             FormInput formInput = new FormInput();
             formInput.min = IntConstants.cvd(2);
             gaugerailbar.CircularGauges[IntConstants.cvd(2)].Knobs[IntConstants.cvd(2)].Value = formInput.value;
-            formInput.max = SpeedLimit;
-            formInput.label_scritta.Text = "" +"INSERISCI VALORE \r\n" + "min: 0 \r\nMAX: " + SpeedLimit + "";
+            formInput.max = maxRailBar;
+            formInput.label_scritta.Text = "" +"INSERISCI VALORE \r\n" + "min: 0 \r\nMAX: " + maxRailBar + "";
             
             formInput.ShowDialog();
             if (formInput.value > -1)

@@ -27,7 +27,7 @@ namespace ZALVOTRA
 
 		public string rpo2_set;
 
-		private int SpeedLimit;
+		private int maxRailBar;
 
 		private int maxRailBar2;
 
@@ -410,7 +410,7 @@ namespace ZALVOTRA
 			rpo1_hp2_densoext_enabled = true;
 			rpo2_hp2_densoext_enabled = true;
 			// Both rail-pressure limits start at Form1.MAX_BAR until SetLimitsDevice narrows them.
-			SpeedLimit = Form1.MAX_BAR;
+			maxRailBar = Form1.MAX_BAR;
 			maxRailBar2 = Form1.MAX_BAR;
 			InitializeComponent();
 			// Must come after InitializeComponent, because InitGauge writes to gauges created
@@ -449,10 +449,10 @@ namespace ZALVOTRA
 		/// </summary>
 		public void SetLimitsDevice()
 		{
-			// A pump limit of zero counts as "not given", and SpeedLimit keeps its previous value.
+			// A pump limit of zero counts as "not given", and maxRailBar keeps its previous value.
 			if (Form1.POMPA_SELEZIONATA && Form1.datipompa.MaxRequiredPressure != 0)
 			{
-				SpeedLimit = Form1.datipompa.MaxRequiredPressure;
+				maxRailBar = Form1.datipompa.MaxRequiredPressure;
 			}
 			// Finds the first installed injector in slots 1 to 6; slot 0 is never looked at.
 			int i;
@@ -475,9 +475,7 @@ namespace ZALVOTRA
 			{
 				maxRailBar2 = ConstantTable.cvd(606);
 			}
-			// SpeedLimit, not a pressure-named field, is what bounds the first rail-pressure
-			// gauge.
-			gaugerailbar.CircularGauges[0].Scales[0].Maximum = SpeedLimit;
+			gaugerailbar.CircularGauges[0].Scales[0].Maximum = maxRailBar;
 			gaugerailbar2.CircularGauges[0].Scales[0].Maximum = maxRailBar2;
 		}
 
@@ -588,12 +586,12 @@ namespace ZALVOTRA
 		}
 
 		/// <summary>
-		/// Raises the rail pressure by one step. The cap is SpeedLimit, the scale maximum set by
+		/// Raises the rail pressure by one step. The cap is maxRailBar, the scale maximum set by
 		/// SetLimitsDevice.
 		/// </summary>
 		private void IncreaseRailBar(object sender, global::System.EventArgs e)
 		{
-			if (gaugerailbar.CircularGauges[0].Knobs[0].Value + ConstantTable.dfj(1) <= (double)SpeedLimit)
+			if (gaugerailbar.CircularGauges[0].Knobs[0].Value + ConstantTable.dfj(1) <= (double)maxRailBar)
 			{
 				gaugerailbar.CircularGauges[0].Knobs[0].Value += ConstantTable.dfj(1);
 			}
