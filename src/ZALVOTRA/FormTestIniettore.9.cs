@@ -401,8 +401,7 @@ namespace ZALVOTRA
 		/// </summary>
 		private void HandleInjectorSlot1Click(object sender, System.EventArgs e)
 		{
-			string prova = Form1.datiiniettore[0].InjectorCode;
-			if (prova != null)
+			if (Form1.datiiniettore[0].InjectorCode != null)
 			{
 				if (InjectorListBox.Text.Contains(Form1.datiiniettore[0].InjectorCode))
 				{
@@ -420,8 +419,7 @@ namespace ZALVOTRA
 		
 		private void HandleInjectorSlot2Click(object sender, System.EventArgs e)
 		{
-			string prova = Form1.datiiniettore[0].InjectorCode;
-			if (prova != null)
+			if (Form1.datiiniettore[0].InjectorCode != null)
 			{
 				if (InjectorListBox.Text.Contains(Form1.datiiniettore[0].InjectorCode))
 				{
@@ -439,8 +437,7 @@ namespace ZALVOTRA
 		
 		private void HandleInjectorSlot3Click(object sender, System.EventArgs e)
 		{
-			string prova = Form1.datiiniettore[0].InjectorCode;
-			if (prova != null)
+			if (Form1.datiiniettore[0].InjectorCode != null)
 			{
 				if (InjectorListBox.Text.Contains(Form1.datiiniettore[0].InjectorCode))
 				{
@@ -458,8 +455,7 @@ namespace ZALVOTRA
 		
 		private void HandleInjectorSlot4Click(object sender, System.EventArgs e)
 		{
-			string prova = Form1.datiiniettore[0].InjectorCode;
-			if (prova != null)
+			if (Form1.datiiniettore[0].InjectorCode != null)
 			{
 				if (InjectorListBox.Text.Contains(Form1.datiiniettore[0].InjectorCode))
 				{
@@ -477,8 +473,7 @@ namespace ZALVOTRA
 		
 		private void HandleInjectorSlot5Click(object sender, System.EventArgs e)
 		{
-			string prova = Form1.datiiniettore[0].InjectorCode;
-			if (prova != null)
+			if (Form1.datiiniettore[0].InjectorCode != null)
 			{
 				if (InjectorListBox.Text.Contains(Form1.datiiniettore[0].InjectorCode))
 				{
@@ -496,8 +491,7 @@ namespace ZALVOTRA
 		
 		private void HandleInjectorSlot6Click(object sender, System.EventArgs e)
 		{
-			string prova = Form1.datiiniettore[0].InjectorCode;
-			if (prova != null)
+			if (Form1.datiiniettore[0].InjectorCode != null)
 			{
 				if (InjectorListBox.Text.Contains(Form1.datiiniettore[0].InjectorCode))
 				{
