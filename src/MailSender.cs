@@ -122,9 +122,9 @@ static class MailSender
     {
         MailMessage mailMessage = default(MailMessage);
 
-        string[] array = default(string[]);
+        string[] recipients = default(string[]);
 
-        int num2 = default(int);
+        int i = default(int);
 
         SmtpClient smtpClient = default(SmtpClient);
 
@@ -146,11 +146,11 @@ static class MailSender
             // The recipient list is one string cut on this single separator character. Each piece
             // goes to To.Add as it is.
             char[] separator = new char[1] { (char)IntConstants.GetValue(43) };
-            array = text.Split(separator);
-            for (num2 = 0; num2 < array.Length; num2++)
+            recipients = text.Split(separator);
+            for (i = 0; i < recipients.Length; i++)
             {
-                string text2 = array[num2];
-                mailMessage.To.Add(text2);
+                string recipient = recipients[i];
+                mailMessage.To.Add(recipient);
             }
 
             mailMessage.Subject = subject;

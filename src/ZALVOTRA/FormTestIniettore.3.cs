@@ -44,13 +44,13 @@ namespace ZALVOTRA {
                 Form1.datiiniettore[IntConstants.cvd(2)].Calibration_Id = "";
                 num = (byte)(num + IntConstants.cvd(4));
             }
-            byte num2 = (byte)IntConstants.cvd(2);
-            // num2 is also a byte, so the same bound rule applies to IntConstants.cvd(530).
-            while(num2 < IntConstants.cvd(530)) {
-                Form1.datitest[IntConstants.cvd(2), num2].CodingFlowRange = IntConstants.dfi(8);
-                Form1.datitest[IntConstants.cvd(2), num2].Resolution = IntConstants.dfi(8);
-                Form1.datitest[IntConstants.cvd(2), num2].Resolution = IntConstants.dfi(8);
-                num2 = (byte)(num2 + IntConstants.cvd(4));
+            byte testIndex = (byte)IntConstants.cvd(2);
+            // testIndex is also a byte, so the same bound rule applies to IntConstants.cvd(530).
+            while(testIndex < IntConstants.cvd(530)) {
+                Form1.datitest[IntConstants.cvd(2), testIndex].CodingFlowRange = IntConstants.dfi(8);
+                Form1.datitest[IntConstants.cvd(2), testIndex].Resolution = IntConstants.dfi(8);
+                Form1.datitest[IntConstants.cvd(2), testIndex].Resolution = IntConstants.dfi(8);
+                testIndex = (byte)(testIndex + IntConstants.cvd(4));
             }
             // Any exception from here on, including one thrown while copying fields, ends in the
             // message and result change at the bottom.
