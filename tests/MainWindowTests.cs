@@ -53,7 +53,7 @@ public class MainWindowTests : IDisposable
 
     static bool started;
 
-    // The constructor's steps past the licence gate that these jobs read (Form1.5.cs), once per run.
+    // The constructor's steps past the licence gate that these jobs read (Form1.Constructor.cs), once per run.
     [MethodImpl(MethodImplOptions.NoInlining)]
     static void Start()
     {

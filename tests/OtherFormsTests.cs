@@ -35,7 +35,7 @@ public class OtherFormsTests
             Form1.TicketExpired = true;
             Form1.timer_show_message = 2;
             Form1.LINGUA = StringTable.cva(10734);  // the first language the screen knows, as the stand-in names it
-            back.Show();                            // as the end of start-up shows it (Form1.5.cs)
+            back.Show();                            // as the end of start-up shows it (Form1.Constructor.cs)
             var message = Bench.Get<Label>(back, "lblMessage");
             Assert.Equal(StringTable.cva(10258) + "2", message.Text);
             Bench.Call(back, "tmrClosingForm_Tick", null, EventArgs.Empty);

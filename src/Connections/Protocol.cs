@@ -1,6 +1,6 @@
 //***************************************************************************************************************
 // Tipi mancanti del collegamento con la scheda: l'interfaccia di chi riceve le risposte, lo stato della
-// connessione e il tracciato dei messaggi, ricavati da chi li usa (ExgConnection.cs, Communication.cs, Form1.7.cs)
+// connessione e il tracciato dei messaggi, ricavati da chi li usa (ExgConnection.cs, Communication.cs, Form1.BoardConnection.cs)
 //***************************************************************************************************************
 namespace Connections
 {

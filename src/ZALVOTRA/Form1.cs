@@ -526,7 +526,7 @@ namespace ZALVOTRA
 
 
 
-        // Kept from this copy, not Form1.22.cs's: see the README ("Hidden values"). The culture name and these
+        // Kept from this copy, not Form1.StaticFields.cs's: see the README ("Hidden values"). The culture name and these
         // three forms' designers come from hidden values that stop the type initializer.
         public static System.Globalization.CultureInfo culture;
         public static FormCreaTest fc;

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace ZALVOTRA
 {
-    // Web page window opened from the menu (Form1.20.cs): the caller navigates webBrowser1.
+    // Web page window opened from the menu (Form1.LicenseInfoPanel.cs): the caller navigates webBrowser1.
     public class FormBrowser : Form
     {
         public WebBrowser webBrowser1;

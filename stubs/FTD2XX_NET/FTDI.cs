@@ -1,5 +1,5 @@
 // Stand-in for FTD2XX_NET (the FTDI D2XX USB driver wrapper), a device that can't be had here.
-// Only what src/ZALVOTRA/Form1.12.cs calls: GetDeviceList, OpenByIndex, GetCOMPort, Close and
+// Only what src/ZALVOTRA/Form1.RefreshTimer.cs calls: GetDeviceList, OpenByIndex, GetCOMPort, Close and
 // FT_DEVICE_INFO_NODE.Description (return codes are not read). The devices come from the
 // environment variable ZALVOTRA_FTDI_DEVICES, "description=COMPORT;description=COMPORT"
 // (e.g. "USB SERIAL=/dev/pts/3"); unset or empty, there are none.
