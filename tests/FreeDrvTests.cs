@@ -183,6 +183,15 @@ public class FreeDrvTests
             Assert.Equal(new[] { 800, 800 }, limits);
             Assert.Equal(700, Form1.PRESSIONE_SETTATA);
             Assert.Equal(new[] { C.SET_IMPOSTA_PRESSIONE + " " + Form1.calcola_pressione(700) }, Queue());
+
+            // The rail knob's up button stops at the pump's limit too, where it is below the bench's
+            Form1.datipompa.MaxRequiredPressure = (short)(Form1.MAX_BAR - 20);
+            free.SetLimitsDevice();
+            var knob = Field<Dundas.Gauges.WinControl.GaugeContainer>(free, "gaugerailbar").CircularGauges[0].Knobs[0];
+            knob.Value = Form1.MAX_BAR - 21;
+            var up = (Button)Field<Panel>(free, "panelBar").Controls["buttonBarUp"];
+            for (int i = 0; i < 3; i++) Raise(up, "OnClick", EventArgs.Empty);
+            Assert.Equal(Form1.MAX_BAR - 20, knob.Value);
         }
         finally { Stop(); }
     }

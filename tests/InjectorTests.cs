@@ -224,6 +224,9 @@ public class InjectorTests : IDisposable
         Assert.Throws<ArgumentException>(() => Start());   // the start's reset is a report database step
         Assert.True(Form1.TESTINCORSO_INIETTORE);
         answerYes = false;
+        // The stop is taken also while the room is below the test temperature
+        Set("temperature_sensor_install", true);
+        Set("T1_ATTUALE", (double)Form1.MIN_TEMP_TEST - 1);
         Start();   // "STOP": FormYesNo asks whether to start again
         Assert.False(Form1.TESTINCORSO_INIETTORE);
         Assert.Equal("NOT TESTED", form.stato_test[0]);
@@ -250,6 +253,10 @@ public class InjectorTests : IDisposable
         try
         {
             Recipe();
+            // Another model loaded after slot 1 was filled: the report names slot 1's
+            string loaded = Form1.datiiniettore[0].InjectorCode;
+            undo.Add(() => Form1.datiiniettore[0].InjectorCode = loaded);
+            Form1.datiiniettore[0].InjectorCode = "OTHER1";
             // The flow reading as the start leaves it (the board's reading commands are hidden values): 8, outside
             // the sample's leak-off band of 40 +/- 5
             Set("FLUSSO_INJ", ConstantTable.dfi(8));

@@ -370,9 +370,15 @@ public class LicenceTests
             Form1.fase_coder = StringVault.GetString(64665);
             Bench.Call(main, "AdvanceCoderPhase");
             Assert.Equal(StringVault.GetString(64675), Form1.fase_coder);
-            // Trigger 300 in bytes 3 (300 / 101) and 4 (300 % 128), their XOR in byte 5; the coder sends it back
+            // Trigger 300 in bytes 3 (300 / 128) and 4 (300 % 128), their XOR in byte 5; the coder sends it back
             link.Ask(null, 7);
             Assert.Equal("00-00-00-02-2C-2E-00", main.risposta_seriale);
+            Form1.TRIGGER_DA_INVIARE = 250;
+            Form1.vialibera_coder = true;
+            Form1.fase_coder = StringVault.GetString(64665);
+            Bench.Call(main, "AdvanceCoderPhase");
+            link.Ask(null, 7);
+            Assert.Equal("00-00-00-01-7A-7B-00", main.risposta_seriale);
         }
         finally { Form1.TRIGGER_DA_INVIARE = trigger; }
     }

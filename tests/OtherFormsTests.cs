@@ -102,6 +102,10 @@ public class OtherFormsTests
         Bench.Get<TextBox>(form, "tbPartitaIva").Text = "01234567890";
         Assert.Same(form, Assert.Single(Clicking("OKBTN", () => form.ShowDialog())));   // as FormReports opens it
         form.Dispose();
+
+        // The pump reports' CUSTOMERS button opens it as it is, as the injector reports' one does
+        var opened = Clicking("OKBTN", () => Bench.Call(Bench.Get<Button>(Form1.ReportsForm, "button_clienti"), "OnClick", EventArgs.Empty));
+        Assert.Equal("NOME DEL CLIENTE PER I REPORT :", Bench.Get<Label>(Assert.Single(opened), "label0").Text);
     }
 
     // FormCreaTest can't be built (its designer stops at a hidden value) and writes elsewhere; this is the reader
@@ -110,8 +114,9 @@ public class OtherFormsTests
     {
         var main = Bench.Main;
         var file = Path.GetTempFileName();
-        // key:value lines, keys as the stand-in of StringTable gives them (name, measurement, nominal flow, speed)
-        File.WriteAllLines(file, new[] { "42071: SINK 1", "42081: DIRECT", "42135: 12", "42157: 1500", "", "42071: SINK 2", "42157: 800" });
+        // A title line, then key:value lines, keys as the stand-in of StringTable gives them (name, measurement, nominal
+        // flow, speed)
+        File.WriteAllLines(file, new[] { "CUSTOM TESTS", "42071: SINK 1", "42081: DIRECT", "42135: 12", "42157: 1500", "", "42071: SINK 2", "42157: 800" });
         try
         {
             Bench.Call(Form1.InjectorTestForm, "ImportCustomTests", file);

@@ -173,6 +173,14 @@ public class PumpTests
             Assert.Equal(new[] { "TEST CALIBRATION MUST BE EXECUTED BEFORE" }, messages);
             Assert.False(Form1.TESTINCORSO);
             Assert.NotEqual("TEST IN PROGRESS!!", Bench.Get<Button>(pump, "button_STARTTESTPOMPA").Text);
+
+            // A running test is still stopped by the button while the room is below the test temperature
+            Form1.temperature_sensor_install = Form1.TESTINCORSO = Form1.TERMOREGOLAZIONE = true;
+            Form1.T1_ATTUALE = Form1.MIN_TEMP_TEST - 1;
+            Bench.Call(Bench.Main, "AssignCommandNames");
+            for (int i = 0; i < Form1.buffer_oneshot.Length; i++) Form1.buffer_oneshot[i] = "";
+            Assert.Empty(ClosingMessages(() => Bench.Call(pump, "StartPumpTestButtonClick", null, EventArgs.Empty)));
+            Assert.False(Form1.TESTINCORSO);
         }
         finally { restore(); }
     }
