@@ -218,11 +218,11 @@ namespace ZALVOTRA
 			{
 			case 1:
 			{
-				string text = Form1.calcola_pressione(Form1.currPressureRamp.start_pressure);
+				string pressure = Form1.calcola_pressione(Form1.currPressureRamp.start_pressure);
 				// The setpoint is recorded before the command is queued, so the stored value
 				// always matches the last requested pressure.
 				Form1.PRESSIONE_SETTATA = Form1.currPressureRamp.start_pressure;
-				Form1.aggiungicomando_oneshot(Form1.comando.SET_IMPOSTA_PRESSIONE + "," + text);
+				Form1.aggiungicomando_oneshot(Form1.comando.SET_IMPOSTA_PRESSIONE + "," + pressure);
 				Form1.currPressureRamp.state = 2;
 				return;
 			}
@@ -232,9 +232,9 @@ namespace ZALVOTRA
 				if (Form1.PRESSIONE_ATTUALE > Form1.currPressureRamp.start_pressure - 20)
 				{
 					Form1.currPressureRamp.state = 3;
-					string text2 = Form1.calcola_pressione(Form1.currPressureRamp.intermediate_pressure);
+					string pressure = Form1.calcola_pressione(Form1.currPressureRamp.intermediate_pressure);
 					Form1.PRESSIONE_SETTATA = Form1.currPressureRamp.intermediate_pressure;
-					Form1.aggiungicomando_oneshot(Form1.comando.SET_IMPOSTA_PRESSIONE + "," + text2);
+					Form1.aggiungicomando_oneshot(Form1.comando.SET_IMPOSTA_PRESSIONE + "," + pressure);
 					return;
 				}
 				break;
@@ -243,9 +243,9 @@ namespace ZALVOTRA
 				// fixed 20 used above.
 				if (Form1.PRESSIONE_ATTUALE > Form1.currPressureRamp.intermediate_pressure - IntConstants.GetValue(69))
 				{
-					string text3 = Form1.calcola_pressione(Form1.currPressureRamp.dest_pressure);
+					string pressure = Form1.calcola_pressione(Form1.currPressureRamp.dest_pressure);
 					Form1.PRESSIONE_SETTATA = Form1.currPressureRamp.dest_pressure;
-					Form1.aggiungicomando_oneshot(Form1.comando.SET_IMPOSTA_PRESSIONE + "," + text3);
+					Form1.aggiungicomando_oneshot(Form1.comando.SET_IMPOSTA_PRESSIONE + "," + pressure);
 					Form1.currPressureRamp.state = 0;
 				}
 				break;

@@ -397,7 +397,7 @@ namespace ZALVOTRA {
         /// Acts only while a free injector test is running. In any other state a click does
         /// nothing.
         /// </summary>
-        private void OnInjectorTestClick(object a, System.EventArgs b) {
+        private void OnInjectorTestClick(object sender, System.EventArgs e) {
             if (Form1.TESTINCORSO_FREEINJ)
             {
                 Form1.TESTINCORSO = ConstantTable.GetInt(2) != 0;
@@ -415,7 +415,7 @@ namespace ZALVOTRA {
         /// Acts only while a free pump test is running. It resets the same controls as the injector
         /// handler.
         /// </summary>
-        private void OnPumpTestClick(object a, System.EventArgs b) {
+        private void OnPumpTestClick(object sender, System.EventArgs e) {
             if (Form1.TESTINCORSO_FREEPUMP)
             {
                 Form1.TESTINCORSO = ConstantTable.GetInt(2) != 0;

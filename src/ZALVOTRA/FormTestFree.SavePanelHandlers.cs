@@ -21,34 +21,34 @@ namespace ZALVOTRA
 			PulserBoard.SetPulseTime(a);
 		}
 
-		private void OnResetClick(object a, EventArgs b)
+		private void OnResetClick(object sender, EventArgs e)
 		{
 			SaveGaugeValues();
 		}
 
-		private void OnRefreshClick(object a, EventArgs b)
+		private void OnRefreshClick(object sender, EventArgs e)
 		{
 			SaveGaugeValues();
 		}
 
-		private void OnStartTestClick(object a, EventArgs b)
+		private void OnStartTestClick(object sender, EventArgs e)
 		{
 			// The saved-file list is reloaded before the current readings are stored.
 			LoadFileList();
 			SaveGaugeValues();
 		}
 
-		private void OnClearClick(object a, EventArgs b)
+		private void OnClearClick(object sender, EventArgs e)
 		{
 			SaveGaugeValues();
 		}
 
-		private void OnCancelClick(object a, EventArgs b)
+		private void OnCancelClick(object sender, EventArgs e)
 		{
 			LoadFileList();
 		}
 
-		private void OnConfirmClick(object a, EventArgs b)
+		private void OnConfirmClick(object sender, EventArgs e)
 		{
 			SyncGaugeNeedles();
 		}

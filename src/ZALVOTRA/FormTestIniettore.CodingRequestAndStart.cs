@@ -215,39 +215,39 @@ namespace ZALVOTRA
                     return;
             }
         }
-        private void OnInjector4Clicked(object a, EventArgs b)
+        private void OnInjector4Clicked(object sender, EventArgs e)
         {
             this.CodeInjector(1);
             // The checkbox is unchecked right after the click, so it acts as a push button. The
             // selection itself lives in CODIFICA_INJ and the icon.
             this.EncodingCheckBox4.Checked = false;
         }
-        private void OnInjector1Clicked(object a, EventArgs b)
+        private void OnInjector1Clicked(object sender, EventArgs e)
         {
             this.CodeInjector(2);
             this.EncodingCheckBox3.Checked = false;
         }
-        private void OnInjector5Clicked(object a, EventArgs b)
+        private void OnInjector5Clicked(object sender, EventArgs e)
         {
             this.CodeInjector(3);
             this.EncodingCheckBox5.Checked = false;
         }
-        private void OnInjector6Clicked(object a, EventArgs b)
+        private void OnInjector6Clicked(object sender, EventArgs e)
         {
             this.CodeInjector(4);
             this.EncodingCheckBox2.Checked = false;
         }
-        private void OnInjector7Clicked(object a, EventArgs b)
+        private void OnInjector7Clicked(object sender, EventArgs e)
         {
             this.CodeInjector(5);
             this.EncodingCheckBox1.Checked = false;
         }
-        private void OnInjector8Clicked(object a, EventArgs b)
+        private void OnInjector8Clicked(object sender, EventArgs e)
         {
             this.CodeInjector(6);
             this.EncodingCheckBox6.Checked = false;
         }
-        private void OnStartTestClicked(object a, EventArgs b)
+        private void OnStartTestClicked(object sender, EventArgs e)
         {
             // The tolerance is reloaded on every press, even when the start is refused below.
             this.StrokeTolerance = FormTaraturaScheda.current_boardSetting.Kobolt_tollerance;

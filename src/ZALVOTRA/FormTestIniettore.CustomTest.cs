@@ -828,20 +828,19 @@ namespace ZALVOTRA
                                 ottimalemax = Form1.datitest[INIETTORE_DA_TESTARE, TEST_DA_ESEGUIRE].NominalFlow + ottimalemax;
                             }
 
-                            // (char)59 is the semicolon separator.
-                            char[] splitchar = { (char)59 };
+                            char[] splitchar = { ';' };
                             string[] arrayvolt = Form1.datiiniettore[INIETTORE_DA_TESTARE].IsaV.Split(splitchar);
-                            List<String> var2 = new List<string>(arrayvolt);
+                            List<String> pieces = new List<string>(arrayvolt);
                             // The lists are expected to end with a ";" separator, so the last,
                             // empty piece is dropped. An empty IsaV leaves no classes, and phase 2
                             // then goes straight to phase 6.
-                            var2.RemoveAt(var2.Count - 1);
-                            arrayvolt = var2.ToArray();
+                            pieces.RemoveAt(pieces.Count - 1);
+                            arrayvolt = pieces.ToArray();
                             string[] arrayletters = Form1.datiiniettore[INIETTORE_DA_TESTARE].IsaL.Split(splitchar);
-                            var2.Clear();
-                            var2 = new List<string>(arrayletters);
-                            var2.RemoveAt(var2.Count - 1);
-                            arrayletters = var2.ToArray();
+                            pieces.Clear();
+                            pieces = new List<string>(arrayletters);
+                            pieces.RemoveAt(pieces.Count - 1);
+                            arrayletters = pieces.ToArray();
                             isaParts = new string[arrayvolt.Length];
                             pendingNames = new string[arrayvolt.Length];
 

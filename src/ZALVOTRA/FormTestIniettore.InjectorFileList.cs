@@ -13,7 +13,7 @@ namespace ZALVOTRA
         /// <summary>
         /// Popola l'elenco della directory da cui prelevare la pre-impostazione dell'iniettore.
         /// </summary>
-        private void RefreshFileList(object a, EventArgs b)
+        private void RefreshFileList(object sender, EventArgs e)
         {
             string g = CodeComboBox.Text;
             // With an empty code the list keeps its previous entries and only the text box is

@@ -199,20 +199,20 @@ namespace ZALVOTRA
         }
         private void LoadSettingsFile(object sender, EventArgs e)
         {
-            char[] array = new char[] { '-', ',', ';' };
+            char[] separators = new char[] { '-', ',', ';' };
             bool flag = File.Exists(System.Windows.Forms.Application.StartupPath + "\\TEMP\\temp_file.dat");
             if (flag)
             {
                 StreamReader streamReader = new StreamReader(System.Windows.Forms.Application.StartupPath + "\\TEMP\\temp_file.dat");
-                string text;
+                string line;
                 while (true)
                 {
                     try
                     {
-                        text = streamReader.ReadLine();
+                        line = streamReader.ReadLine();
                         // An empty line ends the import as well as end of file, so any lines after
                         // a blank one are never read.
-                        if (text == null || text == "")
+                        if (line == null || line == "")
                         {
                             streamReader.Close();
                             break;
@@ -225,32 +225,32 @@ namespace ZALVOTRA
                     // The name and the value are split on '-', ',' or ';'. A pump or injector name
                     // that contains any of these is cut at the first one, so "Pump name - AB-12"
                     // yields "AB".
-                    string[] array2 = text.Split(array);
-                    string text2 = array2[0].Trim();
-                    if (text2 == "Pump name")
+                    string[] fields = line.Split(separators);
+                    string key = fields[0].Trim();
+                    if (key == "Pump name")
                     {
-                        string text3 = array2[1].Trim();
+                        string pumpName = fields[1].Trim();
                         int num = 0;
                         while (num < this.listBoxPumps.Items.Count)
                         {
                             // The match is exact and case-sensitive. The loop keeps scanning after
                             // a hit, and the control text is set only when a name equals the
                             // value.
-                            if (this.listBoxPumps.Items[num].ToString() == text3)
+                            if (this.listBoxPumps.Items[num].ToString() == pumpName)
                             {
-                                this.listBoxPumps.Text = text3;
+                                this.listBoxPumps.Text = pumpName;
                             }
                             num += 1;
                         }
                     }
-                    else if (text2 == "Injector name")
+                    else if (key == "Injector name")
                     {
-                        string text4 = array2[1].Trim();
+                        string injectorName = fields[1].Trim();
                         for (int i = 0; i < this.comboBoxPumpType.Items.Count; i++)
                         {
-                            if (this.comboBoxPumpType.Items[i].ToString() == text4)
+                            if (this.comboBoxPumpType.Items[i].ToString() == injectorName)
                             {
-                                this.comboBoxPumpType.Text = text4;
+                                this.comboBoxPumpType.Text = injectorName;
                             }
                         }
                     }
