@@ -137,11 +137,13 @@ namespace Connections
                     DataToTransmit = CommandQueue.Dequeue();
 
                     //Carica i nuovi campi di gestione presenti nella request
-                    dati_comando_oneshot[((ProgCm + 127) % 128) % 10].Num = (ProgCm + 127) % 128;
-                    dati_comando_oneshot[((ProgCm + 127) % 128) % 10].evaso = false;
+                    // The number of the last command queued, the one before ProgCm on the 0-127 counter.
+                    int number = (ProgCm + 127) % 128;
+                    dati_comando_oneshot[number % 10].Num = number;
+                    dati_comando_oneshot[number % 10].evaso = false;
                     // The stored text leaves out the header and the trailing checksum byte,
                     // keeping only the command as it was given.
-                    dati_comando_oneshot[((ProgCm + 127) % 128) % 10].tx=System.Text.Encoding.ASCII.GetString(DataToTransmit.TxCommand,(Int32)Protocol.CAMPI.INFO,DataToTransmit.TxCommand.Length- (Int32)Protocol.CAMPI.INFO - 1);
+                    dati_comando_oneshot[number % 10].tx=System.Text.Encoding.ASCII.GetString(DataToTransmit.TxCommand,(Int32)Protocol.CAMPI.INFO,DataToTransmit.TxCommand.Length- (Int32)Protocol.CAMPI.INFO - 1);
                     all_ret = true;
                 }
             }

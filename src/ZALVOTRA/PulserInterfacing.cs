@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace ZALVOTRA
@@ -59,7 +60,8 @@ namespace ZALVOTRA
             if ((int)cs != ConstantTable.cvd(4)) return;
 
             int i = ConstantTable.cvd(10);
-            int need = i + Math.Max(Math.Max(Math.Max(ConstantTable.cvd(4), ConstantTable.cvd(1)), Math.Max(ConstantTable.cvd(5), ConstantTable.cvd(6))), Math.Max(0, ConstantTable.cvd(7) + 1));
+            // The answer must reach the last byte read below.
+            int need = i + new[] { ConstantTable.cvd(4), ConstantTable.cvd(1), ConstantTable.cvd(5), ConstantTable.cvd(6), ConstantTable.cvd(7) + 1 }.Max();
             if (ans.Length <= need) return;
             if (ans[i] != ConstantTable.cvd(188)) return;
             // Combines two bytes into one value, the byte at the first offset weighted by the
