@@ -1,7 +1,7 @@
 // Stand-in for BoschCoding, the outside library that reads and writes Bosch injector correction
 // codes; its coding algorithm can't be had here and is not rebuilt. Only what
-// src/ZALVOTRA/FormTestIniettore.cs, .10.cs and .25.cs call. It keeps the code given to SetCode and
-// the fields given to SetData (and the K coefficient given to CreateInstance, as
+// src/ZALVOTRA/FormTestIniettore.cs, .TestListButtons.cs and .CodeGeneration.cs call. It keeps the code given to
+// SetCode and the fields given to SetData (and the K coefficient given to CreateInstance, as
 // "(K)Coding Version") and gives them back through GetCode and GetData. Every non-empty code is
 // Valid, every field value lies within GetMinValue..GetMaxValue, and the quantisation is 1.
 using System.Collections.Generic;
