@@ -1,7 +1,8 @@
 #!/usr/bin/env python3
-# Stand-in for the injector coder on the program's coder serial line (Form1.serialPort, src/ZALVOTRA/Form1.RefreshTimer,
-# .CoderPhases, .CoderSerialReceive, .LicenseInfoPanel). socat gives it the coder end of a pseudo-terminal as its stdin/stdout (stubs/devices.sh); the
-# program finds it through the FTDI stand-in's list (ZALVOTRA_FTDI_DEVICES, e.g. "x=;y=;62190=/tmp/zalvotra-coder").
+# Stand-in for the injector coder on the program's coder serial line (Form1.serialPort, src/ZALVOTRA/
+# Form1.RefreshTimer, .CoderPhases, .CoderSerialReceive, .LicenseInfoPanel). socat gives it the coder end of a
+# pseudo-terminal as its stdin/stdout (stubs/devices.sh); the program finds it through the FTDI stand-in's list
+# (ZALVOTRA_FTDI_DEVICES, e.g. "x=;y=;62190=/tmp/zalvotra-coder").
 # It answers in the frames Form1.OnSerialDataReceived reads (byte 1 = frame type); the coders' own command bytes
 # are not in the repository, so any other request is taken as a question for the coder's identity:
 # - a 7-byte frame whose bytes XOR to zero (the trigger frame of Form1.invia_PWM2) is sent back as received;
