@@ -168,13 +168,9 @@ namespace Connections
                 {
                     receivedLength = receiveSocket.ReceiveFrom(receiveBuffer, ref ipep);
                 }
-                catch (SocketException)
+                catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
                 {
                     // The socket was closed by Disconnect.
-                    return;
-                }
-                catch (ObjectDisposedException)
-                {
                     return;
                 }
                 answerReceived = true;
