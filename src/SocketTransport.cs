@@ -94,12 +94,12 @@ internal class SocketTransport
         try
         {
             client = socket.Accept();
-            // If Accept or Receive throws, received keeps its old value. A result of 0 means the
-            // peer closed.
+            // A result of 0 means the peer closed, or that Accept or Receive threw.
             received = client.Receive(buffer);
         }
         catch (Exception)
         {
+            received = 0;
         }
     }
 
@@ -122,6 +122,7 @@ internal class SocketTransport
         }
         catch (Exception)
         {
+            received = 0;
         }
     }
 

@@ -182,6 +182,7 @@ public class FreeDrvTests
             Assert.Equal(new[] { "900", "700" }, typed);
             Assert.Equal(new[] { 800, 800 }, limits);
             Assert.Equal(700, Form1.PRESSIONE_SETTATA);
+            Assert.Equal(700, free.gaugerailbar.CircularGauges[IntConstants.cvd(2)].Knobs[IntConstants.cvd(2)].Value);
             Assert.Equal(new[] { C.SET_IMPOSTA_PRESSIONE + " " + Form1.calcola_pressione(700) }, Queue());
 
             // The rail knob's up button stops at the pump's limit too, where it is below the bench's
@@ -194,6 +195,74 @@ public class FreeDrvTests
             Assert.Equal(Form1.MAX_BAR - 20, knob.Value);
         }
         finally { Stop(); }
+    }
+
+    // Pump 2's pressure and speed set buttons: the value typed in the dialog reaches the knob
+    [Fact]
+    public void PumpTwoSetpointsTypedInTheDialogReachTheirKnobs()
+    {
+        Start();
+        var free = Form1.FreeTestForm;
+        try
+        {
+            Action<string, string> type = (button, text) => Bench.WithDialogs(() => Raise(Field<Button>(free, button), "OnClick", EventArgs.Empty), f =>
+            {
+                Field<TextBox>(f, "textBox_value").Text = text;
+                Field<Button>(f, "button_ok").PerformClick();
+            });
+            type("Rpo2ActionButton", "20");
+            Assert.Equal(20, free.gaugerpo2.CircularGauges[IntConstants.cvd(2)].Knobs[IntConstants.cvd(2)].Value);
+            Assert.Equal(20, free.label_rpo2.NumericIndicators[IntConstants.cvd(2)].Value);
+            type("button_set_rpm2", Form1.MAX_SPEED.ToString());
+            Assert.Equal(Form1.MAX_SPEED, free.gaugerpm2.CircularGauges[IntConstants.cvd(2)].Knobs[IntConstants.cvd(2)].Value);
+        }
+        finally { Stop(); }
+    }
+
+    // The regulator currents: the open loop current goes out with a point as the other currents do (Form1's
+    // start sets NumberFormat so), a knob at 0 as "0"; the RPO label keeps the current it was given
+    [Fact]
+    public void RegulatorCurrentsGoOutWithAPointAndStayOnTheirLabels()
+    {
+        Start();
+        var free = Form1.FreeTestForm;
+        var format = Form1.NumberFormat;
+        var culture = Thread.CurrentThread.CurrentCulture;
+        try
+        {
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
+            Form1.NumberFormat = new System.Globalization.NumberFormatInfo { NumberDecimalSeparator = "." };
+            Form1.datipompa.RegulatorType = "PILOTED_BY_CURRENT";
+            Form1.datipompa.PumpEquipment = "COMMON_RAIL";
+            Form1.datipompa.PressureControl = "OPEN_LOOP";
+            Form1.datipompa.estensione = "OFF";
+            Form1.datipompa.I_RegulatorCurrentForInjTests = 1500;
+            free.PILOTAGGIO_DENSO = false;
+            free.gaugerpo1.CircularGauges["gauge1"].Knobs["i"].Value = 40;
+            var drvp = free.gaugedrvp.CircularGauges["gauge1"].Knobs["i"];
+            drvp.Value = 12.5;
+            free.impostaregolatori();
+            Assert.Equal(1500, free.label_RPO1A.NumericIndicators["num1"].Value);
+            Assert.Equal(C.SET_CORRENTE_DRVP + ":12.5", Queue().Last());
+
+            drvp.Value = 0;
+            Clear();
+            free.impostaregolatori();
+            Assert.Equal(C.SET_CORRENTE_DRVP + ":0", Queue().Last());
+
+            // The same current while a test runs
+            Form1.TESTINCORSO = true;
+            drvp.Value = 12.5;
+            Clear();
+            Raise(free, "SendDrvpCurrentIfActive");
+            Assert.Equal(new[] { C.SET_CORRENTE_DRVP + ":12.5" }, Queue());
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+            Form1.NumberFormat = format;
+            Stop();
+        }
     }
 
     [Fact]

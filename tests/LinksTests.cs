@@ -73,6 +73,26 @@ public class LinksTests
         finally { link.Disconnect(); }
     }
 
+    // A closed listener or socket: nothing is received, whatever the count held before
+    [Fact]
+    public void ReceiveOnAClosedSocketGivesNothing()
+    {
+        var transport = new SocketTransport(0, 1, 0, "127.0.0.1");
+        transport.StartListening();
+        transport.Disconnect();
+        Socket client = null;
+        var buffer = new byte[16];
+        int received = 5;
+        transport.AcceptAndReceive(ref client, ref buffer, ref received);
+        Assert.Equal(0, received);
+
+        client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        client.Close();
+        received = 5;
+        transport.ReceiveOnSocket(ref client, ref buffer, ref received);
+        Assert.Equal(0, received);
+    }
+
     [Fact]
     public void AnswerWithWrongChecksumIsAnError()
     {

@@ -63,6 +63,15 @@ public class SupportTests : IDisposable
     }
 
     [Fact]
+    public void RpoListGivenBackKeepsItsPoints()
+    {
+        var rpo = new ManagRpoData();
+        rpo.AddPoint(10, 20);
+        rpo.SetList(rpo.GetList());
+        Assert.Single(rpo.GetList());
+    }
+
+    [Fact]
     public void CompressedDataComesBackUnchanged()
     {
         byte[] data = Enumerable.Range(0, 1000).Select(i => (byte)(i % 7)).ToArray();

@@ -255,7 +255,6 @@ namespace ZALVOTRA
             FormInput formInput = new FormInput();
             
             formInput.min = IntConstants.cvd(2);
-            gaugerpo2.CircularGauges[IntConstants.cvd(2)].Knobs[IntConstants.cvd(2)].Value = formInput.value;
             formInput.max = IntConstants.cvd(54);
             formInput.label_scritta.Text = "" + "INSERISCI VALORE \r\n" + "min: " + formInput.min + "\r\nMAX: " + formInput.max + "";
             
@@ -263,6 +262,7 @@ namespace ZALVOTRA
 
             if (formInput.value > -1)
             {
+                gaugerpo2.CircularGauges[IntConstants.cvd(2)].Knobs[IntConstants.cvd(2)].Value = formInput.value;
                 UpdatePump2DutyCycle(formInput.value);
             }
 
@@ -297,13 +297,13 @@ namespace ZALVOTRA
         {
             FormInput formInput = new FormInput();
             formInput.min = IntConstants.cvd(2);
-            gaugerailbar.CircularGauges[IntConstants.cvd(2)].Knobs[IntConstants.cvd(2)].Value = formInput.value;
             formInput.max = maxRailBar;
             formInput.label_scritta.Text = "" +"INSERISCI VALORE \r\n" + "min: 0 \r\nMAX: " + maxRailBar + "";
             
             formInput.ShowDialog();
             if (formInput.value > -1)
             {
+                gaugerailbar.CircularGauges[IntConstants.cvd(2)].Knobs[IntConstants.cvd(2)].Value = formInput.value;
                 SetPressure(formInput.value);
             }
             formInput.Close();
@@ -314,8 +314,6 @@ namespace ZALVOTRA
             FormInput formInput = new FormInput();
             formInput.min = IntConstants.cvd(2);
             
-            gaugerpm2.CircularGauges[IntConstants.cvd(2)].Knobs[IntConstants.cvd(2)].Value = formInput.value;
-            
             
             formInput.max = Form1.MAX_SPEED;
             formInput.label_scritta.Text = "" + "INSERISCI VALORE \r\n" + "min: 0" + "\r\nMAX: " + Form1.MAX_SPEED + "";
@@ -323,6 +321,7 @@ namespace ZALVOTRA
             formInput.ShowDialog();
             if (formInput.value > -1)
             {
+                gaugerpm2.CircularGauges[IntConstants.cvd(2)].Knobs[IntConstants.cvd(2)].Value = formInput.value;
                 StartPumpSpeedTest(formInput.value);
             }
             formInput.Close();

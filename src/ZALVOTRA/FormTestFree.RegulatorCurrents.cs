@@ -14,10 +14,10 @@ namespace ZALVOTRA
         /// </summary>
         public void impostaregolatori()
         {
-            // Both start at zero, and on every path they are written to the two RPO labels at the
-            // end of the method, whatever estensione holds.
-            Single numericValue = new Single();
-            Single numericValue2 = new Single();
+            // Both stay NaN until a path computes a current. The last current computed is written
+            // to its RPO label at the end of the method, whatever estensione holds.
+            Single numericValue = Single.NaN;
+            Single numericValue2 = Single.NaN;
 
             String icr = ParseQuotedValue(Form1.datidrv.NominalCurrent.ToString());   // Corrente nominale del drv [mA]
 
@@ -297,10 +297,7 @@ namespace ZALVOTRA
                     String aux;
                     if (Form1.datipompa.estensione == "OFF")
                     {
-                        // This format uses the current culture, so the decimal separator can be a
-                        // comma, unlike the Form1.NumberFormat strings elsewhere. A knob at
-                        // exactly 0 formats as an empty string, leaving nothing after the colon.
-                        aux = gaugedrvp.CircularGauges["gauge1"].Knobs["i"].Value.ToString("#.####");
+                        aux = gaugedrvp.CircularGauges["gauge1"].Knobs["i"].Value.ToString("0.####", Form1.NumberFormat);
                     }
                     else
                     {
@@ -350,10 +347,10 @@ namespace ZALVOTRA
                 // ----------------
             }
 
-            if (numericValue != null)
+            if (!Single.IsNaN(numericValue))
                 label_RPO1A.NumericIndicators["num1"].Value = numericValue;
 
-            if (numericValue2 != null)
+            if (!Single.IsNaN(numericValue2))
                 label_RPO2A.NumericIndicators["num1"].Value = numericValue2;
         }
 
@@ -374,10 +371,8 @@ namespace ZALVOTRA
                 {
                     if (Form1.datipompa.estensione == "OFF")
                     {
-                        // This uses three decimals where impostaregolatori uses four. The
-                        // formatting is also current-culture, and a knob at 0 again gives an empty
-                        // string.
-                        aux = gaugedrvp.CircularGauges["gauge1"].Knobs["i"].Value.ToString("#.###");
+                        // This uses three decimals where impostaregolatori uses four.
+                        aux = gaugedrvp.CircularGauges["gauge1"].Knobs["i"].Value.ToString("0.###", Form1.NumberFormat);
                     }
                     Form1.aggiungicomando_oneshot(Form1.comando.SET_CORRENTE_DRVP + ":" + aux);    // Per rail comunque!
                 }

@@ -35,8 +35,9 @@ namespace ZALVOTRA
         public void SetList(List<RpoData> list_new)
         {
             // Clear empties the old list object, so a list obtained earlier from GetList is
-            // emptied too. If list_new is that same object, it ends up empty.
-            lst_rpo.Clear();
+            // emptied too; the same list given back is kept.
+            if (list_new != lst_rpo)
+                lst_rpo.Clear();
             lst_rpo = list_new;
         }
         public void AddPoint(float meas, float prog)
